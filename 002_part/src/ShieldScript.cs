@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ShieldScript : equipmentObject {
+
+	
+	[RPC] void getEMPd_GLOBAL(float time)
+	{
+		myEMPTime = time;
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SurviveLoading : MonoBehaviour {
+	
+
+	void Start () {
+		DontDestroyOnLoad(gameObject);
+	}
+	
+	void Update () {
+	
+	}
+}

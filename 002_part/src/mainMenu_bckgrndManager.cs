@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class mainMenu_bckgrndManager : MonoBehaviour {
+	
+
+	void Start() {
+	
+	}
+	
+
+	void Update() {
+	
+	}
+}

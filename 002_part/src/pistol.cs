@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class pistol : weaponCore {
+
+
+
+    public Light fireSound;
+}
