@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 
-public class ScriptExtensions : MonoBehaviour
+public static class ScriptExtensions
 {
 	public static string customPassfield (Rect newRect, string pass, int fontSize, GUIStyle newStyle){
 		int refferenceStyleFontSize = newStyle.fontSize;
@@ -21,7 +21,7 @@ public class ScriptExtensions : MonoBehaviour
 		GUI.color = refferenceStyleColor;
 		GUI.Label (newRect, "" +newStr, newStyle);		
 	}	
-	public static void customLabel (Rect newRect, string newStr, int fontSize, GUIStyle newStyle){
+	public static void customLabel (this Rect newRect, string newStr, int fontSize, GUIStyle newStyle){
 		Color refferenceStyleColor = GUI.color;
 		int refferenceStyleFontSize = newStyle.fontSize;
 		
@@ -54,7 +54,7 @@ public class ScriptExtensions : MonoBehaviour
 		newStyle.fontSize = refferenceStyleFontSize;
 	}
 	
-	public static void belnetecGuiBox (Rect newRect, Texture2D image, Color newColor){
+	public static void belnetecGuiBox (this Rect newRect, Texture2D image, Color newColor){
     	Color refferenceStyleColor = GUI.color;
 		
 		GUI.color = newColor;
@@ -74,7 +74,7 @@ public class ScriptExtensions : MonoBehaviour
 		GUI.color = refferenceStyleColor;
 	}
 	
-	public static string belnetecCorrectInputStrings (string tmp){
+	public static string belnetecCorrectInputStrings (this string tmp){
 		tmp = tmp.Replace("Alpha", "");
 		tmp = tmp.Replace("Mouse0", "LMB");
 		tmp = tmp.Replace("Mouse1", "RMB");
@@ -94,7 +94,7 @@ public class ScriptExtensions : MonoBehaviour
 		}
 		return tempStr;
 	}
-	public static bool intToBool (int Digit){
+	public static bool intToBool (this int Digit){
 		bool tempStr;
 		
 		if (Digit >= 1){
@@ -119,7 +119,7 @@ public class ScriptExtensions : MonoBehaviour
 	    float p = Mathf.Pow(10, decimalPlaces);
 	    return Mathf.Round(x * p) / p;
 	}
-	public static string qualityLabel (int val){
+	public static string qualityLabel (this int val){
 		string tempStr = "off";
 		if (val == 1){
 			tempStr = "Low";
@@ -135,7 +135,7 @@ public class ScriptExtensions : MonoBehaviour
 			}
 		return tempStr;
 	}
-	public static string filterBannedWords (string str, bool heavy){
+	public static string filterBannedWords (this string str, bool heavy){
 		
 			
 		
@@ -208,7 +208,7 @@ public class ScriptExtensions : MonoBehaviour
 		str = str.Replace("/", "");
 		return str;
 		}
-	public static string add_uploadValue (string str, string id, string val){
+	public static string add_uploadValue (this string str, string id, string val){
 		string tmpStr = str;
         str = tmpStr + "&" + id + "=" + WWW.EscapeURL(val);
 		return str;
@@ -237,7 +237,7 @@ public class ScriptExtensions : MonoBehaviour
 		return Vector2.Distance(new Vector2(v1.x, v1.z), new Vector2(v2.x, v2.z));
 		}
 	
-	public static void setLayer_all (GameObject Obj, int newLayer){
+	public static void setLayer_all (this GameObject Obj, int newLayer){
 	    Transform[] tm = Obj.GetComponentsInChildren<Transform>();
 	      foreach (Transform t in tm){
 	          t.gameObject.layer = newLayer;

@@ -883,6 +883,13 @@ public partial class _NetworkManagement : MonoBehaviour {
 		GAMEManagement_Script.stats_screen_processed();
 	}
 
+	// The selling branch of upload_playerAccomplisments ends here, as the claiming one ends in client_AccomplishmentsProcessed.
+	[RPC]
+	void client_setupPlayerData(string name, string hash, int exp, string resultMsg)
+	{
+		client_AccomplishmentsProcessed(true);
+	}
+
 	[RPC]
 	public void SERVER_setPlayerAccomplishments(NetworkPlayer requestOwner, bool selling)
 	{
@@ -915,6 +922,13 @@ public partial class _NetworkManagement : MonoBehaviour {
 		}
 
 		return count;
+	}
+
+	string EncrypToReversedStr(string _string)
+	{
+		char[] tmpChars = _string.ToCharArray();
+		System.Array.Reverse(tmpChars);
+		return new string(tmpChars);
 	}
 
 	IEnumerator syncCurrentPlayersData(NetworkPlayer netPlayer, NetworkViewID playerID, string playerName, string playerTag, string hash, string loginhash, string clientInfoStr, string playerDataStr)

@@ -198,7 +198,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 				if(hostedGameMode.Type == "ERAD"){ //SPECIAL ERAS EDITION - CHECKS FOR ELIMINATION
 					checkForGameOver_eradication();
 				}else{
-					if(GAMEManagement_Script.MATCH_NumOfLives != GAMEManagement_Script.inovVar_Empty && dataEntry.playerLives <= 0){
+					if(GAMEManagement_Script.MATCH_NumOfLives != GAMEManagement_Script.belnetecVar_Empty && dataEntry.playerLives <= 0){
 						checkForGameOver_usingLives(); //END IF YOU HAVE FINAL KILL AMMOUNT				
 					}
 				}

@@ -597,7 +597,7 @@ public partial class _globalGameSetup : MonoBehaviour
 		GUI.enabled = true;
 		
 
-		ScriptExtensions.inovGuiBox(new Rect(0,0,ScreenWidth,ScreenHeight), tex_pixelWhite, new Color(0f,0f,0f,0.8f));
+		ScriptExtensions.belnetecGuiBox(new Rect(0,0,ScreenWidth,ScreenHeight), tex_pixelWhite, new Color(0f,0f,0f,0.8f));
 
 
 		// The prompt is 0.4 of the screen height tall and as wide as that height times the
@@ -640,7 +640,7 @@ public partial class _globalGameSetup : MonoBehaviour
 		else if (promptScriptType == "prmpt_string")
 		{
 			Rect textFieldRect = new Rect(promptRect.x + ScreenHeight * 0.05F, promptRect.y + ScreenHeight * 0.21F, promptRect.width * 0.5F, ScreenHeight * 0.05F);
-			ScriptExtensions.inovGuiBox(textFieldRect, tex_pixelWhite, new Color(0, 0, 0, 0.2f));
+			ScriptExtensions.belnetecGuiBox(textFieldRect, tex_pixelWhite, new Color(0, 0, 0, 0.2f));
 
 			GUI.SetNextControlName("textField");
 

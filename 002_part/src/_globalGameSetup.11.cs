@@ -198,10 +198,10 @@ public partial class _globalGameSetup : MonoBehaviour {
 		ScriptExtensions.customLabel(new Rect(teamDisRect.x, teamDisRect.y - (_decreaseNum + GUIstyle_Empty.fontSize), 50, 50), ("REP."), GUIstyle_Empty);
 		ScriptExtensions.customLabel(new Rect(teamDisRect.x+ScreenHeight*0.045f, teamDisRect.y - (_decreaseNum + (GUIstyle_Empty.fontSize*2)), 50, 50), (""+DATAManagementScript.dat_REPUTATION), Mathf.FloorToInt(0.04f * ScreenHeight), new Color(1, 0.65f, 0.05f, 1), GUIstyle_Empty);
 		//display experience bar
-		ScriptExtensions.inovGuiBox(new Rect(teamDisRect.x, teamDisRect.y - ((ScreenHeight * 0.02f)), 0.45f * ScreenHeight, 0.016f * ScreenHeight), tex_pixelWhite, new Color(0.3f, 0.3f, 0.3f, 0.5f));
+		ScriptExtensions.belnetecGuiBox(new Rect(teamDisRect.x, teamDisRect.y - ((ScreenHeight * 0.02f)), 0.45f * ScreenHeight, 0.016f * ScreenHeight), tex_pixelWhite, new Color(0.3f, 0.3f, 0.3f, 0.5f));
 		// Fill width scales the 0.45 screen-height track by the fraction of the current level
 		// earned.
-		ScriptExtensions.inovGuiBox(new Rect(teamDisRect.x, teamDisRect.y - ((ScreenHeight * 0.02f)), XP_POST_toNextLevel * 0.45f * ScreenHeight, 0.016f * ScreenHeight), tex_pixelWhite, Color.white);
+		ScriptExtensions.belnetecGuiBox(new Rect(teamDisRect.x, teamDisRect.y - ((ScreenHeight * 0.02f)), XP_POST_toNextLevel * 0.45f * ScreenHeight, 0.016f * ScreenHeight), tex_pixelWhite, Color.white);
 		
 		GUIstyle_Empty.alignment = TextAnchor.UpperCenter;
 		ScriptExtensions.customLabel(new Rect(teamDisRect.x+ScreenHeight*0.225f - 100, teamDisRect.y - (ScreenHeight * 0.022f), 200, 50), ((int)XP_total+"/"+REP_maxXP), Mathf.FloorToInt(0.02f * ScreenHeight), GUIstyle_Empty);

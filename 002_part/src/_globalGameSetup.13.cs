@@ -293,9 +293,9 @@ public partial class _globalGameSetup : MonoBehaviour
                     GUIstyle_Empty.normal.background = tex_defBttn_nrm;
                 }
 
-                // The entry equal to inovVar_Empty is shown as "no limit" rather than as a number
+                // The entry equal to belnetecVar_Empty is shown as "no limit" rather than as a number
                 // of minutes.
-                if (MODESManagementScript.possibleTimeLimits[i] != inovVar_Empty)
+                if (MODESManagementScript.possibleTimeLimits[i] != belnetecVar_Empty)
                 {
                     sMatchTime = MODESManagementScript.possibleTimeLimits[i] + " minutes";
                 }

@@ -82,7 +82,7 @@ public partial class _globalGameSetup : MonoBehaviour
                     // once per match, guarded by GAMEState_ending, which is reset on level load.
                     if(MATCH_MatchTime <= 60 && !GAMEState_ending && !Game_isBOOTCAMP){
                         GAMEState_ending = true;
-                        MESSAGEManagementScript.AddGameMessageToQue(18);
+                        MESSAGEManagementScript.AddGameMessageToQue(18, 0);
                         MUSICProcessingScript.startMatchEndMusic();
                     }
                     if(Network.isServer && GAMEcurrentState == GameState_Playing){

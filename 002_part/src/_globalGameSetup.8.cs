@@ -555,9 +555,9 @@ public partial class _globalGameSetup
             // The player's emblem is drawn as a background tinted with their primary color and a
             // foreground tinted with their secondary color. GUI.color is set back to white
             // afterwards so later drawing is not tinted.
-            GUI.color = _globalGameSetup.GAME_playerColorArr[player.colorPrimary];
+            GUI.color = GAME_playerColorArr[player.colorPrimary];
             GUI.DrawTexture(new Rect(statsPosX, pagebutton_ypos + ScreenHeight * .05f, ScreenHeight * .2f, ScreenHeight * .2f), GAME_IconsBackGrnd[player.iconBackground], ScaleMode.StretchToFill, true, 1);
-            GUI.color = _globalGameSetup.GAME_playerColorArr[player.colorSecondary];
+            GUI.color = GAME_playerColorArr[player.colorSecondary];
             GUI.DrawTexture(new Rect(statsPosX, pagebutton_ypos + ScreenHeight * .05f, ScreenHeight * .2f, ScreenHeight * .2f), GAME_IconsForeGrnd[player.iconForeground], ScaleMode.StretchToFill, true, 1);
 
             GUI.color = Color.white;

@@ -38,6 +38,7 @@ public class dat_playerData : MonoBehaviour
 
     public bool ITEMS_Processed;
     public ArrayList itemsGainedEntries = new ArrayList();
+    public CS_GearListing[] Items_GearListing = { new CS_GearListing("colors"), new CS_GearListing("backgrounds"), new CS_GearListing("foregrounds"), new CS_GearListing("accessories") };
     public int ITEMS_Value;
 
     public void requestLogin(string name, string pass)

@@ -172,7 +172,7 @@ public class gamemodes_manager : MonoBehaviour {
 	/// </summary>
 	public void GAME_setupExtraction() {
 		GAMEManagement_Script.MATCH_NumOfLives = 1;
-		GAMEManagement_Script.startingMatchTime = GAMEManagement_Script.inovVar_Empty;
+		GAMEManagement_Script.startingMatchTime = GAMEManagement_Script.belnetecVar_Empty;
 		GAMEManagement_Script.MATCH_ItemsOnMap = "map default";
 		GAMEManagement_Script.GAME_isCOOP = true;
 	}
