@@ -82,13 +82,13 @@ public partial class _NetworkManagement : MonoBehaviour {
 	[System.NonSerialized]
 	public string storeURL = "http://game-accounts.example/gameShop.php?";
 	[System.NonSerialized]
-	public string serialURL = "game-accounts.example/gameEnterSerial.php?";
+	public string serialURL = "http://game-accounts.example/gameEnterSerial.php?";
 	[System.NonSerialized]
-	public string forgotURL = "game-accounts.example/gameRP.php?";
+	public string forgotURL = "http://game-accounts.example/gameRP.php?";
 	[System.NonSerialized]
-	public string changePassURL = "game-accounts.example/gameCP.php?";
+	public string changePassURL = "http://game-accounts.example/gameCP.php?";
 	[System.NonSerialized]
-	public string getVersionURL = "game-accounts.example/gameVer.php?";
+	public string getVersionURL = "http://game-accounts.example/gameVer.php?";
 
 	void Awake()
 	{
@@ -1258,7 +1258,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 
 	void OnFailedToConnect(NetworkConnectionError error)
 	{
-		if(GAMEManagement_Script.menuLoading=false){GAMEManagement_Script.AlertPrompt_Create("Could not connect to server:\n" + error);}
+		if(GAMEManagement_Script.menuLoading){GAMEManagement_Script.menuLoading=false; GAMEManagement_Script.AlertPrompt_Create("Could not connect to server:\n" + error);}
 	}
 
 	void OnNetworkInstantiate(NetworkMessageInfo info) 

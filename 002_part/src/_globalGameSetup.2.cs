@@ -452,7 +452,7 @@ void displayRegistrationMenu(){
 		PlayerPrefsX.SetBool("saveDetails",NETManagement_Script.saveDetails);
 		if(NETManagement_Script.saveDetails){
 		PlayerPrefs.SetString("PlayerName", reg_username);
-		PlayerPrefs.SetString("playerPass" , this.ENCRYPTIONScript.Md5Sum(reg_password));
+		PlayerPrefs.SetString("playerPass" , reg_password);
 		}
 	  }else{
 		AlertPrompt_Create("Some fields were not correctly filled!");

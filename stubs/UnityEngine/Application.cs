@@ -22,9 +22,10 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
 		public static void Quit() { Host.QuitRequested = true; }
 
-		// Writes a blank (black) PNG of the screen's size.
-		public static void CaptureScreenshot(string filename) {
-			int w = Math.Max(1, Screen.width), h = Math.Max(1, Screen.height);
+		// Writes a blank (black) PNG of the screen's size (times superSize).
+		public static void CaptureScreenshot(string filename) => CaptureScreenshot(filename, 1);
+		public static void CaptureScreenshot(string filename, int superSize) {
+			int k = Math.Max(1, superSize), w = Math.Max(1, Screen.width * k), h = Math.Max(1, Screen.height * k);
 			var raw = new MemoryStream();
 			using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true)) { var row = new byte[1 + w * 3]; for (int y = 0; y < h; y++) z.Write(row, 0, row.Length); }
 			using var f = new BinaryWriter(File.Create(filename));

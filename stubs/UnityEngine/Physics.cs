@@ -52,7 +52,7 @@ namespace UnityEngine
 		}
 
 		// The nearest collider a sphere of the radius (0: a ray) meets along the direction. Colliders the ray starts inside are
-		// not hit; a sphere that starts touching one hits it at distance 0.
+		// not hit; a sphere that starts touching one hits it at distance 0 when cast towards it (within 45 degrees), else not.
 		internal static bool Cast(Vector3 origin, Vector3 direction, float radius, float maxDistance, int layerMask, Func<Collider, bool> accept, out RaycastHit hit) {
 			hit = default;
 			Vector3 d = direction.normalized;
@@ -63,8 +63,9 @@ namespace UnityEngine
 				Bounds b = stepping ? Box(c) : c.bounds, e = new Bounds(b.center, b.size + Vector3.one * 2 * radius);
 				float t; Vector3 n;
 				if (radius > 0 && e.Contains(origin)) {
-					if (b.Contains(origin)) continue;
-					t = 0; n = (origin - Closest(b, origin)).normalized;
+					n = (origin - Closest(b, origin)).normalized;
+					if (b.Contains(origin) || Vector3.Dot(n, d) > -0.7f) continue;
+					t = 0;
 				} else if (!RayBox(origin, d, e, out t, out n)) continue;
 				if (t <= best) { best = t; found = true; hit = new RaycastHit { point = Closest(b, origin + d * t), normal = n, distance = t, collider = c }; }
 			}

@@ -54,10 +54,11 @@ namespace UnityEngine
 	}
 
 	// Materials are shared until `material` or `materials` is read: then this renderer gets its own copies, as in Unity
-	// (a clone made by Instantiate gets its own copies when it first reads them).
+	// (a clone made by Instantiate gets its own copies when it first reads them). A new renderer starts with a blank material.
 	public class Renderer : Component
 	{
-		Material[] mats = new Material[0];
+		static Material blank;
+		Material[] mats = { blank ??= new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse" } };
 		public bool enabled { get; set; } = true;
 		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public Material sharedMaterial { get => mats.Length > 0 ? mats[0] : null; set => mats = new[] { value }; }
