@@ -9,6 +9,7 @@ using UnityEngine;
 static class Program
 {
 	static void Main(string[] args) {
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Scenes.Register();
 		Host.LoadLevel(0);
 		var lines = new BlockingCollection<string>();
@@ -26,6 +27,7 @@ static class Program
 				} else if(lines.IsCompleted) break;
 			}
 			Host.Step((float)Math.Min(now - last, 0.1));
+			if(Host.QuitRequested) break;
 			last = now;
 			Thread.Sleep(15);
 		}

@@ -10,13 +10,11 @@ namespace UnityEngine
 		public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 		public static bool isWebPlayer => false;
 		public static bool isEditor => false;
-		public static bool isPlaying => true;
 		// A standalone player is not embedded in a web page: no page URL, no src value.
 		public static string absoluteURL => "";
 		public static string srcValue => "";
 		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int levelCount => Host.scenes.Count;
 		public static void LoadLevel(int index) => Host.LoadLevel(index);
 		public static void LoadLevel(string name) => Host.LoadLevel(name);
 		public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);

@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	// Marks a method that NetworkView.RPC may call by name.
 	[AttributeUsage(AttributeTargets.Method)] public sealed class RPC : Attribute { }
 }

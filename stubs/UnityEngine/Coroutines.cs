@@ -37,7 +37,7 @@ namespace UnityEngine
 		// Runs the routine up to its first yield now, as Unity does, then once a frame when what it waits for is over.
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method) {
 			if (routine == null) return null;
-			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!"); return null; }
+			if (!owner.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
 			var c = new Coroutine { owner = owner, method = method };
 			c.stack.Push(routine); running.Add(c); Advance(c);
 			return c;

@@ -13,12 +13,8 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) => Write("Warning: ", message);
 		public static void LogError(object message) => Write("Error: ", message);
 		public static void LogError(object message, Object context) => Write("Error: ", message);
-		public static void LogException(Exception exception) => Write("Error: ", exception);
 		// There is no scene view to draw into: lines are accepted and not shown.
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-		public static bool isDebugBuild => true;
 	}
 }

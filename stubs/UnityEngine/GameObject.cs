@@ -26,7 +26,6 @@ namespace UnityEngine
 		public bool activeSelf => activeSelfField;
 		public bool activeInHierarchy { get { for (var t = _transform; t != null; t = t.parentT) if (!t.go.activeSelfField) return false; return true; } }
 		public bool active { get => activeInHierarchy; set => SetActive(value); }
-		public bool isStatic { get; set; }
 		public bool CompareTag(string t) => tag == t;
 		public void SetActive(bool value) {
 			if (activeSelfField == value) return;

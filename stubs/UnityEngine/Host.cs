@@ -87,7 +87,7 @@ namespace UnityEngine
 		public static void Step(float deltaTime) {
 			Time.frameCount++;
 			Hooks.BeginFrame();
-			Time.unscaledDeltaTime = deltaTime; Time.delta = deltaTime * Time.timeScale; Time.now += Time.delta;
+			Time.delta = deltaTime * Time.timeScale; Time.now += Time.delta;
 			foreach (var b in behaviours.ToArray()) if (Messaging.Message(b.GetType(), "FixedUpdate") != null) Started(b);   // Start comes before the first FixedUpdate too
 			float fdt = Time.fixedDeltaTime;
 			if (fdt > 0) {
@@ -121,11 +121,12 @@ namespace UnityEngine
 			int i = nextLevel; nextLevel = -1;
 			foreach (var go in objects.ToArray()) if (!go.dead && go.transform.parentT == null && !go.keepOnLoad && !IsAsset(go)) DestroyNow(go);
 			doomed.RemoveAll(d => d.obj.dead);
-			Application.loadedLevel = i; Application.loadedLevelName = scenes[i].name; Time.levelStart = Time.now;
+			Application.loadedLevel = i; Application.loadedLevelName = scenes[i].name;
 			BeginDefer();
-			try { scenes[i].build?.Invoke(); Hooks.Unloaded(); }
-			catch (Exception e) { Debug.LogError(e); }
-			finally { EndDefer(); }
+			try {
+				try { scenes[i].build?.Invoke(); } catch (Exception e) { Debug.LogError(e); }
+				Hooks.Unloaded();
+			} finally { EndDefer(); }
 			foreach (var b in behaviours.ToArray())
 				if (!b.dead && b.awoken && b.go.activeInHierarchy && Messaging.Has(b.GetType(), "OnLevelWasLoaded")) Messaging.CallWith(b, "OnLevelWasLoaded", i);
 		}

@@ -91,7 +91,7 @@ namespace UnityEngine
 			return original is Component ? (Object)map[original] : root;
 		}
 		static GameObject Copy(GameObject src, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs) {
-			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, isStatic = src.isStatic };
+			var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
 			go.activeSelfField = src.activeSelfField;
 			Transform st = src.transform, t = go.transform;
 			map[src] = go; map[st] = t;

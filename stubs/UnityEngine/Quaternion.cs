@@ -36,29 +36,23 @@ namespace UnityEngine
 			float h = angle * Mathf.Deg2Rad * 0.5f, s = Mathf.Sin(h);
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, Mathf.Cos(h));
 		}
-		public void ToAngleAxis(out float angle, out Vector3 axis) {
-			var q = Norm(this); angle = 2f * Mathf.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			float s = Mathf.Sqrt(1f - q.w * q.w); axis = s < 1e-5f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
-		}
 		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 		public Vector3 eulerAngles {
 			get {
-				var q = Norm(this);
-				float m12 = 2f * (q.y * q.z - q.w * q.x), ex, ey, ez;
-				if (Mathf.Abs(m12) > 0.99999f) {
-					ex = m12 < 0 ? 90f : -90f; ez = 0;
-					float m00 = 1f - 2f * (q.y * q.y + q.z * q.z), m01 = 2f * (q.x * q.y - q.w * q.z);
-					ey = Mathf.Atan2(m12 < 0 ? m01 : -m01, m00) * Mathf.Rad2Deg;
-				} else {
-					ex = Mathf.Asin(-m12) * Mathf.Rad2Deg;
-					ey = Mathf.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y)) * Mathf.Rad2Deg;
-					ez = Mathf.Atan2(2f * (q.x * q.y + q.w * q.z), 1f - 2f * (q.x * q.x + q.z * q.z)) * Mathf.Rad2Deg;
+				var n = Norm(this); double x = n.x, y = n.y, z = n.z, w = n.w, d = 180.0 / Math.PI;
+				double m02 = 2 * (x * z + w * y), m22 = 1 - 2 * (x * x + y * y), m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
+				double ex = Math.Atan2(-m12, Math.Sqrt(m02 * m02 + m22 * m22)) * d, ey, ez;
+				if (m02 * m02 + m22 * m22 > 1e-12) { ey = Math.Atan2(m02, m22) * d; ez = Math.Atan2(m10, m11) * d; }
+				else {   // looking straight up or down: the turn is put all in y
+					double m00 = 1 - 2 * (y * y + z * z), m01 = 2 * (x * y - w * z);
+					ey = Math.Atan2(m12 < 0 ? m01 : -m01, m00) * d; ez = 0;
 				}
-				return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
+				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
 			}
 			set { this = Euler(value); }
 		}
+		static float Deg(double a) { var r = (float)(a - Math.Floor(a / 360) * 360); return r >= 360f ? 0f : r; }
 
 		// Rotation whose columns are the given right, up and forward axes.
 		internal static Quaternion FromAxes(Vector3 r, Vector3 u, Vector3 f) {
@@ -86,7 +80,7 @@ namespace UnityEngine
 			return AngleAxis(Mathf.Atan2(axis.magnitude, d) * Mathf.Rad2Deg, axis);
 		}
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
+		internal static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
 			float d = Dot(a, b);
 			if (d < 0) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
 			float ka, kb;

@@ -8,13 +8,9 @@ namespace UnityEngine
 		static int _seed = Environment.TickCount;
 		static System.Random rng = new System.Random(_seed);
 		public static int seed { get => _seed; set { _seed = value; rng = new System.Random(value); } }
-		public static float value => (float)rng.NextDouble();
 		// The float form includes max; the int form excludes it (and gives min when max <= min).
 		public static float Range(float min, float max) => min + (max - min) * (float)(rng.Next(0x1000001) / (double)0x1000000);
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; } }
-		public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f); return v; } }
-		public static Vector3 onUnitSphere { get { Vector3 v; do v = insideUnitSphere; while (v.sqrMagnitude < 1e-4f); return v.normalized; } }
-		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		float _x, _y, _w, _h;
 		public Rect(float x, float y, float width, float height) { _x = x; _y = y; _w = width; _h = height; }
 		public Rect(Rect source) : this(source._x, source._y, source._w, source._h) { }
-		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 		public float x { get => _x; set => _x = value; }
 		public float y { get => _y; set => _y = value; }
 		public float width { get => _w; set => _w = value; }
@@ -23,7 +22,6 @@ namespace UnityEngine
 		public Vector2 center { get => new Vector2(_x + _w / 2f, _y + _h / 2f); set { _x = value.x - _w / 2f; _y = value.y - _h / 2f; } }
 		public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 		public bool Contains(Vector3 p) => Contains((Vector2)p);
-		public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
 		public static bool operator ==(Rect a, Rect b) => a._x == b._x && a._y == b._y && a._w == b._w && a._h == b._h;
 		public static bool operator !=(Rect a, Rect b) => !(a == b);
 		public override bool Equals(object o) => o is Rect r && this == r;

@@ -6,7 +6,7 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		static readonly Stopwatch clock = Stopwatch.StartNew();
-		internal static double now, fixedNow, levelStart;
+		internal static double now, fixedNow;
 		internal static float delta;
 		internal static bool inFixed;
 		internal static double Now => inFixed ? fixedNow : now;
@@ -16,10 +16,8 @@ namespace UnityEngine
 		public static float fixedTime => (float)fixedNow;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float timeSinceLevelLoad => (float)((inFixed ? fixedNow : now) - levelStart);
 		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 		public static int frameCount { get; internal set; }
-		internal static void Reset() { now = fixedNow = levelStart = 0; delta = unscaledDeltaTime = 0; frameCount = 0; inFixed = false; timeScale = 1f; fixedDeltaTime = 0.02f; }
+		internal static void Reset() { now = fixedNow = 0; delta = 0; frameCount = 0; inFixed = false; timeScale = 1f; fixedDeltaTime = 0.02f; }
 	}
 }
