@@ -8,6 +8,10 @@ public static partial class Scenes
 		Host.MissingLevel = name => Debug.Log("Level '" + name + "' was asked for; it is not built yet.");
 		Host.RegisterScene("Startup", Startup);
 		Host.RegisterScene("MainMenu", MainMenu);
+		Host.RegisterScene("trainingGrounds_it1", TrainingGrounds);
+		Host.RegisterScene("Archive", Archive);
+		Host.RegisterScene("EXT_Fields", ExtFields);
+		Host.RegisterScene("bootcamp", Bootcamp);
 	}
 
 	// Scene 0: a camera with the game's StartupScript, which loads MainMenu.

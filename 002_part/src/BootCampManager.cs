@@ -595,7 +595,7 @@ public class BootCampManager : MonoBehaviour {
     /// </summary>
     void OnGUI()
     {
-
+        if (!playerReady) return;
         ScreenHeight = Screen.height;
         ScreenWidth = Screen.width;
 		

@@ -1507,7 +1507,7 @@ public class PlayerScript_main : characterScript
 						}
 					#endregion
 					#region AnimStatesLowerBody			
-					if (playerInVehicle_seat == 0 || !playerAbilityBoosting)
+					if (playerInVehicle_seat == 0 && !playerAbilityBoosting)
 						{
 						tmp_targetDist = targetPosTrans.position - plTrans.position;
 						float plPosDot = Vector3.Dot(plTrans.forward,tmp_targetDist);
@@ -3499,6 +3499,7 @@ public class PlayerScript_main : characterScript
 		if (TriggerObj.transform.parent != null)
 			{
 			GameObject Gobj = TriggerObj.gameObject.transform.parent.gameObject;
+			if (Gobj.tag == "Vehicle" && TriggerObj.name.EndsWith("Seat")) interactableObjects.Add(TriggerObj);
 			if (TriggerObj.tag == "GamePickup")
 				{
 				if (TriggerObj.transform.parent.name.StartsWith("pckup_Weapon"))
@@ -3809,6 +3810,15 @@ public class PlayerScript_main : characterScript
 				{
 				tmpExtScript.attemptPickup(myNetworkView.viewID);
 				}
+			}
+		else if (resortsIn.tag == "Vehicle" && playerInVehicle_seat == 0 && Input.GetKeyDown(PlayerConfiguration.KeyUSE) && Time.time > UseKeyResetTime)
+			{
+			UseKeyResetTime = UseKeyDelay + Time.time;
+			int seat = collidedWith.name == "DriverSeat" ? 0 : 1;
+			if ((resortsIn.GetComponent(typeof(Vehicle)) as Vehicle).veh_PassengersScripts[seat] == null)
+				SERVERManagement_Script.client_VehicleEntranceRequest(networkView.viewID, resortsIn.networkView.viewID, seat);
+			else
+				SERVERManagement_Script.client_VehicleHijackRequest(networkView.viewID, resortsIn.networkView.viewID, seat);
 			}
 	}
 	
@@ -4599,7 +4609,7 @@ public class PlayerScript_main : characterScript
 	}
 	void OnNewPlayerConnect(NetworkViewID newPlayer)
 	{
-		if (newPlayer.isMine)
+		if (newPlayer.isMine || newPlayer == myNetworkView.viewID)
 			{
 			return;
 			}

@@ -43,6 +43,7 @@ public class Script_veh_tank : Vehicle
 	
 	void Awake()
 	{
+		initializeNewVehicle();
 		GameManagement_Object = GameObject.Find("_GlobalGameSetup");
 		serverManagement_Script = GameManagement_Object.GetComponent<_NetworkServerEvents_Script>();
 		NETManagement_Script = GameManagement_Object.GetComponent<_NetworkManagement>();

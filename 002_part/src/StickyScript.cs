@@ -110,6 +110,13 @@ public class StickyScript : equipmentObject {
 		getDetachd_GLOBAL();
 	}
 	
+	// Sent on the server to the stickies on a player or bot who dies (PlayerScript_main, ai_ExtBoT, ai_Mech).
+	void getDetachd()
+	{
+		getDetachd_GLOBAL();
+		networkView.RPC("getDetachd_GLOBAL", RPCMode.Others);
+	}
+	
 	[RPC] void getDetachd_GLOBAL()
 	{
 		StaticAttached = false;

@@ -1205,6 +1205,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 		{
 			SERVER_KickPlayer(VOTE_PlayerToProcess);
 			VOTE_VoteSuccessful = true;
+			CancelInvoke("SERVER_resetVotingSytem");
 			SERVER_resetVotingSytem();
 		}
 	}
@@ -1258,6 +1259,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 
 	void OnFailedToConnect(NetworkConnectionError error)
 	{
+		connectingTime = 0;
 		if(GAMEManagement_Script.menuLoading){GAMEManagement_Script.menuLoading=false; GAMEManagement_Script.AlertPrompt_Create("Could not connect to server:\n" + error);}
 	}
 

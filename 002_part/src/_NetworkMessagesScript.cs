@@ -305,15 +305,13 @@ public class _NetworkMessagesScript : MonoBehaviour{
 						}
 							gameMsgR_scr.y -= gameMsg_.size;
 							gameMsgR_scr.x += gameMsg_.gameMessage.Length;
-						// Bootcamp icons come from BC_Medal_IconImages, but the null check still
-						// reads gameMessageIconImages at the same index.
 						if(GAMEManagement_Script.Game_isBOOTCAMP == false){
 							if(gameMessageIconImages[gameMsg_.msgType]!= null){
 								GUI.Box(gameMsgR_scr,gameMessageIconImages[gameMsg_.msgType],GAMEManagement_Script.GUIstyle_Empty);
 							}
 						}else{
-									if(gameMsg_.msgType < gameMessageIconImages.Length){
-										if(gameMessageIconImages[gameMsg_.msgType]!= null){
+									if(gameMsg_.msgType < GAMEManagement_Script.BCMScript.BC_Medal_IconImages.Length){
+										if(GAMEManagement_Script.BCMScript.BC_Medal_IconImages[gameMsg_.msgType]!= null){
 									GUI.Box(gameMsgR_scr,GAMEManagement_Script.BCMScript.BC_Medal_IconImages[gameMsg_.msgType],GAMEManagement_Script.GUIstyle_Empty);
 										}
 							}

@@ -558,7 +558,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		NetworkView playerView = NetworkView.Find(victimViewID);
 		PlayerScript_main victimScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
 		
-		if(AttackerView.tag != "SP_enemy"){ //HUMAN SNIPING ELECTROMAGS,CLAYMOS AND RIGGED EXPLOSIVES!
+		if(AttackerView.tag != "SP_enemy" && AttackerView.tag != "Vehicle"){ //HUMAN SNIPING ELECTROMAGS,CLAYMOS AND RIGGED EXPLOSIVES!
 		bool alertHealthScript = false;
 		bool alertScoreSystem = false;
 		bool considerFriendlyFire = false;
@@ -590,7 +590,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 					if(hostedGameMode.Type != "GUN")OnkillConfirmed_event(attackerViewID, equipmentID, victimViewID);
 				}
 			}
-		}else{ //THIS IS AN ENEMY/BOT!
+		}else{ //THIS IS AN ENEMY/BOT, OR A VEHICLE THAT OWNS ITS DAMAGE!
 			victimScript.playerHealth -= damageToDeal * victimScript.ShieldDamageREDUCTION;
 			if(victimScript.playerHealth <= 0)SERVER_updateLivesGlobal(victimScript.networkView.viewID, -1);
 		}
@@ -602,7 +602,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		NetworkView AttackerView = NetworkView.Find(attackerViewID);
 		PlayerScript_main playerScript = (PlayerScript_main)AttackerView.gameObject.GetComponent<PlayerScript_main>();
 		NetworkView vehicleView = NetworkView.Find(vehicleID);
-		Script_veh_bike vehicleScript = (Script_veh_bike)vehicleView.gameObject.GetComponent<Script_veh_bike>();
+		Vehicle vehicleScript = vehicleView.gameObject.GetComponent<Vehicle>();
 		
 		if(equipmentID != meleeID){
 		vehicleScript.veh_Health -= WEAPONManagement_Script.weapArray[playerScript.currentWeapon].weapDamage;

@@ -566,9 +566,9 @@ public partial class _globalGameSetup : MonoBehaviour
 		// The text is cleared so the next string prompt opens empty.
 		PROMPT_string = string.Empty;//clear last value
 		promptScriptType = "prmpt_string";
-		// The method named in func is never stored here, and Accept for a string prompt invokes
-		// promptStringToSetOnAccept.
+		// Accept for a string prompt invokes promptStringToSetOnAccept.
 		promptScriptToCallOnAccept = string.Empty;
+		promptStringToSetOnAccept = func;
 		promptMessage = msg;
 		promptTitle = title;
 		promptActive = true;

@@ -29,7 +29,8 @@ public partial class _globalGameSetup : MonoBehaviour
                 if(Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer){
                     keyNorm = KeyCode.Tab;
                 }
-                if(Input.GetKeyDown(keyNorm)){
+                // The preferences screen takes the key itself (back to the menu that opened it, saving).
+                if(Input.GetKeyDown(keyNorm) && currentGameMenu != GameMenu_Preferences){
                     if(currentGameMenu != GameMenu_Ingame){
                         // The menu open before the in-game menu is remembered so closing it
                         // returns to that menu.

@@ -481,9 +481,8 @@ public partial class _globalGameSetup : MonoBehaviour{
 			QualitySettings.vSyncCount = 2;
 		}
 		processShadowSettings();
-		// Aliasing level is doubled into the sample count, e.g. level 2 gives 4x; level 0 gives 0,
-		// turning antialiasing off.
-		QualitySettings.antiAliasing = (2 * (int)gfxOpt_Aliasing);
+		// gfxOpt_Aliasing already holds the sample count the GRAPHICS menu set (0 = off, 2, 4, 8).
+		QualitySettings.antiAliasing = (int)gfxOpt_Aliasing;
 		// Only levels 0, 1 and 2 are handled; other values leave the previous filtering in place.
 		if(gfxOpt_Anisotropy == 0){
 			QualitySettings.anisotropicFiltering = AnisotropicFiltering.Disable;

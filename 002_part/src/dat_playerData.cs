@@ -648,6 +648,7 @@ public class dat_playerData : MonoBehaviour
         else
         {
             PlayerPrefs.DeleteAll();
+            saveGameOptions();
             return;
         }
 

@@ -20,7 +20,7 @@ public class door_manualOpen : MonoBehaviour {
 	
 	void OnTriggerStay(Collider col) {
 		if (col.tag == "Player" && Input.GetKeyDown(PlayerConfiguration.KeyUSE)){
-			transform.parent.SendMessage("Open_thenCloseOnTimer", 3, SendMessageOptions.DontRequireReceiver);
+			transform.parent.SendMessage("Open_thenCloseOnTimer", 3f, SendMessageOptions.DontRequireReceiver);
 			transform.Find("light").light.color = Color.red;
 			// Uses the same 3 seconds as the door timer, so the light resets as the door starts
 			// closing.

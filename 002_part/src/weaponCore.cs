@@ -1320,8 +1320,9 @@ public class weaponCore : MonoBehaviour
         weapArray[ownerScript.currentWeapon].inclipAmmo += Mathf.Clamp(calcClipNeeded, 0, currentWeaponCarried);
         weapArray[ownerScript.currentWeapon].carriedAmmo -= Mathf.Clamp(calcClipNeeded, 0, currentWeaponCarried);
 		
-        // The new counts are sent to the server so its copy matches the local reload.
-        ownerScript.networkView.RPC("global_GetAmmoFromServer", RPCMode.Server, ownerScript.currentWeapon, weapArray[ownerScript.currentWeapon].inclipAmmo, weapArray[ownerScript.currentWeapon].carriedAmmo);
+        // The server (the only caller, PlayerScript_main's reload timer) sends the new counts to the other peers, the
+        // owner among them, whose firing is gated on its own clip.
+        ownerScript.networkView.RPC("global_GetAmmoFromServer", RPCMode.Others, ownerScript.currentWeapon, weapArray[ownerScript.currentWeapon].inclipAmmo, weapArray[ownerScript.currentWeapon].carriedAmmo);
     }
 
     //------------------------------------------------------------------

@@ -88,7 +88,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			Hooks.BeginFrame();
 			Time.delta = deltaTime * Time.timeScale; Time.now += Time.delta;
-			foreach (var b in behaviours.ToArray()) if (Messaging.Message(b.GetType(), "FixedUpdate") != null) Started(b);   // Start comes before the first FixedUpdate too
+			foreach (var b in behaviours.ToArray()) Started(b);   // Start comes before the first FixedUpdate and collision message too
 			float fdt = Time.fixedDeltaTime;
 			if (fdt > 0) {
 				if (Time.now - Time.fixedNow > 1.0) Time.fixedNow = Time.now - 1.0;   // don't try to catch up more than a second
@@ -131,12 +131,12 @@ namespace UnityEngine
 				if (!b.dead && b.awoken && b.go.activeInHierarchy && Messaging.Has(b.GetType(), "OnLevelWasLoaded")) Messaging.CallWith(b, "OnLevelWasLoaded", i);
 		}
 
-		// For tests: an empty world at time 0, no level loaded, nothing pending; registered scenes stay.
+		// For tests: an empty world at time 0, no level loaded, nothing pending; registered scenes and made prefabs stay.
 		public static void Reset() {
-			foreach (var go in objects.ToArray()) if (!go.dead && go.transform.parentT == null) DestroyNow(go);
-			objects.Clear(); behaviours.Clear(); doomed.Clear(); pending.Clear(); Coroutines.Reset();
+			foreach (var go in objects.ToArray()) if (!go.dead && go.transform.parentT == null && !IsAsset(go)) DestroyNow(go);
+			objects.RemoveAll(go => !IsAsset(go)); behaviours.Clear(); doomed.Clear(); pending.Clear(); Coroutines.Reset();
 			deferDepth = prefabDepth = 0; nextLevel = -1; QuitRequested = false;
-			Time.Reset(); Application.loadedLevel = -1; Application.loadedLevelName = "";
+			Time.Reset(); Input.Reset(); Application.loadedLevel = -1; Application.loadedLevelName = "";
 			Hooks.Unloaded();
 		}
 	}

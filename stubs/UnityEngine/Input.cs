@@ -117,6 +117,7 @@ namespace UnityEngine
 			}
 		}
 		internal static void EndFrame() { down.Clear(); up.Clear(); events.Clear(); scroll = 0; }
+		internal static void Reset() { held.Clear(); timed.Clear(); HostInput.slots.Clear(); EndFrame(); }   // Host.Reset: nothing held or queued
 	}
 
 	internal static partial class Hooks

@@ -36,8 +36,7 @@ namespace UnityEngine
 			public void Close() { dead = true; try { tcp.Close(); } catch (Exception) { } }
 		}
 
-		static readonly Stopwatch clock = Stopwatch.StartNew();
-		static double Local => clock.Elapsed.TotalSeconds;
+		static double Local => Stopwatch.GetTimestamp() / (double)Stopwatch.Frequency;   // the machine's monotonic clock, long past 0 as in a running game
 		static NetworkPeerType peer;
 		static int me, nextPlayer, allocated, session, madeLeft;
 		static double offset, nextPing;
@@ -139,7 +138,7 @@ namespace UnityEngine
 			lock (socks) { foreach (var c in socks) c.Close(); socks.Clear(); }
 			listener?.Stop(); listener = null; server = null;
 			clients.Clear(); buffer.Clear(); held.Clear(); ips.Clear();
-			peer = NetworkPeerType.Disconnected; me = 0; session++;
+			peer = NetworkPeerType.Disconnected; me = -1; session++;   // no player of the ended session stays "mine"
 		}
 
 		// ---- ids and views

@@ -127,6 +127,11 @@ namespace UnityEngine
 					Vector3 f = w.Forward, v = wr.velocity + f * (w.motorTorque / w.radius / m * dt);
 					float s = Vector3.Dot(v, f);
 					wr.velocity = v - f * Mathf.Sign(s) * Mathf.Min(Mathf.Abs(s), w.brakeTorque / w.radius / m * dt);
+					// A steered wheel ahead of the body turns it (and its way) round the vertical as a bicycle would, the wheelbase taken as twice the wheel's reach.
+					float reach = Vector3.Dot(w.transform.position - wr.position, wr.transform.forward);
+					if (w.steerAngle == 0 || reach <= 0.01f) continue;
+					Quaternion turn = Quaternion.AngleAxis(Vector3.Dot(wr.velocity, wr.transform.forward) * Mathf.Tan(w.steerAngle * Mathf.Deg2Rad) / (2 * reach) * dt * Mathf.Rad2Deg, Vector3.up);
+					wr.rotation = turn * wr.rotation; wr.velocity = turn * wr.velocity;
 				}
 			foreach (Rigidbody r in Active<Rigidbody>()) if (!r.isKinematic) Move(r, dt, live);
 			var now = new Dictionary<(Collider, Collider), bool>();
@@ -194,7 +199,11 @@ namespace UnityEngine
 						if (solid(c) && Push(o.bounds, Box(c), out Vector3 push, out Vector3 n)) {
 							r.position += bodyOf[c] != null && !bodyOf[c].isKinematic ? push * 0.5f : push;
 							float into = Vector3.Dot(v, n);
-							if (into < 0) v -= n * into;
+							if (into >= 0) continue;
+							// A loose body takes its share of the blow: both go on together along the normal, by their masses.
+							Rigidbody ob = bodyOf[c]; float on = ob != null && !ob.isKinematic ? Vector3.Dot(ob.velocity, n) : 0, common = 0;
+							if (ob != null && !ob.isKinematic && on > into) { common = (r.mass * into + ob.mass * on) / (r.mass + ob.mass); ob.velocity += n * (common - on); }
+							v -= n * (into - common);
 						}
 			foreach (Collider c in mine) box.Remove(c);
 			r.velocity = v;
