@@ -14,7 +14,7 @@ public static partial class Scenes
 		// The floor, broken by the jump's trench (74..78) and the chasm the bridge spans (97..103).
 		foreach (var (a, b) in new[] { (-6f, 74f), (78f, 97f), (103f, 132f) }) BcBox("c_ground", new Vector3((a + b) / 2, -0.5f, BcZ), new Vector3(b - a, 1, 20), false);
 		var bcm = new GameObject("_GameManager").AddComponent<BootCampManager>();
-		bcm.tier1WeapPos = new Vector3(3, 1, BcZ + 3);
+		bcm.tier1WeapPos = new Vector3(-4, 1, BcZ);   // behind the firing line, as the rifle swapped for it drops there
 		// The weapon pickup the match uses (pickupsManager's); the range hands out the combat rifle with it.
 		var pm = GlobalSetupPrefab.GetComponent<pickupsManager>();
 		bcm.pickupPrefab = pm.pickupPrefab ??= Host.MakePrefab("weaponPickup", go => { go.AddComponent<NetworkView>(); go.AddComponent<BoxCollider>().isTrigger = true; go.AddComponent<WeaponPickupScript>(); });
@@ -24,12 +24,15 @@ public static partial class Scenes
 		// Tier 1, the range: range 1 near, 2 below, 3 distant (moving once all are raised by range 0).
 		for (int r = 1; r <= 3; r++)
 			for (int i = 0; i < 3; i++) {
-				var d = BcBox("target_dummy" + r + i, new Vector3(8 + 4 * r, 1, BcZ - 3 + 3 * i), new Vector3(0.3f, 2, 1), false);
+				// Raised (turned 90 on x) a dummy stands 2 high; the crosshair's box, lower, holds the aim on its body.
+				var d = BcBox("target_dummy" + r + i, new Vector3(8 + 4 * r, 1, BcZ - 3 + 3 * i), new Vector3(0.3f, 1, 2), false);
 				d.tag = "GameEquipment";
 				var bc = d.AddComponent<BC_DummyScript>(); bc.myRange = r;
-				bc.CrosshairCollider = BcBox("crosshairCollider", d.transform.position, new Vector3(0.6f, 2.4f, 1.4f), true, d);
-				bc.CrosshairCollider.layer = 16;
+				bc.CrosshairCollider = BcBox("crosshairCollider", d.transform.position, new Vector3(0.6f, 1.4f, 1.4f), true, d);
+				bc.CrosshairCollider.layer = 16; bc.CrosshairCollider.tag = "crosshairHitbox";
 			}
+		BcBox("c_rangeWall", new Vector3(-6.25f, 2, BcZ), new Vector3(0.5f, 4, 20), false);   // behind the range's line
+		MapWeapons((5, new Vector3(-3, 0.5f, BcZ - 5)), (2, new Vector3(-3, 0.5f, BcZ + 5)));   // ammo for the range's shotgun and rifle
 		var door1 = BcDoor("_tier1_door", 25); door1.tier1Door = true;
 		BcMsg(BcZone<BC_UpdateSpawnPosition>("spawnUpdate_tier2", 29, true), "Activate the control pad [E]", 27);
 		// Tier 2: the control pad opens the door for 3 s; closing it behind you is the sprint test.
@@ -60,9 +63,13 @@ public static partial class Scenes
 		BcBox("portalTrigger", new Vector3(76, -1.8f, BcZ), new Vector3(4, 0.5f, 20), true, portal).AddComponent<ChildOnTrigger>();
 		BcZone<MeleeMsgOnTrigger>("meleeZone", 82, true);
 		BcZone<BC_UpdateSpawnPosition>("spawnUpdate_frag", 84, true);
-		// The frag target sits beside the path; the bridge spans the chasm at 98..102 once a blast reaches it.
+		// The frag target sits in a building beside the path, open towards it; the bridge spans the chasm at 98..102 once a
+		// blast reaches the target (on a layer of its own, so the blast's obstacle check doesn't stop at its own faces).
 		var bridge = BcBox("bridge", new Vector3(100, -0.5f, BcZ + 12), new Vector3(6.2f, 1, 6), false);
 		var target = BcBox("fragTarget", new Vector3(92, 1, BcZ + 8), new Vector3(4, 2, 2), false, bridge);
+		target.layer = 13;
+		foreach (var (c, size) in new[] { (new Vector3(92, 2, BcZ + 10), new Vector3(8.5f, 4, 0.5f)), (new Vector3(88, 2, BcZ + 7.5f), new Vector3(0.5f, 4, 5)), (new Vector3(96, 2, BcZ + 7.5f), new Vector3(0.5f, 4, 5)) })
+			BcBox("c_buildingWall", c, size, false);
 		target.AddComponent<Rigidbody>().isKinematic = true;
 		target.AddComponent<BridgeOnNade>();
 		BcBox("MsgZone", new Vector3(90, 1, BcZ), new Vector3(4, 4, 8), true, target).AddComponent<ItemMsgOnTrigger>();

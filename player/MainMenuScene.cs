@@ -36,7 +36,7 @@ public static partial class Scenes
 		var msg = go.AddComponent<_NetworkMessagesScript>();
 		go.AddComponent<dat_playerData>();
 		var pickups = go.AddComponent<pickupsManager>();
-		Pickups(pickups); Equipment(pickups);
+		Pickups(pickups); Equipment(pickups); SupportObjects(pickups);
 		go.AddComponent<gamemodes_manager>(); go.AddComponent<_NetworkServerEvents_Script>();
 		// Inspector references no code assigns.
 		g.WEAPONManagement_Script = go.AddComponent<weapons_manager>();

@@ -1,6 +1,6 @@
 // The match maps of gamemodes_manager (trainingGrounds_it1 "Courtyard" and Archive): ground and walls with colliders
 // (named by surface: c_ concrete, d_ dirt, i_ iron), the spawn spots, the camera, _MapSetup with its bullet decals,
-// and the map features and vehicles (FeaturesScene.cs, VehiclePrefabs.cs).
+// and the map features, vehicles and weapons (FeaturesScene.cs, VehiclePrefabs.cs, MapPickups.cs).
 using Edelweiss.DecalSystem;
 using UnityEngine;
 
@@ -15,6 +15,7 @@ public static partial class Scenes
 		Spawns(new Vector3(-22, 1, -22), new Vector3(22, 1, 22), new Vector3(-22, 1, 22), new Vector3(22, 1, -22));
 		MapFeatures(); MapVehicles();
 		ModeObjects(new Vector3(0, 0.6f, 0), new Vector3(-24, 0.6f, 0), new Vector3(24, 0.6f, 0), new Vector3(-12, 0.5f, -14), new Vector3(0, 0.5f, 12), new Vector3(12, 0.5f, 14));
+		MapWeapons((3, new Vector3(-6, 0.5f, 16)), (5, new Vector3(14, 0.5f, -14)));
 	}
 
 	// Archive: a long iron-floored hall with rows of shelves; spawn spots at both ends.
@@ -24,6 +25,7 @@ public static partial class Scenes
 		Spawns(new Vector3(-6, 1, -34), new Vector3(6, 1, 34), new Vector3(6, 1, -34), new Vector3(-6, 1, 34));
 		MapFeatures(); MapVehicles(new Vector3(0, 0, -26));
 		ModeObjects(new Vector3(-6, 0.6f, 0), new Vector3(0, 0.6f, -36), new Vector3(0, 0.6f, 36), new Vector3(-30, 0.5f, 0), new Vector3(6, 0.5f, 8), new Vector3(30, 0.5f, 0));
+		MapWeapons((3, new Vector3(-18, 0.5f, -30)), (5, new Vector3(18, 0.5f, 30)));
 	}
 
 	static GameObject decals;
@@ -45,6 +47,7 @@ public static partial class Scenes
 	static GameObject Block(string name, Vector3 center, Vector3 size) {
 		var go = new GameObject(name, typeof(MeshRenderer));
 		go.transform.position = center; go.AddComponent<BoxCollider>().size = size;
+		go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = name, bounds = new Bounds(Vector3.zero, size) };   // for bullet decals
 		return go;
 	}
 

@@ -7,7 +7,7 @@ public static partial class Scenes
 {
 	static GameObject weaponSystem;
 	internal static GameObject WeaponSystemPrefab => weaponSystem ??= Host.MakePrefab("weaponSystem", go => {
-		go.AddComponent<AudioSource>(); go.AddComponent<LineRenderer>();
+		go.AddComponent<AudioSource>(); go.AddComponent<MeshRenderer>(); go.AddComponent<LineRenderer>();   // weaponCore.Start destroys the first renderer, keeping the laser
 		var wc = go.AddComponent<weaponCore>();
 		wc.laserLayerMask = Level | Players;
 		wc.CameraHelper = Host.MakePrefab("CameraHelper", c => {
@@ -21,7 +21,10 @@ public static partial class Scenes
 		wc.RpgModel = Gun("mdl_Rpg", false);
 		wc.SwordModel = Gun("mdl_Sword", false, s => s.AddComponent<MeleeWeaponTrail>());
 		wc.ChemGunModel = Gun("mdl_ChemGun", false, m => {
-			Child(m, "stream", typeof(ParticleEmitter), typeof(AudioSource), typeof(WaterStreamScript));
+			// The flames reach about 10 m and hit the level and players (WaterStreamScript burns those OnParticleCollision).
+			var stream = Child(m, "stream", typeof(ParticleEmitter), typeof(AudioSource), typeof(WaterStreamScript));
+			stream.particleEmitter.localVelocity = new Vector3(0, 0, 10); stream.particleEmitter.maxEnergy = 1;
+			var wpc = stream.AddComponent<WorldParticleCollider>(); wpc.collidesWith = Level | Players; wpc.sendCollisionMessage = true;
 		});
 		wc.MagnumEmptyShell = wc.SmgEmptyShell = wc.ArifleEmptyShell = wc.SniperEmptyShell = wc.ShotgunEmptyShell = wc.CREmptyShell = Fx("spentShell");
 		wc.standardBulletPREF = Tracer("tracer_standard"); wc.sniperBulletPREF = Tracer("tracer_sniper"); wc.rifleBulletPREF = Tracer("tracer_rifle");
@@ -59,6 +62,10 @@ public static partial class Scenes
 		t.myTrans = go.transform; t.myRenderer = go.AddComponent<MeshRenderer>();
 		t.myTrail = Child(go, "trail", typeof(LineRenderer)).GetComponent<LineRenderer>();
 		t.bulletCollisionsScript = Hits(go); t.mLayerMask = Level | Players | 1 << 12;
+		// proj_globalPro's bullet holes: a body whose box trails the head 0.02 of its length scale (3 m at full length), so
+		// where a shot stops past a wall (it moves up to a frame's flight, 3 m at 150 m/s) it still touches the wall.
+		go.AddComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.02f); go.GetComponent<BoxCollider>().center = new Vector3(0, 0, -0.01f);
+		TracerHits(go);
 	});
 
 	// A physical shot on the bullets' layer: a rigidbody (without gravity) with a collider and, for networked ones, a NetworkView.

@@ -66,12 +66,14 @@ public class EquipmentTests
 			Assert.Equal(100 - (10 - dBob) * 9, bob.playerHealth, 0);
 			Assert.Equal(100 - Mathf.Max(0, 10 - dMe) * 9, me.playerHealth, 0);   // no damage past 10 m
 			Assert.True(bob.rigidbody.velocity.x > 0);   // pushed away
-			Put(bob, me.transform.position + me.transform.forward * 9); World.Run(0.1f);
+			// beside where it lands, out of its path (it goes off on the first thing it hits)
+			Put(bob, me.transform.position + me.transform.forward * 8 + me.transform.right * 3); World.Run(0.1f);
 			Toss<EmpScript>(me, 3); World.Run(1);   // it goes off where it lands
 			Assert.True(bob.myEMPTime > 9 && me.myEMPTime > 9);
+			Put(bob, new Vector3(20, 1, -20));
 			var thermal = Toss<ThermalScript>(me, 1); World.Run(1);
 			Put(bob, thermal.transform.position + new Vector3(2, 0.8f, 0)); float h = bob.playerHealth;
-			World.Run(1);   // the flames start 0.8 s after it lands
+			for (int i = 0; i < 75 && bob.fireBurnTime <= 0; i++) World.Run(0.02f);   // the flames start 0.8 s after it lands
 			Assert.True(bob.fireBurnTime > 0 && bob.playerHealth < h);
 		} finally { Network.Disconnect(); }
 	}

@@ -133,6 +133,7 @@ public class FeaturesTests
 	public void EveryEffectEndsItselfAndTheExplosionBlastsTheSurfaceBelow() {
 		ToMap();
 		var cam = Camera.mainCamera.transform.position;
+		var map = Host.AllGameObjects().ToList();   // the map's own copies (pickups, blips, decals) stay
 		foreach (var name in Scenes.EffectNames)   // the explosion apart, so its ground ray meets the concrete
 			Object.Instantiate(Scenes.Fx(name), name == "explosion" ? new Vector3(-20, 0, 16) : new Vector3(20, 0, -15), Quaternion.identity);
 		World.Run(0.3f);
@@ -144,7 +145,7 @@ public class FeaturesTests
 		}
 		Assert.NotEqual(cam, Camera.mainCamera.transform.position);   // shaken
 		World.Run(8);
-		var left = Host.AllGameObjects().Where(o => o.name.EndsWith("(Clone)") && o.name != "decalsRepository(Clone)" && o.name != "objectiveBlip(Clone)").Select(o => o.name).ToList();
+		var left = Host.AllGameObjects().Where(o => o.name.EndsWith("(Clone)") && !map.Contains(o)).Select(o => o.name).ToList();
 		Assert.Empty(left);
 	}
 

@@ -117,10 +117,12 @@ public class NetworkTests : IDisposable
 		peer.Find("Label", "InvalidPassword");
 		peer.Say("click Accept"); peer.Say("click JOIN");
 		peer.Say("type #" + peer.Find("PasswordField", "") + " secret"); peer.Say("click Accept");
+		// The host lists the joiner once the account service sent his profile; a team asked for before that is dropped (open).
+		Assert.True(Until(() => nm.playerList.Count == 2, 20));
 		peer.Say("click #" + (peer.Find("Label", "TEAM SELECT", 20) + 2));   // the second team
 		var joined = peer.All.ToList();
-		Assert.True(Until(() => nm.playerList.Count == 2 && ((PlayerData)nm.playerList[1]).hasSpawned, 20));
-		World.Run(0.5f); int spawned = peer.All.Count;
+		Assert.True(Until(() => ((PlayerData)nm.playerList[1]).hasSpawned, 20));
+		peer.Find("Label", "Health 100"); int spawned = peer.All.Count;   // the joiner shows its own spawn
 		var joiner = (PlayerData)nm.playerList[1];
 		Assert.Equal(("kuser", 1), (joiner.playerName, joiner.playerTeam));
 		peer.Say("hold Tab 4"); peer.Find("Button", "[lazy]Guest7"); peer.Find("Button", "kuser");

@@ -7,6 +7,7 @@ static class World
 
 	public static void Fresh() {
 		Host.Reset();
+		Random.seed = 1;   // the engine seeds it from the clock: each test draws the same numbers, whatever ran before
 		if(!registered) { Scenes.Register(); registered = true; }
 	}
 

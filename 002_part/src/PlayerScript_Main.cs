@@ -306,9 +306,9 @@ public class PlayerScript_main : characterScript
 		
 		if (teamChanged_newTeam != -1)
 			{
-			createAnimEnt();
 			SCRIPTplayerData.playerTeam = teamChanged_newTeam;
 			playerTeam = teamChanged_newTeam;
+			createAnimEnt();
 			pl_setupPlayerColor();
 			teamChanged_newTeam = -1;
 			}

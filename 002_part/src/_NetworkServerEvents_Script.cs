@@ -49,6 +49,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 					entry.playerPoints += killsToAdd;
 					entry.playerScript.playerPoints = entry.playerPoints;
 					if(killsToAdd > 0 && !GAMEManagement_Script.GAME_isCOOP)entry.dat_totKILLS += killsToAdd; //UPDATE STATISTICS
+					if(!GAMEManagement_Script.GAME_isCOOP)doMatchLimitAnnoucement(entry); //FOR SERVER ONLY
 				}
 				networkView.RPC("GLOBAL_killsUpdate", RPCMode.Others, playerID, entry.playerPoints, entry.playerKills);
 			}

@@ -226,7 +226,7 @@ public class ai_BodyController : MonoBehaviour {
 			// The ability fires only after its timer passes 100 and the recharge has gone at least
 			// abilityRechargeTime below zero.
 			if(ai_AbilityTime>100 && BOTScript.char_ABILITYTime <=-BOTScript.abilityArray[0].abilityRechargeTime ){
-				BOTScript.myNetworkView.RPC("ability_ACTIVATE",RPCMode.Others);
+				BOTScript.myNetworkView.RPC("ability_ACTIVATE",RPCMode.All);
 				updateMeleeRage(25,65);
 				ai_AbilityTime=0;
 			}

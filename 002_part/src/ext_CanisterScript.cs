@@ -49,7 +49,7 @@ public class ext_CanisterScript : MonoBehaviour {
 		if (!newPlayer.isMine) {
 			NetworkViewID drop_globalID = Network.AllocateViewID();			
 			GAMEManagerScript.networkView.RPC ("GLOBAL_dropResourceCanister", RPCMode.All, 
-				drop_globalID, myTrans, myTrans.rotation);
+				drop_globalID, myTrans.position, myTrans.rotation);
 		}
 	}
 	

@@ -58,7 +58,7 @@ namespace UnityEngine
 			Vector3 d = direction.normalized;
 			if (d == Vector3.zero) return false;
 			bool found = false; float best = maxDistance;
-			foreach (Collider c in Live()) {
+			foreach (Collider c in stepping ? stepLive : Live()) {
 				if ((layerMask & (1 << c.gameObject.layer)) == 0 || !accept(c)) continue;
 				Bounds b = stepping ? Box(c) : c.bounds, e = new Bounds(b.center, b.size + Vector3.one * 2 * radius);
 				float t; Vector3 n;
@@ -115,10 +115,11 @@ namespace UnityEngine
 		static readonly Dictionary<Collider, Bounds> box = new Dictionary<Collider, Bounds>();     // during a step
 		static readonly Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>();
 		static bool stepping;
+		static List<Collider> stepLive;   // the step's colliders, for the casts of its moves
 		static Bounds Box(Collider c) => box.TryGetValue(c, out Bounds b) ? b : (box[c] = c.bounds);
 		internal static void Step(float dt) {
 			ignored.RemoveWhere(k => k.Item1 == null || k.Item2 == null);
-			List<Collider> live = Live();
+			List<Collider> live = stepLive = Live();
 			box.Clear(); bodyOf.Clear(); stepping = true;
 			foreach (Collider c in live) bodyOf[c] = c.attachedRigidbody;
 			foreach (Collider c in live)
@@ -194,10 +195,11 @@ namespace UnityEngine
 			r.position = to;
 			foreach (Collider c in mine) box.Remove(c);
 			if (r.detectCollisions)
-				foreach (Collider o in own)
+				foreach (Collider o in own) {
+					Bounds bo = o.bounds;   // taken again only when a push moved it
 					foreach (Collider c in live)
-						if (solid(c) && Push(o.bounds, Box(c), out Vector3 push, out Vector3 n)) {
-							r.position += bodyOf[c] != null && !bodyOf[c].isKinematic ? push * 0.5f : push;
+						if (Push(bo, Box(c), out Vector3 push, out Vector3 n) && solid(c)) {
+							r.position += bodyOf[c] != null && !bodyOf[c].isKinematic ? push * 0.5f : push; bo = o.bounds;
 							float into = Vector3.Dot(v, n);
 							if (into >= 0) continue;
 							// A loose body takes its share of the blow: both go on together along the normal, by their masses.
@@ -205,6 +207,7 @@ namespace UnityEngine
 							if (ob != null && !ob.isKinematic && on > into) { common = (r.mass * into + ob.mass * on) / (r.mass + ob.mass); ob.velocity += n * (common - on); }
 							v -= n * (into - common);
 						}
+				}
 			foreach (Collider c in mine) box.Remove(c);
 			r.velocity = v;
 		}
@@ -212,6 +215,6 @@ namespace UnityEngine
 
 	internal static partial class Hooks
 	{
-		static partial void PhysicsStep(float fixedDeltaTime) => Physics.Step(fixedDeltaTime);
+		static partial void PhysicsStep(float fixedDeltaTime) { Physics.Step(fixedDeltaTime); WorldParticleCollider.Step(); }
 	}
 }

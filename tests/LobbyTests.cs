@@ -1,0 +1,57 @@
+// Issue 10: the end of a hosted match (END GAME in the in-game menu): slow motion, the stats screen, the lobby's votes
+// and countdown, and the next match started from the votes. The host takes the paid tag (the test sets it; guests may not vote).
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests : IDisposable
+{
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
+	public LobbyTests() => Console.SetOut(log);
+	public void Dispose() { Console.SetOut(console); Network.Disconnect(); }
+
+	static void Click(DrawnItem d) { HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
+	static void Click(string text) => Click(HostInput.Drawn.Last(x => x.Text == text && x.Kind == "Button"));
+	static bool Shows(string text) => HostInput.Drawn.Any(d => d.Text == text);
+
+	[Fact]
+	public void EndGameShowsTheStatsThenTheLobbyWhoseVotesMakeTheNextMatch() {
+		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
+		var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); var nm = g.NETManagement_Script;
+		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin(); nm.playerTag = "member";
+		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+		g.currentGameMode = 0; g.GAME_HostedMap = 0;   // deathmatch in the courtyard (saved options of other runs are read at start)
+		World.Run(0.1f);
+		Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);
+		Assert.Equal((1, "trainingGrounds_it1", 0), (g.GAMEcurrentState, Application.loadedLevelName, g.currentGameMode));
+		HostInput.PressKey(KeyCode.Escape); World.Run(0.1f);
+		Click("END GAME");
+		Assert.Equal(4, g.GAMEcurrentState);   // the slow motion
+		for (int i = 0; i < 100 && g.GAMEcurrentState == 4; i++) World.Run(0.1f);
+		Assert.Equal((2, 1f), (g.GAMEcurrentState, Time.timeScale));
+		Assert.True(Shows("MEDALS EARNED"));
+		for (int i = 0; i < 100 && !Shows("Exp Gained:"); i++) World.Run(0.1f);
+		Assert.True(Shows("0/500"));   // the summary page with the level bar
+		Click("GO TO LOBBY");   // the match's results go to the account service first
+		for (int i = 0; i < 100 && !Shows("LOBBY"); i++) World.Run(0.1f);
+		Assert.True(Shows("LOBBY") && Shows("WEAPONS VOTING PHASE"));
+		// A vote in each column: another mode (not the co-op one, which has its own map), a primary and a secondary weapon.
+		var mode = g.voteList_gameModes.Skip(1).First(v => g.MODESManagementScript.gameModeArray[v.type].Type != "Co-oP").type;
+		int pri = g.voteList_priWeap[4].type, sec = g.voteList_secWeap[1].type;
+		Click(" " + g.MODESManagementScript.gameModeArray[mode].name);
+		Click(" " + g.WEAPONManagement_Script.weapArray[pri].weapName); Click(" " + g.WEAPONManagement_Script.weapArray[sec].weapName);
+		while (!Shows("MAP VOTING PHASE")) World.Run(1);
+		var archive = HostInput.Drawn.ToList().FindIndex(d => d.Text == " Archive");
+		Click(HostInput.Drawn.Skip(archive).First(d => d.Kind == "Button"));   // the map's picture under its name
+		for (int i = 0; i < 40 && Application.loadedLevelName != "Archive"; i++) World.Run(1);
+		Assert.Equal(("Archive", mode, pri, sec), (Application.loadedLevelName, g.currentGameMode, g.currentStartWeap, g.currentSecondaryWeap));
+		World.Run(2);
+		Assert.Equal(1, g.GAMEcurrentState);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+}
