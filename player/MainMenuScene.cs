@@ -17,14 +17,17 @@ public static partial class Scenes
 		LayerMask.SetLayerName(21, "GUIonly");   // the preview avatar's layer (setLayer_all(21)), which the menu camera renders
 		new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
 		// Fetched once by _globalGameSetup.Awake, so it is made once and then outlives every load (and GAME_gotoMAINMENU).
-		if (GameObject.Find("SubSytemsManager") == null)
-			Music(new GameObject("SubSytemsManager", typeof(AudioSource), typeof(MusicManagementScript), typeof(SurviveLoading), typeof(ScreenShot))).tag = "GameController";
+		if (GameObject.Find("SubSytemsManager") == null) SubSystems();
 		var logo = new GameObject("BE_logo", typeof(MeshRenderer), typeof(BE_logo));
 		logo.renderer.sharedMaterial = Mat();
 		foreach (var n in new[] { "particles", "lensflare", "flare" }) Child(logo, n);
 		Child(logo, "text").AddComponent<TextMesh>();
 		new GameObject("_loadSingleInstance").AddComponent<_loadSingleInstance>().MasterGameObject = GlobalSetupPrefab;
 	}
+
+	// The music and screenshot keeper; its SurviveLoading carries it over from the start scene.
+	static void SubSystems() =>
+		Music(new GameObject("SubSytemsManager", typeof(AudioSource), typeof(MusicManagementScript), typeof(SurviveLoading), typeof(ScreenShot))).tag = "GameController";
 
 	static GameObject MakeGlobalSetup() => Host.MakePrefab("_GlobalGameSetup", go => {
 		go.tag = "GameController";

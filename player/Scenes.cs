@@ -20,5 +20,6 @@ public static partial class Scenes
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
 		cam.AddComponent<StartupScript>();
+		SubSystems();
 	}
 }

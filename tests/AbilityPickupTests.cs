@@ -133,8 +133,8 @@ public class AbilityPickupTests
 			Assert.Equal(925, me.SCRIPTplayerData.playerPoints);
 			var pod = (supObj_SpawnObject)GameObject.FindObjectOfType(typeof(supObj_SpawnObject));
 			Assert.True(pod.transform.position.y > home.y + 15);   // it waits high up, then falls
-			World.Run(6.5f);
-			System.Console.WriteLine($"pod {pod.transform.position} init={pod.initialized} hp={pod.myHealth} me={me.transform.position} h={me.playerHealth} home={home}");
+			for (int i = 0; i < 40 && !pod.initialized; i++) World.Run(0.25f);   // landed
+			World.Run(2.5f);   // opens after 1 s
 			Assert.True(pod.initialized && me.playerHealth > 60);   // +10 a second beside it
 			int guns = GameObject.FindObjectsOfType(typeof(WeaponPickupScript)).Length;
 			Buy(me, 2, home + new Vector3(8, 0, 0)); World.Run(7);   // Weapon, 100

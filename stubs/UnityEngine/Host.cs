@@ -118,7 +118,7 @@ namespace UnityEngine
 		static void Started(MonoBehaviour b) { if (b.live && !b.started) { b.started = true; Send(b, "Start"); } }
 
 		static void Load() {
-			int i = nextLevel; nextLevel = -1;
+			int i = nextLevel, was = Application.loadedLevel; nextLevel = -1;
 			foreach (var go in objects.ToArray()) if (!go.dead && go.transform.parentT == null && !go.keepOnLoad && !IsAsset(go)) DestroyNow(go);
 			doomed.RemoveAll(d => d.obj.dead);
 			Application.loadedLevel = i; Application.loadedLevelName = scenes[i].name;
@@ -127,6 +127,7 @@ namespace UnityEngine
 				try { scenes[i].build?.Invoke(); } catch (Exception e) { Debug.LogError(e); }
 				Hooks.Unloaded();
 			} finally { EndDefer(); }
+			if (was >= 0)   // as in a player, the first scene gets no OnLevelWasLoaded
 			foreach (var b in behaviours.ToArray())
 				if (!b.dead && b.awoken && b.go.activeInHierarchy && Messaging.Has(b.GetType(), "OnLevelWasLoaded")) Messaging.CallWith(b, "OnLevelWasLoaded", i);
 		}
