@@ -10,30 +10,9 @@ public class AbilityPickupTests
 	static _globalGameSetup g;
 	static _NetworkServerEvents_Script server;
 
-	static PlayerScript_main Launch(int mode = 0) {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		g.currentGameMode = mode; g.currentStartWeap = 2; g.currentSecondaryWeap = 0; g.GAME_HostedMap = 0;
-		nm.NET_startServer();
-		World.Run(1.5f);
-		server = g.SERVERManagement_Script;
-		return server.myPlayerScript;
-	}
+	static PlayerScript_main Launch(int mode = 0) { var me = World.Hosted(mode); g = World.Game; server = g.SERVERManagement_Script; return me; }
 
-	static PlayerScript_main Other(Vector3 pos) {
-		var me = server.myPlayerScript;
-		var go = (GameObject)Network.Instantiate(g.GetComponent<_Network_playerSpawn>().playerPrefab, pos, Quaternion.identity, 0);
-		var id = new NetworkViewID(1, 900); Network.Register(go.networkView, id);
-		server.myPlayerScript = me;
-		g.NETManagement_Script.sendInitialClientDataToServer(id, "Bob", "lazy", "");
-		World.Run(1);
-		return go.GetComponent<PlayerScript_main>();
-	}
+	static PlayerScript_main Other(Vector3 pos) => World.Joined(pos);
 	static void Put(PlayerScript_main p, Vector3 at) { p.transform.position = at; p.rigidbody.velocity = Vector3.zero; }
 	static void Hurt(PlayerScript_main p, float damage) => server.SERVER_dealInstantDamage_player(p.networkView.viewID, p.networkView.viewID, 0, damage);
 	// Picks the module (as the loadout menu does) and presses the ability key.
@@ -149,7 +128,7 @@ public class AbilityPickupTests
 			var bot = (ai_ExtBoT)turret.currentTarget.GetComponent<ai_ExtBoT>();
 			float hp = bot.playerHealth;
 			Assert.True(turret.myHealth < 1000 && hp > 0);   // it turned on the nearest bot and fires (2 of its health a shot)
-			World.Run(3);
+			for (int i = 0; i < 20 && bot != null && bot.playerHealth >= hp; i++) World.Run(0.5f);
 			Assert.True(bot == null || bot.playerHealth < hp);   // its tracers hit
 		} finally { Network.Disconnect(); }
 	}

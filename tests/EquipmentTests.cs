@@ -10,31 +10,9 @@ public class EquipmentTests
 	static _globalGameSetup g;
 	static _NetworkServerEvents_Script server;
 
-	static PlayerScript_main Launch() {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		g.currentGameMode = 0; g.currentStartWeap = 2; g.currentSecondaryWeap = 0; g.GAME_HostedMap = 0;
-		nm.NET_startServer();
-		World.Run(1.5f);
-		server = g.SERVERManagement_Script;
-		return server.myPlayerScript;
-	}
+	static PlayerScript_main Launch() { var me = World.Hosted(); g = World.Game; server = g.SERVERManagement_Script; return me; }
 
-	// A guest who joined: his player object, owned by another peer (player 1), announced to the server as a joining guest does.
-	static PlayerScript_main Other(Vector3 pos) {
-		var me = server.myPlayerScript;
-		var go = (GameObject)Network.Instantiate(g.GetComponent<_Network_playerSpawn>().playerPrefab, pos, Quaternion.identity, 0);
-		var id = new NetworkViewID(1, 900); Network.Register(go.networkView, id);
-		server.myPlayerScript = me;
-		g.NETManagement_Script.sendInitialClientDataToServer(id, "Bob", "lazy", "");
-		World.Run(1);
-		return go.GetComponent<PlayerScript_main>();
-	}
+	static PlayerScript_main Other(Vector3 pos) => World.Joined(pos);
 
 	// Picks the item (as the loadout menu does) and throws it with the equipment key; returns it once the toss let it go,
 	// stopped there, so it drops close by (the prefabs' bodies keep Unity's default mass of 1: thrown ones fly 30-80 m).

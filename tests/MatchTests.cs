@@ -9,21 +9,7 @@ public class MatchTests
 {
 	static _globalGameSetup g;
 
-	// Logs in as a guest (what PLAY AS GUEST does), hosts on a free port (what LAUNCH calls) and waits for the spawn.
-	static PlayerScript_main Launch(int startWeapon = 2, int map = 0) {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		// The host menu's choices (saved options of other runs are read at start): deathmatch, the weapons, the map.
-		g.currentGameMode = 0; g.currentStartWeap = startWeapon; g.currentSecondaryWeap = 0; g.GAME_HostedMap = map;
-		nm.NET_startServer();
-		World.Run(1.5f);
-		return g.SERVERManagement_Script.myPlayerScript;
-	}
+	static PlayerScript_main Launch(int startWeapon = 2, int map = 0) { var me = World.Hosted(0, startWeapon, map); g = World.Game; return me; }
 	static int Clip(PlayerScript_main me) => me.weaponSysScript.weapArray[me.currentWeapon].inclipAmmo;
 	static bool Drawn(string text) => HostInput.Drawn.Any(d => d.Text == text);
 

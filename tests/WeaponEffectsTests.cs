@@ -10,21 +10,7 @@ public class WeaponEffectsTests
 	static _globalGameSetup g;
 	static _NetworkServerEvents_Script server;
 
-	// Hosts a deathmatch in the Courtyard as a guest (what PLAY AS GUEST and LAUNCH do) with the given start weapon.
-	static PlayerScript_main Launch(int startWeapon) {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		g.currentGameMode = 0; g.currentStartWeap = startWeapon; g.currentSecondaryWeap = 0; g.GAME_HostedMap = 0;
-		nm.NET_startServer();
-		World.Run(1.5f);
-		server = g.SERVERManagement_Script;
-		return server.myPlayerScript;
-	}
+	static PlayerScript_main Launch(int startWeapon) { var me = World.Hosted(0, startWeapon); g = World.Game; server = g.SERVERManagement_Script; return me; }
 	static void Put(PlayerScript_main p, Vector3 at) { p.transform.position = at; p.rigidbody.velocity = Vector3.zero; }
 
 	// Holds the cursor on a point of the world (the camera settling) and then the trigger for the given time.
