@@ -95,6 +95,7 @@ public class AbilityPickupTests
 
 	[Fact]
 	public void ShopDropsHealthAmmoWeaponPodsAndASentryThatShootsBots() {
+		PlayerConfiguration.GAME_CursorPositionX = PlayerConfiguration.GAME_CursorPositionY = 0;   // the drop aims at the cursor: not where other tests left it
 		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
 		var nm = g.NETManagement_Script;
@@ -107,11 +108,13 @@ public class AbilityPickupTests
 		try {
 			var home = me.transform.position;
 			me.SCRIPTplayerData.playerPoints = 1000;   // as if earned
+			g.EXTScript.ext_intermission_time = 1000;   // the first wave waits until the turret is up
 			Hurt(me, 50); World.Run(0.1f);
 			Buy(me, 0, home);   // Health, 75
 			Assert.Equal(925, me.SCRIPTplayerData.playerPoints);
 			var pod = (supObj_SpawnObject)GameObject.FindObjectOfType(typeof(supObj_SpawnObject));
 			Assert.True(pod.transform.position.y > home.y + 15);   // it waits high up, then falls
+			Put(me, new Vector3(pod.transform.position.x + 2.5f, home.y, pod.transform.position.z));   // beside where it lands, not under it
 			for (int i = 0; i < 40 && !pod.initialized; i++) World.Run(0.25f);   // landed
 			World.Run(2.5f);   // opens after 1 s
 			Assert.True(pod.initialized && me.playerHealth > 60);   // +10 a second beside it
@@ -122,6 +125,7 @@ public class AbilityPickupTests
 			Buy(me, 1, home + new Vector3(-8, 0, 0)); World.Run(7);   // Ammo, 50
 			Assert.Equal(me.WEAPONSManagerScript.weapArray[me.currentWeapon].weapClipSize, me.weaponSysScript.weapArray[me.currentWeapon].carriedAmmo);
 			Buy(me, 3, home + new Vector3(0, 0, 8));   // Sentry, 275
+			g.EXTScript.ext_intermission_time = 1;
 			Assert.Equal(500, me.SCRIPTplayerData.playerPoints);
 			var turret = (supObj_Turret)GameObject.FindObjectOfType(typeof(supObj_Turret));
 			for (int i = 0; i < 40 && turret.myHealth == 1000; i++) World.Run(0.5f);   // the first wave comes after the intermission
