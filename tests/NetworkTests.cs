@@ -166,8 +166,13 @@ public class NetworkTests : IDisposable
 		Click("RETURN TO GAME");
 		World.Run(5.5f);
 		Assert.True(Shows("press [Space] to respawn"));
+		var log = new StringWriter(); var console = Console.Out; Console.SetOut(log);
 		HostInput.PressKey(KeyCode.Space); World.Run(1);
+		Console.SetOut(console);
 		Assert.Equal((1, 1, 100f), (me.playerTeam, me.playerScript.playerTeam, me.playerScript.playerHealth));
 		Assert.Equal(new[] { 0, 1 }, g.SCOREManagement_Script.GAME_teamsNumPlayers.Take(2));
+		// The new armour replaced the old one, with one weapon system and one camera, and nothing threw.
+		Assert.Equal((1, 1), (me.playerObject.GetComponentsInChildren<weaponCore>().Length, UnityEngine.Host.AllGameObjects().Count(o => o.name == "CameraHelper")));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

@@ -308,6 +308,11 @@ public class PlayerScript_main : characterScript
 			{
 			SCRIPTplayerData.playerTeam = teamChanged_newTeam;
 			playerTeam = teamChanged_newTeam;
+			// The new armour gets a new weapon system from the prefab; the old avatar, its weapon system and camera go.
+			if (myNetworkView.isMine) {Destroy(weaponSysScript.CameraHelper);}
+			DestroyImmediate(AnimEnt);
+			plRight_Weapon = GAMEManagement_Script.SPAWNManagement_Script.playerPrefab.GetComponent<PlayerScript_main>().plRight_Weapon;
+			playerRendererList.Clear(); pl_crrnt_RendererList.Clear();
 			createAnimEnt();
 			pl_setupPlayerColor();
 			teamChanged_newTeam = -1;
