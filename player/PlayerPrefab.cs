@@ -15,6 +15,7 @@ public static partial class Scenes
 		go.AddComponent<NetworkRigidbody>();   // what boarding a vehicle switches off
 		go.AddComponent<AbilityCore>();
 		var ps = go.AddComponent<PlayerScript_main>();
+		ps.AUDIOManagement_Script = go.AddComponent<char_aux_audio>();   // the player's audio part, which a dedicated server destroys (Awake)
 		ps.levelOnlyCollisionMask = Level; ps.CrosshairsOnlyCollisionMask = Level | Crosshairs;
 		ps.plRight_Weapon = WeaponSystemPrefab;
 		ps.RADARObject = Host.MakePrefab("playerRadar", r => Child(r, "radarCamera", typeof(Camera), typeof(radarCameraScript)));

@@ -3,9 +3,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using System.Threading;
 using UnityEngine;
@@ -19,16 +17,7 @@ public class AccountTests : IDisposable
 		public readonly string Dir = Directory.CreateTempSubdirectory("accounts").FullName;
 		public string Url;
 		Process p;
-		public Service Start() {
-			int port = FreePort();
-			var ready = new ManualResetEventSlim();
-			p = new Process { StartInfo = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "AccountServer.dll")}\" {port}") { WorkingDirectory = Dir, RedirectStandardOutput = true } };
-			p.OutputDataReceived += (_, e) => ready.Set();
-			p.Start(); p.BeginOutputReadLine();
-			Assert.True(ready.Wait(20000));
-			Url = $"http://127.0.0.1:{port}/";
-			return this;
-		}
+		public Service Start() { Url = World.Accounts(Dir, out p); return this; }
 		public void Stop() { p.Kill(); p.WaitForExit(); }
 		public JsonNode Account(string user) => JsonNode.Parse(File.ReadAllText(Path.Combine(Dir, "accounts.json"))).AsArray().FirstOrDefault(a => (string)a["Username"] == user);
 		// While stopped: sets a field of an account in the file, as the rules allow a test to.
@@ -41,7 +30,6 @@ public class AccountTests : IDisposable
 			new HttpClient().GetStringAsync($"{Url}gameReg.php?gameReg=true&name=Test+User&email={user}@mail.test&username={user}&password={pass}&gametag=TEST&serial=----").Wait();
 	}
 
-	static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return port; }
 	readonly Service s = new Service().Start();
 	_globalGameSetup g;
 	_NetworkManagement nm;
@@ -182,7 +170,7 @@ public class AccountTests : IDisposable
 		Start();
 		Login("johnny", "secret1");
 		// The host's own player joins its game: the game asks the service for the profile (requestURL) ...
-		Network.InitializeServer(1, FreePort());
+		Network.InitializeServer(1, World.FreePort());
 		g.GAME_isOFFLINE = true;   // not listed with the master server
 		g.GAMEcurrentState = g.GameState_Lobby;
 		g.SPAWNManagement_Script.cl_SendInitialDataToServer(Network.AllocateViewID());

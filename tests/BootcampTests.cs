@@ -3,49 +3,20 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
+using static World;
 
 public class BootcampTests : IDisposable
 {
 	readonly string dir = Directory.CreateTempSubdirectory("bootcamp").FullName;
 	Process service;
 
-	static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
 	public void Dispose() { service?.Kill(); service?.WaitForExit(); Network.Disconnect(); Directory.Delete(dir, true); }
-
-	// Frames in real time (the account service answers over HTTP) until `done` or the timeout.
-	static void RunUntil(Func<bool> done, float seconds = 15) {
-		var sw = Stopwatch.StartNew();
-		while (!done() && sw.Elapsed.TotalSeconds < seconds) { Host.Step(0.02f); Thread.Sleep(2); }
-	}
-	static void Click(string text) { var d = HostInput.Drawn.Last(i => i.Text == text && i.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
 
 	// The account service on a free port with a registered player; the game logs in through its menu and clicks TRAINING.
 	BootCampManager StartTraining(out PlayerScript_main me) {
-		int port = FreePort();
-		var ready = new ManualResetEventSlim();
-		service = new Process { StartInfo = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "AccountServer.dll")}\" {port}") { WorkingDirectory = dir, RedirectStandardOutput = true } };
-		service.OutputDataReceived += (_, e) => ready.Set();
-		service.Start(); service.BeginOutputReadLine();
-		Assert.True(ready.Wait(20000));
-		string url = $"http://127.0.0.1:{port}/";
-		new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=Trainee&email=t@mail.test&username=trainee&password=secret1&gametag=TRNE&serial=----").Wait();
-		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
-		var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
-		nm.NET_ServerConnectionPort = FreePort();
-		World.Run(0.1f);
-		if (g.currentGameMenu != g.GameMenu_Login) Click("Cancel");
-		var fields = Enumerable.Range(0, HostInput.Drawn.Count).Where(i => HostInput.Drawn[i].Kind.EndsWith("Field")).ToList();
-		HostInput.Type(fields[0], "trainee"); HostInput.Type(fields[1], "secret1"); World.Run(0.1f);
-		Click("L O G I N");
-		RunUntil(() => HostInput.Drawn.Any(d => d.Text == "TRAINING"));
+		LogIn(Accounts(dir, out service), "trainee", "TRAINING");
 		Click("TRAINING");
 		RunUntil(() => GameObject.Find("_GameManager")?.GetComponent<BootCampManager>().tmpPlayerScript != null);
 		var bcm = GameObject.Find("_GameManager").GetComponent<BootCampManager>();

@@ -83,7 +83,7 @@ public class FeaturesTests
 			Assert.Contains("Pay [100]", lift.myGuiText);
 			HostInput.PressKey(PlayerConfiguration.KeyUSE);
 			World.Run(0.2f);
-			Assert.Equal(50, data.playerPoints);   // the host pays twice (WaitForKeyPress, then clientRequestActivation)
+			Assert.Equal(150, data.playerPoints);   // the host pays once (clientRequestActivation), not also in WaitForKeyPress
 			me.transform.position += new Vector3(0, 0, 8);
 			World.Run(6);
 			Assert.True(lift.liftZone.activeSelf);

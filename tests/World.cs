@@ -1,6 +1,13 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
+using Xunit;
 
 // Starts each test from an empty world with the player's scenes, and runs frames of 1/50 s.
 static class World
@@ -9,7 +16,7 @@ static class World
 
 	public static void Fresh() {
 		Host.Reset();
-		Random.seed = 1;   // the engine seeds it from the clock: each test draws the same numbers, whatever ran before
+		UnityEngine.Random.seed = 1;   // the engine seeds it from the clock: each test draws the same numbers, whatever ran before
 		if(!registered) { Scenes.Register(); registered = true; }
 	}
 
@@ -23,6 +30,39 @@ static class World
 	public static int FreePort() {
 		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int port = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
 		return port;
+	}
+
+	// The account service stand-in as a child process on a free loopback port, its accounts.json in dir; returns its URL.
+	public static string Accounts(string dir, out Process service) {
+		int port = FreePort(); var ready = new ManualResetEventSlim();
+		service = new Process { StartInfo = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "AccountServer.dll")}\" {port}") { WorkingDirectory = dir, RedirectStandardOutput = true } };
+		service.OutputDataReceived += (_, e) => ready.Set(); service.Start(); service.BeginOutputReadLine();
+		Assert.True(ready.Wait(20000));
+		return $"http://127.0.0.1:{port}/";
+	}
+
+	// Frames in real time (the account service answers over HTTP) until done or the timeout.
+	public static void RunUntil(Func<bool> done, float seconds = 15) {
+		for (var sw = Stopwatch.StartNew(); !done() && sw.Elapsed.TotalSeconds < seconds; Thread.Sleep(2)) Host.Step(0.02f);
+	}
+	public static void Click(string text) { var d = HostInput.Drawn.Last(i => i.Text == text && i.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); Run(0.1f); }
+
+	// Registers a free account (the service refuses every serial) and logs in with it through the login menu of a fresh
+	// game whose account URLs point at the service; waits for the main menu's button `shown`.
+	public static _globalGameSetup LogIn(string url, string user, string shown) {
+		new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=Test+User&email={user}@mail.test&username={user}&password=secret1&gametag=TEST&serial=----").Wait();
+		Fresh(); Host.LoadLevel(0); Run(1.5f);
+		Game = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
+		var nm = Game.NETManagement_Script;
+		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
+		nm.NET_ServerConnectionPort = FreePort();
+		Run(0.1f);
+		if (Game.currentGameMenu != Game.GameMenu_Login) Click("Cancel");
+		var fields = Enumerable.Range(0, HostInput.Drawn.Count).Where(i => HostInput.Drawn[i].Kind.EndsWith("Field")).ToList();
+		HostInput.Type(fields[0], user); HostInput.Type(fields[1], "secret1"); Run(0.1f);
+		Click("L O G I N");
+		RunUntil(() => HostInput.Drawn.Any(d => d.Text == shown));
+		return Game;
 	}
 
 	// Logs in as a guest (what PLAY AS GUEST does), hosts on a free port (what LAUNCH calls) with the host menu's

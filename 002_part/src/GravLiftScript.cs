@@ -142,10 +142,10 @@ public class GravLiftScript : MonoBehaviour {
 			PlayerData pData = GAMEManagement_Script.NETManagement_Script.GetPlayerData(playerID);
 				
 				if(pData.playerPoints >= activationCost){
-					pData.playerPoints -= activationCost;
 					if(Network.isServer){
 						clientRequestActivation(playerID);
 					}else{
+						pData.playerPoints -= activationCost;
 						networkView.RPC("clientRequestActivation", RPCMode.Server, playerID);
 					}
 				}
