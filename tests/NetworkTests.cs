@@ -141,9 +141,12 @@ public class NetworkTests : IDisposable
 		HostInput.Type(HostInput.Drawn.ToList().FindIndex(d => d.Kind == "TextField"), "hello kuser"); World.Run(0.1f);
 		HostInput.PressKey(KeyCode.Return); World.Run(0.1f);
 		peer.Find("Label", "Guest7 : hello kuser");
-		// The joiner asks to vote itself out; the host's F1 passes the vote, and no "Vote Failed" follows it.
+		// The joiner asks to vote itself out; the host's own F2 doesn't close the vote the server holds for everyone,
+		// its F1 then passes the vote, and no "Vote Failed" follows it.
 		peer.Say("key Escape"); peer.Say("click VOTE KICK"); peer.Say("click #" + peer.Find("Button", "kuser"));
 		Assert.True(Until(() => Shows("Kick kuser from game?"), 5));
+		HostInput.PressKey(KeyCode.F2); World.Run(0.1f);
+		Assert.True(nm.VOTE_VotePeriod > 0 && Shows("Kick kuser from game?"));
 		HostInput.PressKey(KeyCode.F1);
 		Assert.True(Until(() => nm.playerList.Count == 1 && Shows("kuser has been KICKED"), 5));
 		peer.Find("Label", "Disconnected from server!");

@@ -233,11 +233,10 @@ public partial class _NetworkManagement : MonoBehaviour {
 			if(Input.GetKeyDown("f1"))
 			{
 				if(Network.isServer){ SERVER_clientAcceptVote(tmpNetInfo); }
-				else{ networkView.RPC("SERVER_clientAcceptVote", RPCMode.Server); }
-
-				VOTE_VotePeriod = 0;
+				else{ networkView.RPC("SERVER_clientAcceptVote", RPCMode.Server); VOTE_VotePeriod = 0; }
 			}
-			if(Input.GetKeyDown("f2"))	{	VOTE_VotePeriod = 0;		}
+			// On the host VOTE_VotePeriod is the server's open vote: only a client's answer closes its own prompt with it.
+			if(Input.GetKeyDown("f2") && !Network.isServer)	{	VOTE_VotePeriod = 0;		}
 		}
 		else if(VOTE_VoteMessage.Length > 0)
 		{
