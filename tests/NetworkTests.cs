@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -31,7 +29,6 @@ public class NetworkTests : IDisposable
 	static void Click(DrawnItem d) { HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
 	static void Click(string text) => Click(Item(text));
 	static bool Shows(string text) => HostInput.Drawn.Any(d => d.Text.Contains(text));
-	static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
 	// Runs frames in about real time (the peer runs in real time) until the condition holds.
 	static bool Until(Func<bool> done, float seconds) {
 		for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { World.Run(0.02f); if (done()) return true; }
@@ -43,7 +40,7 @@ public class NetworkTests : IDisposable
 		World.Fresh(); UnityEngine.Host.LoadLevel(0); World.Run(1.5f);
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		nm.NET_ServerConnectionPort = FreePort();   // the inspector value; 25001 may be taken on this machine
+		nm.NET_ServerConnectionPort = World.FreePort();   // the inspector value; 25001 may be taken on this machine
 		World.Run(0.1f);
 		Click("START MULTIPLAYER"); Click("Accept"); Click(mode);
 		Click("SERVER OPTIONS");
@@ -84,11 +81,7 @@ public class NetworkTests : IDisposable
 	}
 	// The account service with the joiner's account; the host's account URLs point at it too (they fetch the joiner's data).
 	string Accounts() {
-		int port = FreePort();
-		var acc = new ConcurrentQueue<string>();
-		Start("AccountServer.dll", "" + port, Path.Combine(dir, "accounts"), "", acc);
-		Assert.True(Until(() => !acc.IsEmpty, 20));
-		string url = $"http://127.0.0.1:{port}/";
+		string url = World.Accounts(Directory.CreateDirectory(Path.Combine(dir, "accounts")).FullName, out var service); children.Add(service);
 		new HttpClient().GetStringAsync(url + "gameReg.php?gameReg=true&name=K+User&email=kuser@mail.test&username=kuser&password=kpass1&gametag=KU&serial=----").Wait();
 		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
 		return url;
