@@ -36,6 +36,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 			if(playerID == entry.playerID){
 				entry.playerPoints = pointsToAdd;
 				entry.playerKills = killsToAdd;
+				if(hostedGameMode.killsLimited && !GAMEManagement_Script.GAME_isCOOP)doMatchLimitAnnoucement(entry);
 				break;
 			}
 	}

@@ -554,6 +554,7 @@ public partial class _globalGameSetup : MonoBehaviour
         }
 
         currentGameMode = gameMode;
+        SERVERManagement_Script.hostedGameMode = MODESManagementScript.gameModeArray[gameMode];   // what the clients' score RPCs read
 
 
         currentStartWeap = strtWeap;
