@@ -51,7 +51,10 @@ public static partial class Scenes
 		wm.standardBulletPREF ??= ExtTracer("standardBullet"); wm.sniperBulletPREF ??= ExtTracer("sniperBullet"); wm.rifleBulletPREF ??= ExtTracer("rifleBullet");
 		wm.MagnumModel ??= ExtWeapModel("MagnumModel"); wm.SmgModel ??= ExtWeapModel("SmgModel"); wm.ArifleModel ??= ExtWeapModel("ArifleModel");
 		wm.SniperModel ??= ExtWeapModel("SniperModel"); wm.ShotgunModel ??= ExtWeapModel("ShotgunModel"); wm.CRModel ??= ExtWeapModel("CRModel");
-		wm.ChemGunStreamObject ??= Host.MakePrefab("ChemGunStream", go => { go.AddComponent<ParticleEmitter>(); go.AddComponent<WaterStreamScript>(); });
+		wm.ChemGunStreamObject ??= Host.MakePrefab("ChemGunStream", go => {   // as the player's stream: WaterStreamScript burns what it hits
+			var e = go.AddComponent<ParticleEmitter>(); e.localVelocity = new Vector3(0, 0, 10); e.maxEnergy = 1; go.AddComponent<WaterStreamScript>();
+			var wpc = go.AddComponent<WorldParticleCollider>(); wpc.collidesWith = Level | Players; wpc.sendCollisionMessage = true;
+		});
 		wm.MeleeProjectile ??= Host.MakePrefab("MeleeShot", go => {
 			go.AddComponent<SphereCollider>().isTrigger = false; go.AddComponent<Rigidbody>().isKinematic = true;
 			go.AddComponent<MeleeShotScript>().bulletCollisionsScript = go.AddComponent<proj_bulletCollisionEffects>(); ExtEffects(go);
@@ -90,10 +93,8 @@ public static partial class Scenes
 	static GameObject MakeExtBot() => Host.MakePrefab("ai_ExtBoT", go => {
 		go.tag = "SP_enemy";
 		go.AddComponent<NetworkView>(); go.AddComponent<AudioSource>();
-		go.AddComponent<Rigidbody>();
+		go.AddComponent<Rigidbody>().useGravity = false;   // ai_BodyController.Start turns it on with the collider the drop-in hid
 		var cap = go.AddComponent<CapsuleCollider>(); cap.height = 2; cap.radius = 0.5f;
-		// The feet stay solid while the script hides the body's own collider during the drop-in (Ignore Raycast: no hits).
-		var feet = Child(go, "ai_b_feet"); feet.layer = 2; feet.transform.localPosition = new Vector3(0, -0.6f, 0); feet.AddComponent<SphereCollider>().radius = 0.4f;
 		var bot = go.AddComponent<ai_ExtBoT>(); var brain = go.AddComponent<ai_BodyController>();
 		brain.enabled = false; brain.BOTScript = bot; brain.levelOnlyCollisionMask = SolidLayers;
 		bot.MOVEScript = brain;
@@ -110,6 +111,9 @@ public static partial class Scenes
 		Child(body, "BaseModel").AddComponent<MeshRenderer>().sharedMaterials = new[] { Mat(), Mat(), Mat() };
 		foreach (var n in new[] { "flameBurn", "empElec" }) { var v = Child(body, n); v.tag = "VFX"; v.AddComponent<ParticleSystem>(); v.AddComponent<Light>().enabled = false; }
 		bot.gameRadarBlip = Host.MakePrefab("ai_radarBlip", b => b.AddComponent<MeshRenderer>().sharedMaterial = Mat());
+		var ps = PlayerPrefab.GetComponent<PlayerScript_main>();   // a support bot's suit abilities look as the player's
+		bot.CharCAMOmat = ps.CharCAMOmat; bot.CharOUTLINEmat = ps.CharOUTLINEmat; bot.CharTRANSPARENCYmat = ps.CharTRANSPARENCYmat; bot.CharARMORmat = ps.CharARMORmat;
+		bot.CharARMORVfx = ps.CharARMORVfx; bot.CharSPEEDVfx = ps.CharSPEEDVfx; bot.CharIMPULSEVfx = ps.CharIMPULSEVfx; Blank(bot);
 		bot.plRight_Weapon = Host.MakePrefab("ai_rightWeapHolder", w => {
 			w.AddComponent<NetworkView>(); w.AddComponent<AudioSource>(); w.AddComponent<ai_WeaponsController>().enabled = false;   // enabled once in the hand
 		});

@@ -1,11 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -21,7 +20,7 @@ public class SurvivalTests
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
 		var nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		nm.NET_ServerConnectionPort = FreePort();
+		nm.NET_ServerConnectionPort = World.FreePort();
 		nm.NET_startExtraction();
 		World.Run(1f);
 		g.EXTScript.CAMmanager.StopIntroduction();   // what the jump key does during the intro
@@ -76,46 +75,82 @@ public class SurvivalTests
 	// A registered account is free (the service refuses every serial): it logs in, clicks START SURVIVAL and lets the waves pass.
 	[Fact]
 	public void AFreeAccountStopsAfterTheFourthOfGrowingWaves() {
-		string dir = Directory.CreateTempSubdirectory("survival").FullName;
-		int port = FreePort(); var ready = new ManualResetEventSlim();
-		var service = new Process { StartInfo = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "AccountServer.dll")}\" {port}") { WorkingDirectory = dir, RedirectStandardOutput = true } };
-		service.OutputDataReceived += (_, e) => ready.Set(); service.Start(); service.BeginOutputReadLine();
+		string dir = Directory.CreateTempSubdirectory("survival").FullName; var console = Console.Out;
+		string url = World.Accounts(dir, out var service);
 		try {
-			Assert.True(ready.Wait(20000));
-			string url = $"http://127.0.0.1:{port}/";
-			new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=Survivor&email=s@mail.test&username=survivor&password=secret1&gametag=SRVR&serial=----").Wait();
-			World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
-			g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-			var nm = g.NETManagement_Script;
-			foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
-			nm.NET_ServerConnectionPort = FreePort();
-			World.Run(0.1f);
-			if (g.currentGameMenu != g.GameMenu_Login) Click("Cancel");
-			var fields = Enumerable.Range(0, HostInput.Drawn.Count).Where(i => HostInput.Drawn[i].Kind.EndsWith("Field")).ToList();
-			HostInput.Type(fields[0], "survivor"); HostInput.Type(fields[1], "secret1"); World.Run(0.1f);
-			Click("L O G I N");
-			var sw = Stopwatch.StartNew();
-			while (!HostInput.Drawn.Any(d => d.Text == "START SURVIVAL") && sw.Elapsed.TotalSeconds < 15) { Host.Step(0.02f); Thread.Sleep(2); }
-			Assert.Equal("free", nm.playerTag);
+			g = World.LogIn(url, "survivor", "START SURVIVAL");
+			Assert.Equal("free", g.NETManagement_Script.playerTag);
 			Click("START SURVIVAL"); Click("Accept");   // the firewall notice, then the match
 			World.Run(1f);
 			HostInput.PressKey(PlayerConfiguration.KeyJUMP); World.Run(1f);   // skips the intro
 			Assert.Equal("EXT_Fields", Application.loadedLevelName);
 			var ext = g.EXTScript; var total = new Dictionary<int, int>(); var me = g.SERVERManagement_Script.myPlayerScript;
 			// The player shoots down one hunting bot at a time through the game's hit path; each wave's size is noted every frame.
-			for (int i = 0; i < 6000 && ext != null; i++) {
-				Host.Step(0.02f);
+			// Frames and physics steps of 0.06 s: the same two minutes of play with a third of the stand-in's collision work.
+			Time.fixedDeltaTime = 0.06f;
+			var log = new StringWriter(); Console.SetOut(log);
+			for (int i = 0; i < 2000 && ext != null; i++) {
+				Host.Step(0.06f);
 				if (ext != null && ext.ext_CurrentWave > 0) total[ext.ext_CurrentWave] = ext.ext_crrntWave_totalAI;
-				var b = i % 15 == 0 ? Bots().FirstOrDefault(x => x.MOVEScript.enabled && x.MOVEScript.currentTarget != null && x.playerHealth > 0) : null;
+				var b = i % 5 == 0 ? Bots().FirstOrDefault(x => x.collider.enabled && x.MOVEScript.currentTarget != null && x.playerHealth > 0) : null;   // its brain started
 				while (b != null && b.playerHealth > 0) b.ai_client_request_Hit(me.networkView.viewID, -1);
 			}
+			Console.SetOut(console);
+			Assert.DoesNotContain("Exception", log.ToString());   // nothing threw on the way, the bots' brains included
 			Assert.True(ext == null);   // the match ended and its objects were cleared for the lobby
 			Assert.Equal(new[] { 1, 2, 3, 4 }, total.Keys.OrderBy(k => k));   // no fifth wave
 			Assert.True(total[2] > total[1]);
 			Assert.Equal(g.GameMenu_EndGame, g.currentGameMenu);
 			Assert.Contains(HostInput.Drawn, d => d.Text.StartsWith("Support the creators"));
-		} finally { Network.Disconnect(); service.Kill(); service.WaitForExit(); Directory.Delete(dir, true); }
+		} finally { Console.SetOut(console); Network.Disconnect(); service.Kill(); service.WaitForExit(); Directory.Delete(dir, true); }
 	}
-	static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
-	static void Click(string text) { var d = HostInput.Drawn.Last(i => i.Text == text && i.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
+	// A second player process logs in, joins from JOIN A GAME and skips its intro with [Space]; the first bot it lists is
+	// where the host has that bot, and moves with it.
+	[Fact]
+	public void AJoinedPlayerSeesTheHostsBotsMove() {
+		string dir = Directory.CreateTempSubdirectory("survival").FullName, master = Environment.GetEnvironmentVariable("UNITY_MASTERSERVER_DIR");
+		Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", Path.Combine(dir, "master"));
+		string url = World.Accounts(dir, out var service); Process peer = null; var said = new ConcurrentQueue<string>(); bool threw = false;
+		// Runs the host in real time (the peer does) until the condition holds.
+		bool Until(Func<bool> done, float seconds) {
+			for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { World.Run(0.02f); if (done()) return true; }
+			return false;
+		}
+		// Sends the peer a command and returns its first line after that which contains the text.
+		string Ask(string command, string text, float seconds) {
+			said.Clear(); peer.StandardInput.WriteLine(command); string l = null;
+			Until(() => (l = said.FirstOrDefault(x => x.Contains(text))) != null, seconds);
+			return l;
+		}
+		void Await(string text) { for (var w = Stopwatch.StartNew(); Ask("gui", text, 1) == null;) Assert.True(w.Elapsed.TotalSeconds < 30, "the peer shows no " + text); }
+		Vector3 At(string l) { var v = l.Split(" = ")[1].Trim('(', ')').Split(", ").Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
+		try {
+			new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=K+User&email=k@mail.test&username=kuser&password=kpass1&gametag=KU&serial=----").Wait();
+			g = World.LogIn(url, "survhost", "START SURVIVAL");
+			Click("START SURVIVAL"); Click("Accept");
+			World.Run(1f); HostInput.PressKey(PlayerConfiguration.KeyJUMP); World.Run(1f);
+			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\"") { WorkingDirectory = Directory.CreateDirectory(Path.Combine(dir, "peer")).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
+			si.Environment["ACCOUNT_SERVER"] = url;
+			peer = new Process { StartInfo = si }; peer.OutputDataReceived += (_, e) => { if (e.Data != null) { said.Enqueue(e.Data); threw |= e.Data.Contains("Exception"); } };
+			peer.Start(); peer.BeginOutputReadLine();
+			Await("Button \"Cancel"); peer.StandardInput.WriteLine("click Cancel\ntype #5 kuser\ntype #7 kpass1\nclick L O G I N");
+			Await("JOIN A GAME"); peer.StandardInput.WriteLine("click JOIN A GAME");
+			Await(" ms\""); peer.StandardInput.WriteLine("click JOIN");
+			Await("[Space] to skip"); peer.StandardInput.WriteLine("key Space");
+			Assert.True(Until(() => g.NETManagement_Script.playerList.Count == 2, 20));
+			// The first bot the peer lists comes to where the host has that bot, and follows it as it walks.
+			Vector3 seen = default;
+			bool Near() => Ask("show ai_ExtBoT(Clone) NetworkView viewID", "ai_ExtBoT", 2) is string id && Bots().FirstOrDefault(b => id.EndsWith(" = " + b.networkView.viewID)) is ai_ExtBoT bot
+				&& Ask("show ai_ExtBoT(Clone) Transform position", "position = ", 2) is string at && Vector3.Distance(seen = At(at), bot.transform.position) < 3;
+			Assert.True(Until(Near, 30));
+			var first = seen; Until(() => false, 2);
+			Assert.True(Until(Near, 10));
+			Assert.True(Vector3.Distance(first, seen) > 1);
+			Assert.False(threw);
+		} finally {
+			Network.Disconnect(); if (peer != null) { peer.Kill(true); peer.WaitForExit(); }
+			service.Kill(); service.WaitForExit(); Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master); Directory.Delete(dir, true);
+		}
+	}
+	static void Click(string text) => World.Click(text);
 }
