@@ -11,7 +11,7 @@ public static partial class Scenes
 	}
 
 	internal static GameObject Bike(string name, Vector3 pos) {
-		var go = Body(name, pos, new Vector3(0.8f, 1, 2.4f), 500);
+		var go = Body(name, pos, new Vector3(0.8f, 1, 3.2f), 500);   // as long as its wheels reach
 		var bike = go.AddComponent<Script_veh_bike>();
 		bike.frontWheelTransfrom = Wheel(go, "frontWheel", new Vector3(0, -0.6f, 1.1f));
 		bike.backWheelTransform = Wheel(go, "backWheel", new Vector3(0, -0.6f, -1.1f));

@@ -2172,6 +2172,7 @@ public class PlayerScript_main : characterScript
 		Transform playerHip = AnimEnt.transform.Find("FullBody_Ctrl/Hip_Control");
 		transform.position = playerHip.position;
 		this.plTrans.collider.enabled = true;
+		plRigidbody.isKinematic = false; plRigidbody.useGravity = true;
 		if (this.plTrans.parent != null)
 			{
 			Collider[] vehcollArr = this.plTrans.parent.gameObject.GetComponentsInChildren<Collider>();

@@ -128,6 +128,7 @@ namespace UnityEngine
 					Vector3 f = w.Forward, v = wr.velocity + f * (w.motorTorque / w.radius / m * dt);
 					float s = Vector3.Dot(v, f);
 					wr.velocity = v - f * Mathf.Sign(s) * Mathf.Min(Mathf.Abs(s), w.brakeTorque / w.radius / m * dt);
+					if (w.steerAngle == 0) { Vector3 side = Vector3.Cross(w.transform.up, f); wr.velocity -= side * Vector3.Dot(wr.velocity, side); }   // it grips: no sliding sideways
 					// A steered wheel ahead of the body turns it (and its way) round the vertical as a bicycle would, the wheelbase taken as twice the wheel's reach.
 					float reach = Vector3.Dot(w.transform.position - wr.position, wr.transform.forward);
 					if (w.steerAngle == 0 || reach <= 0.01f) continue;
@@ -139,11 +140,11 @@ namespace UnityEngine
 			var contacts = new List<(Collider, Collider, Vector3, Vector3)>();
 			foreach (Collider a in live) {
 				Rigidbody ra = bodyOf[a];
-				if (ra == null && !(a is CharacterController)) continue;
+				if (ra == null && !(a is CharacterController) || a is WheelCollider) continue;   // a wheel touches the ground only, by its ray
 				Bounds ba = Box(a);
 				foreach (Collider b in live) {
 					Bounds bb = Box(b);
-					if (ReferenceEquals(a, b) || !Push(ba, bb, out _, out Vector3 n) || now.ContainsKey(Key(a, b))) continue;
+					if (ReferenceEquals(a, b) || b is WheelCollider || !Push(ba, bb, out _, out Vector3 n) || now.ContainsKey(Key(a, b))) continue;
 					Rigidbody rb = bodyOf[b];
 					if (ra != null && ra == rb || ra != null && !ra.detectCollisions || rb != null && !rb.detectCollisions || Ignored(a, b)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
