@@ -95,7 +95,6 @@ public class AbilityPickupTests
 
 	[Fact]
 	public void ShopDropsHealthAmmoWeaponPodsAndASentryThatShootsBots() {
-		PlayerConfiguration.GAME_CursorPositionX = PlayerConfiguration.GAME_CursorPositionY = 0;   // the drop aims at the cursor: not where other tests left it
 		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
 		var nm = g.NETManagement_Script;

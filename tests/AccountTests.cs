@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Text.Json.Nodes;
 using System.Threading;
 using UnityEngine;
@@ -26,8 +25,7 @@ public class AccountTests : IDisposable
 			all.First(a => (string)a["Username"] == user)[field] = value;
 			File.WriteAllText(Path.Combine(Dir, "accounts.json"), all.ToJsonString());
 		}
-		public void Register(string user, string pass) =>
-			new HttpClient().GetStringAsync($"{Url}gameReg.php?gameReg=true&name=Test+User&email={user}@mail.test&username={user}&password={pass}&gametag=TEST&serial=----").Wait();
+		public void Register(string user, string pass) => World.Register(Url, user, pass);
 	}
 
 	readonly Service s = new Service().Start();

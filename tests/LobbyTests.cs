@@ -1,15 +1,12 @@
 // Issue 10: the end of a hosted match (END GAME in the in-game menu): slow motion, the stats screen, the lobby's votes
 // and countdown, and the next match started from the votes. The host takes the paid tag (the test sets it; guests may not vote).
 using System;
-using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -67,48 +64,36 @@ public class LobbyTests : IDisposable
 	public void AtTheLobbysEndTheJoinedPlayerFollowsTheHostIntoTheNextMatch() {
 		string dir = Directory.CreateTempSubdirectory("lobby").FullName, master = Environment.GetEnvironmentVariable("UNITY_MASTERSERVER_DIR");
 		Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", Path.Combine(dir, "master"));
-		Process acc = null, peer = null; var lines = new ConcurrentQueue<string>();
-		static bool Until(Func<bool> done, float seconds) {   // frames in about real time, as the peer runs
-			for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { World.Run(0.02f); if (done()) return true; }
-			return false;
-		}
-		void Say(string line) => peer.StandardInput.WriteLine(line);
-		bool PeerShows(string text, float seconds = 20) => Until(() => { lines.Clear(); Say("gui"); return Until(() => lines.Any(l => l.Contains(text)), 1); }, seconds);
+		Process acc = null; World.Peer peer = null;
 		try {
 			World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 			var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); var nm = g.NETManagement_Script;
 			nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin(); nm.NET_ServerConnectionPort = World.FreePort();
 			string url = World.Accounts(dir, out acc);   // the host fetches the joiner's profile there
-			new HttpClient().GetStringAsync(url + "gameReg.php?gameReg=true&name=K+User&email=kuser@mail.test&username=kuser&password=kpass1&gametag=KU&serial=----").Wait();
-			foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
+			World.Register(url, "kuser", "kpass1"); World.UseAccounts(nm, url);
 			typeof(_globalGameSetup).GetField("GAME_defaultLobbyTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(g, 5f);
 			g.currentGameMode = 0; g.GAME_HostedMap = 0; World.Run(0.1f);
 			Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);
-			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\"") { WorkingDirectory = Directory.CreateDirectory(Path.Combine(dir, "peer")).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
-			si.Environment["ACCOUNT_SERVER"] = url;
-			peer = new Process { StartInfo = si }; peer.OutputDataReceived += (_, e) => { if (e.Data != null) lines.Enqueue(e.Data); };
-			peer.Start(); peer.BeginOutputReadLine();
-			Assert.True(PeerShows("Cancel", 30));
-			Say("click Cancel"); Say("type #5 kuser"); Say("type #7 kpass1"); Say("click L O G I N");
-			Assert.True(PeerShows("JOIN A GAME")); Say("click JOIN A GAME");
-			Assert.True(PeerShows("\"JOIN\"")); Say("click JOIN");
-			Assert.True(Until(() => nm.playerList.Count == 2 && ((PlayerData)nm.playerList[1]).hasSpawned, 20));
+			peer = new World.Peer(Path.Combine(dir, "peer"), url);
+			peer.LogIn("kuser", "kpass1");
+			peer.Say("click #" + peer.Find("Button", "\"JOIN\"", 20));
+			Assert.True(World.Until(() => nm.playerList.Count == 2 && ((PlayerData)nm.playerList[1]).hasSpawned, 20));
 			// The joiner's own near-win call comes from the kills the server sends him (Deathmatch to 15).
 			for (int i = 0; i < 10; i++) g.SERVERManagement_Script.SERVER_updateKillsGlobal(((PlayerData)nm.playerList[1]).playerID, 1);
-			Assert.True(PeerShows("5 kills to win"));
+			peer.Find("", "5 kills to win", 20);
 			HostInput.PressKey(KeyCode.Escape); World.Run(0.1f);
 			Click("END GAME");
-			Assert.True(Until(() => g.GAMEcurrentState == 2 && Shows("GO TO LOBBY"), 20));
-			Assert.True(PeerShows("GO TO LOBBY")); Say("click GO TO LOBBY"); Assert.True(PeerShows("Next Match starts in"));
+			Assert.True(World.Until(() => g.GAMEcurrentState == 2 && Shows("GO TO LOBBY"), 20));
+			peer.Find("Button", "GO TO LOBBY", 20); peer.Say("click GO TO LOBBY"); peer.Find("", "Next Match starts in", 20);
 			Click("GO TO LOBBY");
-			Assert.True(Until(() => Shows("Next Match starts in"), 20));
-			Assert.True(Until(() => g.GAMEcurrentState == 1, 10));
-			Assert.True(Until(() => nm.playerList.Count == 2 && ((PlayerData)nm.playerList[1]).hasSpawned, 20));
+			Assert.True(World.Until(() => Shows("Next Match starts in"), 20));
+			Assert.True(World.Until(() => g.GAMEcurrentState == 1, 10));
+			Assert.True(World.Until(() => nm.playerList.Count == 2 && ((PlayerData)nm.playerList[1]).hasSpawned, 20));
 			Assert.Equal("kuser", ((PlayerData)nm.playerList[1]).playerName);
-			Assert.True(PeerShows("Health 100"));
+			peer.Find("", "Health 100", 20);
 			Assert.DoesNotContain("Exception", log.ToString());
 		} finally {
-			foreach (var p in new[] { peer, acc }) if (p != null) { if (!p.HasExited) p.Kill(true); p.WaitForExit(); }
+			peer?.Dispose(); if (acc != null) { acc.Kill(); acc.WaitForExit(); }
 			Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master); Directory.Delete(dir, true);
 		}
 	}

@@ -1,27 +1,23 @@
 // Issue 7: hosting and joining through the menus. This process hosts; the second peer is a child player process that
 // logs in at a child account service and is driven by the start's own commands, as a user at its terminal would.
 using System;
-using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class NetworkTests : IDisposable
 {
 	readonly string dir = Directory.CreateTempSubdirectory("network").FullName;
-	readonly List<Process> children = new List<Process>();
+	Process service; World.Peer peer;
 	_globalGameSetup g;
 	_NetworkManagement nm;
 
 	public NetworkTests() => Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", Path.Combine(dir, "master"));
 	public void Dispose() {
 		Network.Disconnect();
-		foreach (var p in children) { if (!p.HasExited) p.Kill(true); p.WaitForExit(); }
+		peer?.Dispose(); service?.Kill(); service?.WaitForExit();
 		Directory.Delete(dir, true);
 	}
 
@@ -29,12 +25,6 @@ public class NetworkTests : IDisposable
 	static void Click(DrawnItem d) { HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
 	static void Click(string text) => Click(Item(text));
 	static bool Shows(string text) => HostInput.Drawn.Any(d => d.Text.Contains(text));
-	// Runs frames in about real time (the peer runs in real time) until the condition holds.
-	static bool Until(Func<bool> done, float seconds) {
-		for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { World.Run(0.02f); if (done()) return true; }
-		return false;
-	}
-
 	// Starts the game, logs in as a guest (PLAY AS GUEST), and hosts through START MULTIPLAYER with the mode and password given.
 	void Host(string mode, string password) {
 		World.Fresh(); UnityEngine.Host.LoadLevel(0); World.Run(1.5f);
@@ -51,47 +41,13 @@ public class NetworkTests : IDisposable
 		World.Run(1.5f);
 	}
 
-	// A child process, its output lines gathered.
-	Process Start(string dll, string args, string workDir, string accounts, ConcurrentQueue<string> lines, ConcurrentQueue<string> all = null) {
-		Directory.CreateDirectory(workDir);
-		var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, dll)}\" {args}") { WorkingDirectory = workDir, RedirectStandardInput = true, RedirectStandardOutput = true };
-		si.Environment["ACCOUNT_SERVER"] = accounts; si.Environment["UNITY_MASTERSERVER_DIR"] = Path.Combine(dir, "master");
-		var p = new Process { StartInfo = si };
-		p.OutputDataReceived += (_, e) => { if (e.Data != null) { lines.Enqueue(e.Data); all?.Enqueue(e.Data); } };
-		p.Start(); p.BeginOutputReadLine(); children.Add(p);
-		return p;
-	}
-
-	// The second player: an account registered at a child account service, then a player process at its login screen.
-	sealed class Peer
-	{
-		public Process p; public readonly ConcurrentQueue<string> Out = new ConcurrentQueue<string>(), All = new ConcurrentQueue<string>();
-		public void Say(string line) => p.StandardInput.WriteLine(line);
-		public bool Printed(string text) => Out.Any(l => l.Contains(text));
-		// Prints the GUI and waits for the drawn item that contains the text; returns its number.
-		public int Find(string kind, string text, float seconds = 5) {
-			for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds;) {
-				Out.Clear(); Say("gui");
-				Until(() => Out.Any(l => l.Contains(kind + " \"") && l.Contains(text)), 1);
-				var hit = Out.FirstOrDefault(l => l.Contains(kind + " \"") && l.Contains(text));
-				if (hit != null) return int.Parse(hit.Substring(1, hit.IndexOf(' ') - 1));
-			}
-			throw new Exception("the peer shows no " + kind + " with " + text);
-		}
-	}
-	// The account service with the joiner's account; the host's account URLs point at it too (they fetch the joiner's data).
-	string Accounts() {
-		string url = World.Accounts(Directory.CreateDirectory(Path.Combine(dir, "accounts")).FullName, out var service); children.Add(service);
-		new HttpClient().GetStringAsync(url + "gameReg.php?gameReg=true&name=K+User&email=kuser@mail.test&username=kuser&password=kpass1&gametag=KU&serial=----").Wait();
-		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
-		return url;
-	}
-	Peer Joiner(string url) {
-		var peer = new Peer();
-		peer.p = Start("player.dll", "", Path.Combine(dir, "peer"), url, peer.Out, peer.All);
-		peer.Say("wait 2"); peer.Find("Button", "Cancel", 30); peer.Say("click Cancel"); peer.Say("type #5 kuser"); peer.Say("type #7 kpass1"); peer.Say("click L O G I N");
-		Assert.True(Until(() => peer.Printed("clicked #8 Button \"L O G I N\""), 20));
-		peer.Say("wait 2"); peer.Say("click JOIN A GAME"); peer.Say("wait 2");
+	// The joiner: an account registered at a child account service, which the host's account URLs point at too (it
+	// fetches the joiner's profile), then a player process that logs in and opens JOIN A GAME.
+	World.Peer Joiner() {
+		string url = World.Accounts(Directory.CreateDirectory(Path.Combine(dir, "accounts")).FullName, out service);
+		World.Register(url, "kuser", "kpass1"); World.UseAccounts(nm, url);
+		peer = new World.Peer(Path.Combine(dir, "peer"), url);
+		peer.LogIn("kuser", "kpass1");
 		return peer;
 	}
 
@@ -101,7 +57,7 @@ public class NetworkTests : IDisposable
 		Assert.True(Network.isServer);
 		Assert.Equal("trainingGrounds_it1", Application.loadedLevelName);
 		Click(HostInput.Drawn.First(d => d.Kind == "Button" && d.Text == ""));   // TEAM SELECT: the first team
-		var peer = Joiner(Accounts());
+		var peer = Joiner();
 		// The server list row: name, map, mode, players and ping.
 		int row = peer.Find("Label", " ms");
 		foreach (var (n, text) in new[] { (4, "KTest"), (3, "Courtyard"), (2, "team DM"), (1, "1/10") }) Assert.Contains(peer.Out, l => l.StartsWith($"#{row - n} Label \"{text}\""));
@@ -111,10 +67,10 @@ public class NetworkTests : IDisposable
 		peer.Say("click Accept"); peer.Say("click JOIN");
 		peer.Say("type #" + peer.Find("PasswordField", "") + " secret"); peer.Say("click Accept");
 		// The host lists the joiner once the account service sent his profile; a team asked for before that is dropped (open).
-		Assert.True(Until(() => nm.playerList.Count == 2, 20));
+		Assert.True(World.Until(() => nm.playerList.Count == 2, 20));
 		peer.Say("click #" + (peer.Find("Label", "TEAM SELECT", 20) + 2));   // the second team
 		var joined = peer.All.ToList();
-		Assert.True(Until(() => ((PlayerData)nm.playerList[1]).hasSpawned, 20));
+		Assert.True(World.Until(() => ((PlayerData)nm.playerList[1]).hasSpawned, 20));
 		peer.Find("Label", "Health 100"); int spawned = peer.All.Count;   // the joiner shows its own spawn
 		var joiner = (PlayerData)nm.playerList[1];
 		Assert.Equal(("kuser", 1), (joiner.playerName, joiner.playerTeam));
@@ -122,13 +78,13 @@ public class NetworkTests : IDisposable
 		// A move of the joiner reaches the host.
 		Vector3 at = joiner.playerObject.transform.position;
 		peer.Say("hold W 1");
-		Assert.True(Until(() => Vector3.Distance(at, joiner.playerObject.transform.position) > 3, 5));
+		Assert.True(World.Until(() => Vector3.Distance(at, joiner.playerObject.transform.position) > 3, 5));
 		// Team chat stays in the other team; chat reaches everyone, both ways.
 		peer.Say("key T"); peer.Say("type #" + peer.Find("TextField", "") + " team only"); peer.Say("key Return");
 		peer.Find("Label", "kuser : team only");
 		// Releasing Return opened the chat again.
 		peer.Say("type #" + peer.Find("TextField", "") + " hello host"); peer.Say("key Return");
-		Assert.True(Until(() => Shows("kuser : hello host"), 5));
+		Assert.True(World.Until(() => Shows("kuser : hello host"), 5));
 		Assert.False(Shows("team only"));
 		HostInput.PressKey(KeyCode.Return); World.Run(0.1f);
 		HostInput.Type(HostInput.Drawn.ToList().FindIndex(d => d.Kind == "TextField"), "hello kuser"); World.Run(0.1f);
@@ -137,13 +93,13 @@ public class NetworkTests : IDisposable
 		// The joiner asks to vote itself out; the host's own F2 doesn't close the vote the server holds for everyone,
 		// its F1 then passes the vote, and no "Vote Failed" follows it.
 		peer.Say("key Escape"); peer.Say("click VOTE KICK"); peer.Say("click #" + peer.Find("Button", "kuser"));
-		Assert.True(Until(() => Shows("Kick kuser from game?"), 5));
+		Assert.True(World.Until(() => Shows("Kick kuser from game?"), 5));
 		HostInput.PressKey(KeyCode.F2); World.Run(0.1f);
 		Assert.True(nm.VOTE_VotePeriod > 0 && Shows("Kick kuser from game?"));
 		HostInput.PressKey(KeyCode.F1);
-		Assert.True(Until(() => nm.playerList.Count == 1 && Shows("kuser has been KICKED"), 5));
+		Assert.True(World.Until(() => nm.playerList.Count == 1 && Shows("kuser has been KICKED"), 5));
 		peer.Find("Label", "Disconnected from server!");
-		Assert.False(Until(() => Shows("Vote Failed"), 16));
+		Assert.False(World.Until(() => Shows("Vote Failed"), 16));
 		// Nothing threw on the joiner, but for the frames in which its first spawn may run before its own entry is bound (open).
 		Assert.DoesNotContain(joined.Concat(peer.All.Skip(spawned)), l => l.Contains("Exception"));
 	}

@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -110,45 +106,29 @@ public class SurvivalTests
 	public void AJoinedPlayerSeesTheHostsBotsMove() {
 		string dir = Directory.CreateTempSubdirectory("survival").FullName, master = Environment.GetEnvironmentVariable("UNITY_MASTERSERVER_DIR");
 		Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", Path.Combine(dir, "master"));
-		string url = World.Accounts(dir, out var service); Process peer = null; var said = new ConcurrentQueue<string>(); bool threw = false;
-		// Runs the host in real time (the peer does) until the condition holds.
-		bool Until(Func<bool> done, float seconds) {
-			for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { World.Run(0.02f); if (done()) return true; }
-			return false;
-		}
-		// Sends the peer a command and returns its first line after that which contains the text.
-		string Ask(string command, string text, float seconds) {
-			said.Clear(); peer.StandardInput.WriteLine(command); string l = null;
-			Until(() => (l = said.FirstOrDefault(x => x.Contains(text))) != null, seconds);
-			return l;
-		}
-		void Await(string text) { for (var w = Stopwatch.StartNew(); Ask("gui", text, 1) == null;) Assert.True(w.Elapsed.TotalSeconds < 30, "the peer shows no " + text); }
+		string url = World.Accounts(dir, out var service); World.Peer peer = null;
 		Vector3 At(string l) { var v = l.Split(" = ")[1].Trim('(', ')').Split(", ").Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
 		try {
-			new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=K+User&email=k@mail.test&username=kuser&password=kpass1&gametag=KU&serial=----").Wait();
+			World.Register(url, "kuser", "kpass1");
 			g = World.LogIn(url, "survhost", "START SURVIVAL");
 			Click("START SURVIVAL"); Click("Accept");
 			World.Run(1f); HostInput.PressKey(PlayerConfiguration.KeyJUMP); World.Run(1f);
-			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\"") { WorkingDirectory = Directory.CreateDirectory(Path.Combine(dir, "peer")).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
-			si.Environment["ACCOUNT_SERVER"] = url;
-			peer = new Process { StartInfo = si }; peer.OutputDataReceived += (_, e) => { if (e.Data != null) { said.Enqueue(e.Data); threw |= e.Data.Contains("Exception"); } };
-			peer.Start(); peer.BeginOutputReadLine();
-			Await("Button \"Cancel"); peer.StandardInput.WriteLine("click Cancel\ntype #5 kuser\ntype #7 kpass1\nclick L O G I N");
-			Await("JOIN A GAME"); peer.StandardInput.WriteLine("click JOIN A GAME");
-			Await(" ms\""); peer.StandardInput.WriteLine("click JOIN");
-			Await("[Space] to skip"); peer.StandardInput.WriteLine("key Space");
-			Assert.True(Until(() => g.NETManagement_Script.playerList.Count == 2, 20));
+			peer = new World.Peer(Path.Combine(dir, "peer"), url);
+			peer.LogIn("kuser", "kpass1");
+			peer.Find("", " ms\"", 30); peer.Say("click JOIN");
+			peer.Find("", "[Space] to skip", 30); peer.Say("key Space");
+			Assert.True(World.Until(() => g.NETManagement_Script.playerList.Count == 2, 20));
 			// The first bot the peer lists comes to where the host has that bot, and follows it as it walks.
 			Vector3 seen = default;
-			bool Near() => Ask("show ai_ExtBoT(Clone) NetworkView viewID", "ai_ExtBoT", 2) is string id && Bots().FirstOrDefault(b => id.EndsWith(" = " + b.networkView.viewID)) is ai_ExtBoT bot
-				&& Ask("show ai_ExtBoT(Clone) Transform position", "position = ", 2) is string at && Vector3.Distance(seen = At(at), bot.transform.position) < 3;
-			Assert.True(Until(Near, 30));
-			var first = seen; Until(() => false, 2);
-			Assert.True(Until(Near, 10));
+			bool Near() => peer.Ask("show ai_ExtBoT(Clone) NetworkView viewID", 2, "ai_ExtBoT") is string id && Bots().FirstOrDefault(b => id.EndsWith(" = " + b.networkView.viewID)) is ai_ExtBoT bot
+				&& peer.Ask("show ai_ExtBoT(Clone) Transform position", 2, "position = ") is string at && Vector3.Distance(seen = At(at), bot.transform.position) < 3;
+			Assert.True(World.Until(Near, 30));
+			var first = seen; World.Until(() => false, 2);
+			Assert.True(World.Until(Near, 10));
 			Assert.True(Vector3.Distance(first, seen) > 1);
-			Assert.False(threw);
+			Assert.DoesNotContain(peer.All, l => l.Contains("Exception"));
 		} finally {
-			Network.Disconnect(); if (peer != null) { peer.Kill(true); peer.WaitForExit(); }
+			Network.Disconnect(); peer?.Dispose();
 			service.Kill(); service.WaitForExit(); Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master); Directory.Delete(dir, true);
 		}
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -17,6 +18,9 @@ static class World
 	public static void Fresh() {
 		Host.Reset();
 		UnityEngine.Random.seed = 1;   // the engine seeds it from the clock: each test draws the same numbers, whatever ran before
+		// The game's statics as a new process has them: the cursor at zero, the default keys (the start reads saved ones).
+		PlayerConfiguration.GAME_CursorPositionX = PlayerConfiguration.GAME_CursorPositionY = 0;
+		PlayerConfiguration.loadDefaultKeys(); PlayerConfiguration.setKeyCodes();
 		if(!registered) { Scenes.Register(); registered = true; }
 	}
 
@@ -47,14 +51,22 @@ static class World
 	}
 	public static void Click(string text) { var d = HostInput.Drawn.Last(i => i.Text == text && i.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); Run(0.1f); }
 
-	// Registers a free account (the service refuses every serial) and logs in with it through the login menu of a fresh
-	// game whose account URLs point at the service; waits for the main menu's button `shown`.
+	// Registers a free account at the service (it refuses every serial).
+	public static void Register(string url, string user, string pass = "secret1") =>
+		new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=Test+User&email={user}@mail.test&username={user}&password={pass}&gametag=TEST&serial=----").Wait();
+	// Points the game's account URLs at the service (a host also fetches its joiners' profiles there).
+	public static void UseAccounts(_NetworkManagement nm, string url) {
+		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
+	}
+
+	// Registers a free account and logs in with it through the login menu of a fresh game whose account URLs point at
+	// the service; waits for the main menu's button `shown`.
 	public static _globalGameSetup LogIn(string url, string user, string shown) {
-		new HttpClient().GetStringAsync($"{url}gameReg.php?gameReg=true&name=Test+User&email={user}@mail.test&username={user}&password=secret1&gametag=TEST&serial=----").Wait();
+		Register(url, user);
 		Fresh(); Host.LoadLevel(0); Run(1.5f);
 		Game = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
 		var nm = Game.NETManagement_Script;
-		foreach (var f in typeof(_NetworkManagement).GetFields().Where(f => f.Name.EndsWith("URL"))) f.SetValue(nm, url + ((string)f.GetValue(nm)).Split('/').Last());
+		UseAccounts(nm, url);
 		nm.NET_ServerConnectionPort = FreePort();
 		Run(0.1f);
 		if (Game.currentGameMenu != Game.GameMenu_Login) Click("Cancel");
@@ -63,6 +75,46 @@ static class World
 		Click("L O G I N");
 		RunUntil(() => HostInput.Drawn.Any(d => d.Text == shown));
 		return Game;
+	}
+
+	// Frames in about real time (a second player process runs in real time) until done; false at the timeout.
+	public static bool Until(Func<bool> done, float seconds) {
+		for (var w = Stopwatch.StartNew(); w.Elapsed.TotalSeconds < seconds; Thread.Sleep(15)) { Run(0.02f); if (done()) return true; }
+		return false;
+	}
+
+	// A second player process in its own folder, its account URLs at the service and the host list in this process's
+	// UNITY_MASTERSERVER_DIR, driven by the start's commands as a user at its terminal; its output lines gathered.
+	public sealed class Peer : IDisposable
+	{
+		readonly Process p;
+		public readonly ConcurrentQueue<string> Out = new ConcurrentQueue<string>(), All = new ConcurrentQueue<string>();
+		public Peer(string dir, string url) {
+			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\"") { WorkingDirectory = Directory.CreateDirectory(dir).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
+			si.Environment["ACCOUNT_SERVER"] = url;
+			p = Process.Start(si); p.OutputDataReceived += (_, e) => { if (e.Data != null) { Out.Enqueue(e.Data); All.Enqueue(e.Data); } }; p.BeginOutputReadLine();
+		}
+		public void Say(string line) => p.StandardInput.WriteLine(line);
+		// Says the command (again each second) until the peer prints a line that contains all the texts; returns it, or null.
+		public string Ask(string command, float seconds, params string[] texts) {
+			string hit = null;
+			for (var w = Stopwatch.StartNew(); hit == null && w.Elapsed.TotalSeconds < seconds;) {
+				Out.Clear(); Say(command);
+				Until(() => (hit = Out.FirstOrDefault(l => texts.All(l.Contains))) != null, 1);
+			}
+			return hit;
+		}
+		// The number of the drawn item of that kind whose line contains the text.
+		public int Find(string kind, string text, float seconds = 5) {
+			var l = Ask("gui", seconds, kind + " \"", text) ?? throw new Exception($"the peer shows no {kind} {text}");
+			return int.Parse(l.Substring(1, l.IndexOf(' ') - 1));
+		}
+		// Logs in through the login menu and opens JOIN A GAME.
+		public void LogIn(string user, string pass) {
+			Find("Button", "Cancel", 30); Say("click Cancel"); Say("type #5 " + user); Say("type #7 " + pass); Say("click L O G I N");
+			Say("click #" + Find("Button", "JOIN A GAME", 20));
+		}
+		public void Dispose() { if (!p.HasExited) p.Kill(true); p.WaitForExit(); }
 	}
 
 	// Logs in as a guest (what PLAY AS GUEST does), hosts on a free port (what LAUNCH calls) with the host menu's
