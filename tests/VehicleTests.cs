@@ -86,6 +86,11 @@ public class VehicleTests
 		server.client_requestVehicleHit(me.networkView.viewID, 0, tank.networkView.viewID);
 		World.Run(0.1f);
 		Assert.True(tank.veh_Health < before);
+		// An explosion beside it takes splash damage off it too.
+		var blast = new GameObject("blast").AddComponent<exp_ExplosionForce>();
+		blast.transform.position = tank.transform.position + new Vector3(4, 0, 0); blast.ownerViewID = me.networkView.viewID;
+		before = tank.veh_Health; blast.doExplosionDamageAndForce(); World.Run(0.1f);
+		Assert.True(tank.veh_Health < before);
 		while (tank.veh_Health >= 0) server.client_requestVehicleHit(me.networkView.viewID, 0, tank.networkView.viewID);
 		World.Run(0.5f);
 		Assert.Equal(0, me.playerInVehicle_seat);

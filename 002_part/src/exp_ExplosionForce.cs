@@ -111,6 +111,13 @@ public class exp_ExplosionForce : MonoBehaviour
                     {
                         hitObj.GetComponent<ai_ExtBoT>().ai_SERVER_dealInstantDamage(ownerViewID, equipmentType, tmpDistFallOff * Exp_dmgMultiplier);
                     }
+                    else if (hitObj.tag == "Vehicle")
+                    {
+                        // The vehicles take it as splash damage: the bike's SERVER_dealDamageToObject is a method, the tank's an RPC.
+                        Script_veh_bike bike = hitObj.GetComponent<Script_veh_bike>();
+                        if (bike != null) { bike.SERVER_dealDamageToObject(ownerViewID, equipmentType, tmpDistFallOff * Exp_dmgMultiplier); }
+                        else { hitObj.networkView.RPC("SERVER_dealDamageToObject", Network.player, ownerViewID, equipmentType, tmpDistFallOff * Exp_dmgMultiplier); }
+                    }
                 }
               
                
