@@ -130,6 +130,10 @@ public class VehicleTests
 		float health = other.playerHealth;
 		HostInput.Hold(KeyCode.W, 2); World.Run(2);   // he walks too (his keys are the host's here), into the bike
 		Assert.True(other.playerHealth < health);
+		// His shots bring the bike down, which kills its rider.
+		while (bike.veh_Health >= 0) server.client_requestVehicleHit(other.networkView.viewID, 0, bike.networkView.viewID);
+		World.Run(0.5f);
+		Assert.True(me.playerHealth <= 0 && !bike.hasDriver);
 		} finally { Network.Disconnect(); }
 	}
 
