@@ -97,4 +97,37 @@ public class LobbyTests : IDisposable
 			Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master); Directory.Delete(dir, true);
 		}
 	}
+
+	// Logged in at the account service with a paid tag (set here), the host finds a colour pack in each of two matches (put
+	// into the server's record of him, as a pickup puts it); on the stats screen's items page SELL ITEMS adds the first's
+	// value to his resources, and CLAIM ITEMS unlocks the second and marks the record processed (SERVER_updatePlayerData).
+	[Fact]
+	public void TheStatsScreenSellsTheItemsFoundThenClaimsTheNextOnes() {
+		string dir = Directory.CreateTempSubdirectory("items").FullName; string url = World.Accounts(dir, out var acc);
+		try {
+			var g = World.LogIn(url, "finder", "START MULTIPLAYER"); var nm = g.NETManagement_Script; var dp = nm.DATAManagementScript;
+			nm.playerTag = "member"; g.currentGameMode = 0; g.GAME_HostedMap = 0;
+			Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);
+			PlayerData ItemsPage(int variant, int count) {   // the record is made anew each match
+				var rec = nm.GetPlayerData(Network.player);
+				rec.itemsGainedEntries.Add(new CS_ReceivedItem { itemType = 0, itemVariant = variant, itemCount = count });
+				HostInput.PressKey(KeyCode.Escape); World.Run(0.1f); Click("END GAME");
+				for (int i = 0; i < 300 && !Shows("ITEMS FOUND"); i++) if (Shows("NEXT >")) Click("NEXT >"); else World.Run(0.1f);
+				World.Run(2);   // the page slides in
+				return rec;
+			}
+			ItemsPage(7, 2);
+			int res = dp.dat_RESOURCES, value = dp.ITEMS_Value;
+			Assert.Equal(dp.colorCosts * 2 / 5, value);
+			Click("SELL ITEMS"); World.RunUntil(() => dp.ITEMS_Processed);
+			Assert.Equal((res + value, 0, false), (dp.dat_RESOURCES, dp.itemsGainedEntries.Count, dp.unlockedColors[7]));
+			for (int i = 0; i < 900 && g.GAMEcurrentState != 1; i++) World.Run(0.1f);   // the lobby, then the next match
+			World.Run(2);
+			var rec = ItemsPage(9, 1);
+			Assert.False(dp.unlockedColors[9]);
+			Click("CLAIM ITEMS"); World.RunUntil(() => rec.itemsProcessed);
+			Assert.Equal((true, true, true), (dp.unlockedColors[9], dp.ITEMS_Processed, rec.itemsProcessed));
+			Assert.DoesNotContain("Error: ", log.ToString()); Assert.DoesNotContain("Exception", log.ToString());
+		} finally { acc.Kill(); acc.WaitForExit(); Directory.Delete(dir, true); }
+	}
 }

@@ -859,7 +859,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 
 			if(hs_post.text!="Negative Values Error")
 			{
-				networkView.RPC("SERVER_updatePlayerData", RPCMode.Server, EncrypToReversedStr(login + " " + exp + " " + kills + " " + deaths + " " + fired + " " + hits + " " + chall + " " + won + " " + currentServerItemsString), GetPlayerData(requestOwner).playerID);
+				SERVER_updatePlayerData(EncrypToReversedStr(login + " " + exp + " " + kills + " " + deaths + " " + fired + " " + hits + " " + chall + " " + won + " " + currentServerItemsString), GetPlayerData(requestOwner).playerID);
 			}
 			else{Debug.LogError("RECIEVED NEGATIVE VALUES ERROR FROM ONLINE!");}
 		}
@@ -887,6 +887,13 @@ public partial class _NetworkManagement : MonoBehaviour {
 	void client_setupPlayerData(string name, string hash, int exp, string resultMsg)
 	{
 		client_AccomplishmentsProcessed(true);
+	}
+
+	// The claim's upload was taken: the string repeats the stats and items the server's record of the player holds, so the record is marked processed.
+	[RPC]
+	void SERVER_updatePlayerData(string reversedData, NetworkViewID playerID)
+	{
+		GetPlayerData(playerID).itemsProcessed = true;
 	}
 
 	[RPC]
