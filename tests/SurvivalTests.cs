@@ -132,5 +132,29 @@ public class SurvivalTests
 			service.Kill(); service.WaitForExit(); Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master); Directory.Delete(dir, true);
 		}
 	}
+	// The player stands at arm's length of a hunting bot (its rule: under 4 units and in sight), then 14 units off:
+	// the bot strikes with its melee, then throws its equipment at him, which goes off and hurts him.
+	[Fact]
+	public void ABotMeleesAPlayerAtArmsLengthAndThrowsItsEquipmentAtHim() {
+		var me = StartSurvival();
+		try {
+			World.Run(12);
+			var bot = Bots().First(b => b.char_EQUIPMENTType != 3);   // a frag or an acid stick (an EMP hurts nobody)
+			for (int i = 0; i < 100 && bot.MOVEScript.currentTarget == null; i++) World.Run(0.1f);
+			float melee = 0, blast = 0; equipmentObject thrown = null;
+			for (int f = 0; f < 4000 && (thrown == null || thrown); f++) {   // the player is healed each frame; what one frame takes is noted
+				var p = bot.transform.position + bot.transform.forward * (melee == 0 ? 2.5f : 14f); me.transform.position = p; me.rigidbody.position = p;
+				me.playerHealth = 100; bool striking = Object.FindObjectOfType(typeof(MeleeShotScript)) != null, live = thrown;
+				Host.Step(0.02f);
+				float hurt = 100 - me.playerHealth;
+				if (striking || Object.FindObjectOfType(typeof(MeleeShotScript)) != null) { if (melee == 0 && hurt > 12) melee = hurt; }
+				else if (live) blast = Mathf.Max(blast, hurt);
+				thrown ??= Object.FindObjectsOfType(typeof(equipmentObject)).Cast<equipmentObject>().FirstOrDefault(e => e.equipmentOwner == bot.gameObject);
+			}
+			Assert.Equal(g.WEAPONManagement_Script.weapArray[15].weapDamage, melee);   // the bot's melee strike (equipment 15) landed
+			Assert.True(thrown is not null && !thrown);   // it threw its item, which went off
+			Assert.True(blast > 24, "blast " + blast);   // more than two of its rifle shots (12): the blast reached the player
+		} finally { Network.Disconnect(); }
+	}
 	static void Click(string text) => World.Click(text);
 }
