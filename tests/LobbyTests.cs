@@ -108,7 +108,8 @@ public class LobbyTests : IDisposable
 			var g = World.LogIn(url, "finder", "START MULTIPLAYER"); var nm = g.NETManagement_Script; var dp = nm.DATAManagementScript;
 			nm.playerTag = "member"; g.currentGameMode = 0; g.GAME_HostedMap = 0;
 			Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);
-			PlayerData ItemsPage(int variant, int count) {   // the record is made anew each match
+			PlayerData ItemsPage(int variant, int count) {   // the record is made anew each match, once the account service answered
+				World.RunUntil(() => nm.playerList.Count > 0);
 				var rec = nm.GetPlayerData(Network.player);
 				rec.itemsGainedEntries.Add(new CS_ReceivedItem { itemType = 0, itemVariant = variant, itemCount = count });
 				HostInput.PressKey(KeyCode.Escape); World.Run(0.1f); Click("END GAME");
