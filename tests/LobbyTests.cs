@@ -109,7 +109,7 @@ public class LobbyTests : IDisposable
 			nm.playerTag = "member"; g.currentGameMode = 0; g.GAME_HostedMap = 0;
 			Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);
 			PlayerData ItemsPage(int variant, int count) {   // the record is made anew each match, once the account service answered
-				World.RunUntil(() => nm.playerList.Count > 0);
+				World.RunUntil(() => nm.playerList.Count > 0 && g.GAMEcurrentState == 1 && g.currentGameMenu == g.GameMenu_playing); World.Run(0.5f);
 				var rec = nm.GetPlayerData(Network.player);
 				rec.itemsGainedEntries.Add(new CS_ReceivedItem { itemType = 0, itemVariant = variant, itemCount = count });
 				HostInput.PressKey(KeyCode.Escape); World.Run(0.1f); Click("END GAME");
