@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Edelweiss.DecalSystem;
 using UnityEngine;
 using Xunit;
@@ -18,19 +16,9 @@ public class FeaturesTests
 		World.Run(0.2f);
 	}
 
-	// A guest hosts the Courtyard on a free port (what PLAY AS GUEST and LAUNCH do) and is spawned there.
+	// A guest hosts the Courtyard in deathmatch on a free port (what PLAY AS GUEST and LAUNCH do) and is spawned there.
 	static PlayerScript_main Hosted() {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest9"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		g.currentStartWeap = 2; g.currentGameMode = 0;   // deathmatch (a team mode would first ask for a team)
-		nm.NET_startServer();
-		World.Run(1.5f);
-		var me = g.SERVERManagement_Script.myPlayerScript;
+		var me = World.Hosted();
 		for (int i = 0; i < 10 && me.transform.position.y > 1000; i++) World.Run(0.5f);   // until spawned on the map
 		Assert.True(me.transform.position.y < 1000);
 		return me;

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -13,20 +11,10 @@ public class VehicleTests
 	static PlayerScript_main me;
 	static _NetworkServerEvents_Script server;
 
-	// Logs in as a guest and hosts on a free port as LAUNCH does (NET_startServer); waits for the map and the host's player.
+	// Logs in as a guest and hosts deathmatch on Courtyard on a free port as LAUNCH does; the host's player.
 	static void Host_Match() {
-		World.Fresh();
-		Host.LoadLevel(0);
-		World.Run(1.5f);
-		var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
-		var nm = g.NETManagement_Script;
-		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
-		g.currentGameMode = 0; g.GAME_HostedMap = 0; g.NET_ServerPassword = ""; g.gfxOptStr_CamModeState = "Top down";   // deathmatch on Courtyard, open, top down, whatever options other runs saved
-		nm.NET_startServer();
-		World.Run(1.5f);
-		server = g.SERVERManagement_Script;
-		me = server.myPlayerScript;
+		me = World.Hosted();
+		server = World.Game.SERVERManagement_Script;
 		Assert.NotNull(me);
 	}
 

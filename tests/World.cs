@@ -128,6 +128,7 @@ static class World
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; Game.doLogin();
 		nm.NET_ServerConnectionPort = FreePort();
 		Game.currentGameMode = mode; Game.currentStartWeap = startWeapon; Game.currentSecondaryWeap = 0; Game.GAME_HostedMap = map;
+		Game.NET_ServerPassword = ""; Game.gfxOptStr_CamModeState = "Top down";   // open, and the camera the walks are written for
 		nm.NET_startServer();
 		Run(1.5f);
 		return Game.SERVERManagement_Script.myPlayerScript;
