@@ -51,10 +51,7 @@ public static partial class Scenes
 		wm.standardBulletPREF ??= ExtTracer("standardBullet"); wm.sniperBulletPREF ??= ExtTracer("sniperBullet"); wm.rifleBulletPREF ??= ExtTracer("rifleBullet");
 		wm.MagnumModel ??= ExtWeapModel("MagnumModel"); wm.SmgModel ??= ExtWeapModel("SmgModel"); wm.ArifleModel ??= ExtWeapModel("ArifleModel");
 		wm.SniperModel ??= ExtWeapModel("SniperModel"); wm.ShotgunModel ??= ExtWeapModel("ShotgunModel"); wm.CRModel ??= ExtWeapModel("CRModel");
-		wm.ChemGunStreamObject ??= Host.MakePrefab("ChemGunStream", go => {   // as the player's stream: WaterStreamScript burns what it hits
-			var e = go.AddComponent<ParticleEmitter>(); e.localVelocity = new Vector3(0, 0, 10); e.maxEnergy = 1; go.AddComponent<WaterStreamScript>();
-			var wpc = go.AddComponent<WorldParticleCollider>(); wpc.collidesWith = Level | Players; wpc.sendCollisionMessage = true;
-		});
+		wm.ChemGunStreamObject ??= Host.MakePrefab("ChemGunStream", go => FlameStream(go));
 		wm.MeleeProjectile ??= Host.MakePrefab("MeleeShot", go => {
 			go.AddComponent<SphereCollider>().isTrigger = false; go.AddComponent<Rigidbody>().isKinematic = true;
 			go.AddComponent<MeleeShotScript>().bulletCollisionsScript = go.AddComponent<proj_bulletCollisionEffects>(); ExtEffects(go);

@@ -20,12 +20,7 @@ public static partial class Scenes
 		wc.CRModel = Gun("mdl_CR", true); wc.LightningModel = Gun("mdl_Lightning", false); wc.NadeModel = Gun("mdl_Nade", false);
 		wc.RpgModel = Gun("mdl_Rpg", false);
 		wc.SwordModel = Gun("mdl_Sword", false, s => s.AddComponent<MeleeWeaponTrail>());
-		wc.ChemGunModel = Gun("mdl_ChemGun", false, m => {
-			// The flames reach about 10 m and hit the level and players (WaterStreamScript burns those OnParticleCollision).
-			var stream = Child(m, "stream", typeof(ParticleEmitter), typeof(AudioSource), typeof(WaterStreamScript));
-			stream.particleEmitter.localVelocity = new Vector3(0, 0, 10); stream.particleEmitter.maxEnergy = 1;
-			var wpc = stream.AddComponent<WorldParticleCollider>(); wpc.collidesWith = Level | Players; wpc.sendCollisionMessage = true;
-		});
+		wc.ChemGunModel = Gun("mdl_ChemGun", false, m => FlameStream(Child(m, "stream", typeof(AudioSource))));
 		wc.MagnumEmptyShell = wc.SmgEmptyShell = wc.ArifleEmptyShell = wc.SniperEmptyShell = wc.ShotgunEmptyShell = wc.CREmptyShell = Fx("spentShell");
 		wc.standardBulletPREF = Tracer("tracer_standard"); wc.sniperBulletPREF = Tracer("tracer_sniper"); wc.rifleBulletPREF = Tracer("tracer_rifle");
 		wc.PlasmaSG_Projectiles = Tracer("tracer_plasma"); wc.LightningProjectiles = Tracer("tracer_lightning");
@@ -47,6 +42,14 @@ public static partial class Scenes
 
 	// A weapon model: the collider weaponCore removes, "visualObject" (whose material the camo fades), the muzzle emitter
 	// and, for guns that eject shells, "shelleject".
+	// A chem gun's stream (the player's and the bots'): the flames reach about 10 m and hit the level and players
+	// (WaterStreamScript burns those OnParticleCollision).
+	static void FlameStream(GameObject go) {
+		var e = go.AddComponent<ParticleEmitter>(); e.localVelocity = new Vector3(0, 0, 10); e.maxEnergy = 1;
+		go.AddComponent<WaterStreamScript>();
+		var wpc = go.AddComponent<WorldParticleCollider>(); wpc.collidesWith = Level | Players; wpc.sendCollisionMessage = true;
+	}
+
 	static GameObject Gun(string name, bool shells, Action<GameObject> more = null) => Host.MakePrefab(name, go => {
 		go.AddComponent<BoxCollider>();
 		Child(go, "visualObject", typeof(MeshRenderer));
