@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -99,7 +97,7 @@ public class AbilityPickupTests
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>();
 		var nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin();
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+		nm.NET_ServerConnectionPort = World.FreePort();
 		nm.NET_startExtraction(); World.Run(1);
 		g.EXTScript.CAMmanager.StopIntroduction(); World.Run(1);
 		server = g.SERVERManagement_Script;

@@ -3,8 +3,6 @@
 // alert) picks the mode in the host menu and launches; the others join in-process and die through the server's hit check.
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +13,7 @@ public class KillModesTests : IDisposable
 	_NetworkServerEvents_Script server;
 	public void Dispose() => Network.Disconnect();
 
-	static void Click(string text) { var d = HostInput.Drawn.Last(x => x.Text == text && x.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
+	static void Click(string text) => World.Click(text);
 	static bool Shows(string text) => HostInput.Drawn.Any(d => d.Text.Contains(text));
 	static bool Seen(string text, float seconds = 10) { for (float t = 0; t < seconds; t += 0.1f) { if (Shows(text)) return true; World.Run(0.1f); } return false; }
 
@@ -23,7 +21,7 @@ public class KillModesTests : IDisposable
 		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin(); nm.playerTag = tag;
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+		nm.NET_ServerConnectionPort = World.FreePort();
 		World.Run(0.1f);
 		Click("START MULTIPLAYER"); Click("Accept");
 	}

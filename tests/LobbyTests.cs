@@ -4,8 +4,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -26,7 +24,7 @@ public class LobbyTests : IDisposable
 		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 		var g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); var nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin(); nm.playerTag = "member";
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+		nm.NET_ServerConnectionPort = World.FreePort();
 		g.currentGameMode = 0; g.GAME_HostedMap = 0;   // deathmatch in the courtyard (saved options of other runs are read at start)
 		World.Run(0.1f);
 		Click("START MULTIPLAYER"); Click("Accept"); Click("LAUNCH"); World.Run(1.5f);

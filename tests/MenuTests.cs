@@ -8,7 +8,7 @@ using Xunit;
 
 public class MenuTests
 {
-	static void Click(string text) { var d = HostInput.Drawn.Last(x => x.Text == text && x.Kind == "Button"); HostInput.Click(d.Rect.center.x, d.Rect.center.y); World.Run(0.1f); }
+	static void Click(string text) => World.Click(text);
 	static bool Shows(string text) => HostInput.Drawn.Any(d => d.Text == text);
 
 	[Fact]

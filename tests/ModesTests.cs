@@ -2,8 +2,6 @@
 // the tag, as free accounts only get the game's alert) picks the mode in the host menu, launches and plays it.
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +22,7 @@ public class ModesTests : IDisposable
 		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
 		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); nm = g.NETManagement_Script;
 		nm.playerName = "Guest7"; nm.playerTag = "lazy"; g.doLogin(); nm.playerTag = tag;
-		var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); nm.NET_ServerConnectionPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
+		nm.NET_ServerConnectionPort = World.FreePort();
 		World.Run(0.1f);
 		Click("START MULTIPLAYER"); Click("Accept");
 		foreach (var m in mode) Click(m);
