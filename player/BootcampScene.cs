@@ -11,6 +11,7 @@ public static partial class Scenes
 
 	static void Bootcamp() {
 		new GameObject("Main Camera", typeof(Camera), typeof(AudioListener)).tag = "MainCamera";
+		MapSetup();
 		// The floor, broken by the jump's trench (74..78) and the chasm the bridge spans (97..103).
 		foreach (var (a, b) in new[] { (-6f, 74f), (78f, 97f), (103f, 132f) }) BcBox("c_ground", new Vector3((a + b) / 2, -0.5f, BcZ), new Vector3(b - a, 1, 20), false);
 		var bcm = new GameObject("_GameManager").AddComponent<BootCampManager>();
@@ -34,7 +35,7 @@ public static partial class Scenes
 		BcBox("c_rangeWall", new Vector3(-6.25f, 2, BcZ), new Vector3(0.5f, 4, 20), false);   // behind the range's line
 		MapWeapons((5, new Vector3(-3, 0.5f, BcZ - 5)), (2, new Vector3(-3, 0.5f, BcZ + 5)));   // ammo for the range's shotgun and rifle
 		var door1 = BcDoor("_tier1_door", 25); door1.tier1Door = true;
-		BcMsg(BcZone<BC_UpdateSpawnPosition>("spawnUpdate_tier2", 29, true), "Activate the control pad [E]", 27);
+		BcMsg(BcZone<BC_UpdateSpawnPosition>("spawnUpdate_tier2", 29, true), "Activate the control pad [" + PlayerConfiguration.KeyUSE + "]", 27);
 		// Tier 2: the control pad opens the door for 3 s; closing it behind you is the sprint test.
 		var door2 = BcDoor("tier2_door", 40); door2.tier2Door = true;
 		var pad = BcBox("controlPad", new Vector3(37, 1, BcZ), new Vector3(2, 2, 8), true, door2.gameObject);
@@ -98,9 +99,9 @@ public static partial class Scenes
 		return ds;
 	}
 	static GameObject BcBox(string name, Vector3 pos, Vector3 size, bool trigger, GameObject parent = null) {
-		var go = BcAt(new GameObject(name, typeof(MeshRenderer)), pos);
+		var go = Block(name, pos, size);   // a map's box, with the mesh bullet holes go on
 		if (parent != null) go.transform.parent = parent.transform;
-		var box = go.AddComponent<BoxCollider>(); box.size = size; box.isTrigger = trigger;
+		go.GetComponent<BoxCollider>().isTrigger = trigger;
 		return go;
 	}
 	static GameObject BcChild(GameObject parent, string name) { var go = new GameObject(name); go.transform.parent = parent.transform; go.transform.localPosition = Vector3.zero; return go; }

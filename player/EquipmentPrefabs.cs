@@ -21,9 +21,13 @@ public static partial class Scenes
 		for (int i = 0; i < 10; i++) pm.equipmentSfx[i] = AudioClip.Create("sfx_" + p[i].name, 1);
 	}
 
+	// Thrown equipment lies on a layer of its own, off the level's: the casts for the level (the explosion's ray for the
+	// surface below it, the obstacle checks) pass it by; tracers hit it.
+	const int Thrown = 14;
+
 	// A thrown piece of equipment; those that blow up carry the explosion's forces and damage.
 	static GameObject Equip<T>(string name, Action<T> more) where T : equipmentObject => Host.MakePrefab(name, go => {
-		go.tag = "GameEquipment";
+		go.tag = "GameEquipment"; go.layer = Thrown;
 		go.AddComponent<NetworkView>(); go.AddComponent<MeshRenderer>(); go.AddComponent<Rigidbody>(); go.AddComponent<BoxCollider>().size = Vector3.one * 0.3f;
 		go.AddComponent<ParticleSystem>().duration = 1; go.AddComponent<AudioSource>();
 		var s = go.AddComponent<T>();

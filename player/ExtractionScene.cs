@@ -15,10 +15,11 @@ public static partial class Scenes
 		if (setup != null) ExtAssets(setup);
 		var cam = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener), typeof(ExtCameraManager));
 		cam.tag = "MainCamera"; cam.transform.position = new Vector3(0, 40, -60);
-		var ground = ExtBox("d_Terrain", null, new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400), false);
+		MapSetup();
+		var ground = Block("d_Terrain", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
 		for (int i = 0; i < 4; i++) {   // walls round the field
 			float a = i * 90f;
-			ExtBox("c_wall", null, Quaternion.Euler(0, a, 0) * new Vector3(0, 5, 200), new Vector3(400, 10, 1), false).transform.eulerAngles = new Vector3(0, a, 0);
+			Block("c_wall", Quaternion.Euler(0, a, 0) * new Vector3(0, 5, 200), new Vector3(400, 10, 1)).transform.eulerAngles = new Vector3(0, a, 0);
 		}
 		for (int i = 0; i < 4; i++) ExtMark("SpawnSpot" + i, new Vector3(-10 + i * 6, 1, -20));
 		foreach (var p in new[] { new Vector3(-60, 1, 60), new Vector3(60, 1, 60), new Vector3(0, 1, 90) }) ExtMark("ai_SpawnSpot", p);
@@ -78,7 +79,7 @@ public static partial class Scenes
 			if (kinds[i] == null) continue;
 			var k = kinds[i];
 			pm.equipmentPrefabs[i] ??= Host.MakePrefab(k.Name.Replace("Script", "").Replace("Shot", ""), go => {
-				go.tag = "GameEquipment"; go.AddComponent<NetworkView>(); go.AddComponent<Rigidbody>(); go.AddComponent<SphereCollider>().radius = 0.3f;
+				go.tag = "GameEquipment"; go.layer = Thrown; go.AddComponent<NetworkView>(); go.AddComponent<Rigidbody>(); go.AddComponent<SphereCollider>().radius = 0.3f;
 				go.AddComponent<AudioSource>(); go.AddComponent<ParticleSystem>(); go.AddComponent<exp_ExplosionForce>().expObstacles = 1;
 				var e = go.AddComponent(k); foreach (var f in new[] { "explosionVFXObj", "explosionEffect" }) k.GetField(f)?.SetValue(e, Fx("explosion"));
 			});
@@ -154,12 +155,6 @@ public static partial class Scenes
 		x.dustVFX = Child(go, "dust").AddComponent<ParticleSystem>(); x.ejectDustVFX = Child(go, "ejectDust").AddComponent<ParticleSystem>();
 		x.EjectSlot = Child(go, "EjectSlot").transform; x.EjectSlot.localPosition = new Vector3(0, 2, -4);
 		x.groundHitSfx = AudioClip.Create("groundHit", 0.5f); x.ejectSfx = AudioClip.Create("eject", 1f);
-	}
-
-	static GameObject ExtBox(string name, GameObject parent, Vector3 pos, Vector3 size, bool trigger) {
-		var go = new GameObject(name); if (parent != null) go.transform.parent = parent.transform;
-		go.transform.position = pos; var b = go.AddComponent<BoxCollider>(); b.size = size; b.isTrigger = trigger;
-		return go;
 	}
 
 	static GameObject ExtMark(string name, Vector3 pos) { var go = new GameObject(name); go.transform.position = pos; return go; }

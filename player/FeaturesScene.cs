@@ -108,7 +108,7 @@ public static partial class Scenes
 			case "explosion":   // explosionGenerationScript: sound, surface blast by the ground's name, camera shake, gone after its particles
 				go.AddComponent<ParticleSystem>().duration = 2;
 				var e = go.AddComponent<explosionGenerationScript>();
-				e.possibleCollisions = -1; e.sfxClip = AudioClip.Create("sfx_explosion", 2.5f); e.volume = 1; e.distance = 200;
+				e.possibleCollisions = Level; e.sfxClip = AudioClip.Create("sfx_explosion", 2.5f); e.volume = 1; e.distance = 200;
 				e.concSurf_vfxGO = Fx("surfaceBlast_concrete"); e.dirtSurf_vfxGO = Fx("surfaceBlast_dirt");
 				FeatLight(FeatChild(go, "flash", Vector3.zero, Vector3.zero, false));
 				break;

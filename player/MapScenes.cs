@@ -40,6 +40,10 @@ public static partial class Scenes
 			Block("c_wall", new Vector3(0, 3, s * h), new Vector3(size + 2, 6, 1));
 			Block("c_wall", new Vector3(s * h, 3, 0), new Vector3(1, 6, size + 2));
 		}
+		MapSetup();
+	}
+	// _MapSetup with its bullet decals (proj_globalPro finds it on each hit of a tracer), in the maps, boot camp and survival.
+	static void MapSetup() {
 		decals ??= Host.MakePrefab("decalsRepository", d => d.AddComponent<DS_Decals>().uvRectangles = new Rect[16]);
 		new GameObject("_MapSetup").AddComponent<Global_BulletDecalManagement>().decalsPrefab = decals;
 	}

@@ -59,12 +59,12 @@ public static partial class Scenes
 		more?.Invoke(go);
 	});
 
-	// A tracer: moves itself and sphere-casts for hits against the level, players and vehicles.
+	// A tracer: moves itself and sphere-casts for hits against the level, players, vehicles and thrown equipment.
 	static GameObject Tracer(string name) => Host.MakePrefab(name, go => {
 		var t = go.AddComponent<stndrd_tracerRayshotScript>();
 		t.myTrans = go.transform; t.myRenderer = go.AddComponent<MeshRenderer>();
 		t.myTrail = Child(go, "trail", typeof(LineRenderer)).GetComponent<LineRenderer>();
-		t.bulletCollisionsScript = Hits(go); t.mLayerMask = Level | Players | 1 << 12;
+		t.bulletCollisionsScript = Hits(go); t.mLayerMask = Level | Players | 1 << 12 | 1 << Thrown;
 		// proj_globalPro's bullet holes: a body whose box trails the head 0.02 of its length scale (3 m at full length), so
 		// where a shot stops past a wall (it moves up to a frame's flight, 3 m at 150 m/s) it still touches the wall.
 		go.AddComponent<BoxCollider>().size = new Vector3(0.05f, 0.05f, 0.02f); go.GetComponent<BoxCollider>().center = new Vector3(0, 0, -0.01f);

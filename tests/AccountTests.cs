@@ -150,6 +150,7 @@ public class AccountTests : IDisposable
 		void Buy(string tab, int i) { Click(tab); Slot(i); Click("Accept"); Reply(); }
 		Buy("COLOUR", 1); Buy("LOGO", 2); Buy("EQUIPMENT", 1);
 		Assert.Equal(20, dp.dat_RESOURCES);
+		Click("COLOUR"); Click("SECONDARY"); Click("ACCESSORY"); Slot(8); Reply();   // an owned accessory, worn whatever colour tab was open
 		Click("COLOUR"); Slot(2);   // 20 left: no purchase is offered, and the service refuses one
 		Assert.False(Shows("Purchase this color?"));
 		dp.store_requestPurchase(0, 0, 2, true); Reply();
@@ -158,7 +159,7 @@ public class AccountTests : IDisposable
 		Login("johnny", "secret1");
 		Assert.Equal(20, dp.dat_RESOURCES);
 		Assert.True(dp.unlockedColors[1] && dp.unlockedBackGrounds[2] && dp.unlockedEquipments[1] && !dp.unlockedColors[2]);
-		Assert.Equal((1, 2, 1), (g.GAME_playerSelectedColorArr[0], g.GAME_playerSelectedIconArr[0], g.GAME_playerSelectedEquipment));
+		Assert.Equal((1, 2, 1, 8), (g.GAME_playerSelectedColorArr[0], g.GAME_playerSelectedIconArr[0], g.GAME_playerSelectedEquipment, g.GAME_playerSelectedAccessory[0]));
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Edelweiss.DecalSystem;
 using UnityEngine;
 using Xunit;
 using static World;
@@ -73,6 +74,7 @@ public class BootcampTests : IDisposable
 		Until(() => Shows("Shoot the targets"));
 		Assert.Equal((int)WeaponType.Shotgun, me.currentWeapon);
 		ShootDummies(bcm, me);   // range 1, the shotgun (it comes with one clip: the map's shotgun gives the ammo)
+		Assert.NotEmpty(((DS_Decals)GameObject.FindObjectOfType(typeof(DS_Decals))).vertices);   // its misses left bullet holes (_MapSetup)
 		Until(() => Shows("Switch to your Assault Rifle"));
 		Press(PlayerConfiguration.KeyCYCLEWEAP);
 		ShootDummies(bcm, me);   // range 2
@@ -94,6 +96,8 @@ public class BootcampTests : IDisposable
 	public void ZonesChangeTheTextTheTestsIssueTheirMedalsAndTheBeaconEndsTheCamp() {
 		var bcm = StartTraining(out var me);
 		var medals = bcm.savedBC_perfections;
+		WalkTo(me, 29);
+		Assert.True(Shows("Activate the control pad [F]"));   // the use key, which the pad reads
 		WalkTo(me, 37);   // the control pad: use opens the tier-2 door for 3 s, closing it behind you is the sprint test
 		// The pad reads the key in OnTriggerStay, which a frame without a physics step misses: press again, as a player would.
 		for (int i = 0; i < 5 && !bcm.tier2DoorActive; i++) { HostInput.PressKey(PlayerConfiguration.KeyUSE); World.Run(0.1f); }

@@ -39,8 +39,9 @@ public class EquipmentTests
 			World.Run(1);
 			Put(bob, frag.transform.position + new Vector3(3, 0.8f, 0));
 			float dBob = Vector3.Distance(bob.transform.position, frag.transform.position), dMe = Vector3.Distance(me.transform.position, frag.transform.position);
-			World.Run(1.5f);   // it goes off 2.5 s after the toss: (10 - distance) x 9
-			Assert.True(frag == null);
+			bool blast = false;   // it goes off 2.5 s after the toss: (10 - distance) x 9, and blasts the floor below it
+			for (float t = 0; t < 1.5f; t += 0.02f) { World.Run(0.02f); blast |= Host.AllGameObjects().Any(o => o.name.StartsWith("surfaceBlast")); }
+			Assert.True(frag == null && blast);
 			Assert.Equal(100 - (10 - dBob) * 9, bob.playerHealth, 0);
 			Assert.Equal(100 - Mathf.Max(0, 10 - dMe) * 9, me.playerHealth, 0);   // no damage past 10 m
 			Assert.True(bob.rigidbody.velocity.x > 0);   // pushed away

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Edelweiss.DecalSystem;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -34,6 +35,8 @@ public class SurvivalTests
 			var ext = g.EXTScript;
 			Assert.Equal(1, ext.ext_CurrentWave);
 			Assert.Equal(2, Bots().Length);   // the alive cap of the first wave
+			HostInput.Hold(PlayerConfiguration.KeyPRI, 0.5f); World.Run(0.6f);   // shots into the field leave bullet holes (_MapSetup)
+			Assert.NotEmpty(((DS_Decals)Object.FindObjectOfType(typeof(DS_Decals))).vertices);
 			Vector3 start = Bots()[0].transform.position; var bot = Bots()[0];
 			float hp = me.playerHealth;
 			for (int i = 0; i < 40 && me.playerHealth == hp; i++) World.Run(0.5f);

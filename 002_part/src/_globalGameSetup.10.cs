@@ -377,8 +377,6 @@ public partial class _globalGameSetup : MonoBehaviour
 		{
 
 			GUI.color = Color.white;
-			// The highlight reads characterSelectdMenuOpt, the same field the colour and icon
-			// buttons write to.
 			if (characterSelectdMenuOpt == item.index)
 			{
 				GUI.color = new Color(0.7f, 1f, 0.7f, 1f);
@@ -425,7 +423,7 @@ public partial class _globalGameSetup : MonoBehaviour
 		{
 
 			GUI.color = Color.white;
-			if (characterSelectdMenuOpt == item.index)
+			if (accessorySelectdMenuOpt == item.index)
 			{
 				GUI.color = new Color(0.7f, 1f, 0.7f, 1f);
 			}
@@ -438,8 +436,6 @@ public partial class _globalGameSetup : MonoBehaviour
 
 			if (GUI.Button(rectMenuButton, new GUIContent(item.label, string.Empty), GUIstyle_Empty))
 			{
-				// This button writes accessorySelectdMenuOpt, while the highlight above is decided
-				// by characterSelectdMenuOpt.
 				accessorySelectdMenuOpt = item.index;
 				uiSnd_bttnClick();
 			}

@@ -113,10 +113,10 @@ public partial class _globalGameSetup : MonoBehaviour {
 		DATAManagementScript.store_requestPurchase(3, characterSelectdMenuOpt, charScreenButtonMenu_SelectedButton, true);
 	}
 	private void charScrn_AccessoryTypeSelect(){
-		DATAManagementScript.store_requestPurchase(2, characterSelectdMenuOpt, charScreenButtonMenu_SelectedButton, false);
+		DATAManagementScript.store_requestPurchase(2, accessorySelectdMenuOpt, charScreenButtonMenu_SelectedButton, false);
 	}
 	private void charScrn_AccessoryTypeBuy(){
-		DATAManagementScript.store_requestPurchase(2, characterSelectdMenuOpt, charScreenButtonMenu_SelectedButton, true);
+		DATAManagementScript.store_requestPurchase(2, accessorySelectdMenuOpt, charScreenButtonMenu_SelectedButton, true);
 	}
 
 
