@@ -111,6 +111,26 @@ public class KillModesTests : IDisposable
 		Assert.Equal((4, "Match Won", 1), (g.GAMEcurrentState, g.lastMatchStatus, Teams[1]));
 	}
 
+	// A dedicated server (-dSV) has no player of its own, who would hear the near-win calls: Team Deathmatch between two
+	// joined teams still scores each kill for the killer's team and ends at the team limit.
+	[Fact]
+	public void OnADedicatedServerTeamKillsScoreAndTheTeamLimitEndsTheMatch() {
+		World.Fresh(); Host.LoadLevel(0); World.Run(1.5f);
+		g = GameObject.Find("_GlobalGameSetup").GetComponent<_globalGameSetup>(); nm = g.NETManagement_Script; server = g.SERVERManagement_Script;
+		g.GAME_isDEDICATED = true;   // what the -dSV argument sets
+		nm.NET_ServerConnectionPort = World.FreePort(); g.currentGameMode = 0;   // a saved choice of another run is read at start
+		World.Run(0.1f);
+		Click("Deathmatch");   // the dedicated menu's starting mode: on to Team Deathmatch
+		Click("START DEDICATED SERVER"); World.Run(1.5f);
+		var ann = Other("Ann", 2, 0); var bob = Other("Bob", 1, 1); var cid = Other("Cid", 3, 1);   // the teams take turns
+		for (int k = 1; k <= g.MATCH_pointsLimit; k++) {   // Bob and Cid share the kills, each short of the limit
+			Kill(k % 2 == 1 ? bob : cid, ann);
+			Assert.Equal(k, Teams[1]);
+			if (g.GAMEcurrentState == g.GameState_Playing) Respawn(ann);
+		}
+		Assert.Equal(4, g.GAMEcurrentState);
+	}
+
 	// Limited lives: with one life each, the dead don't respawn; the match runs while two live and ends at the last survivor,
 	// who wins. (No host menu sets lives and each match start clears them, _globalGameSetup.14.cs:284, so the test sets the
 	// server's option, which joining players take their lives from, _NetworkManagement.cs:651.)

@@ -37,6 +37,10 @@ public class MatchTests
 			Assert.True(Vector3.Distance(aim, me.targetDirTrans.position) > 10);
 			Vector3 look = me.targetDirTrans.position - me.transform.position; look.y = 0;
 			Assert.InRange(Vector3.Angle(me.transform.forward, look), 0, 5);   // the body turns to the crosshair
+			HostInput.PressKey(KeyCode.Escape); World.Run(0.1f);
+			World.Click("LEAVE GAME"); World.Run(1.5f);
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			Assert.False(Drawn("Disconnected from server!"));   // a client's alert, not the host's
 		} finally { g.NETManagement_Script.NET_closeServer(); }
 	}
 

@@ -1,6 +1,8 @@
 // Issue 10: the game modes, each through the game's own code on the player's maps: a host (a paid account; the test sets
 // the tag, as free accounts only get the game's alert) picks the mode in the host menu, launches and plays it.
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -58,6 +60,47 @@ public class ModesTests : IDisposable
 		}
 		Assert.Equal(4, g.GAMEcurrentState);   // GameState_MatchEnding: the slow motion
 		Assert.Equal("Match Won", g.lastMatchStatus);
+	}
+
+	// Issue 18: this process joins a child player process serving Capture the Flag as a dedicated server (-dSV), captures
+	// the enemy flag, and its copy of the flag goes home with the server's, where he grabs it again. About 20 s.
+	[Fact]
+	public void AJoinedPlayerCapturesTheFlagAndGrabsItAgainAtItsBase() {
+		string dir = Directory.CreateTempSubdirectory("ctf").FullName;
+		string master = Path.Combine(dir, "master");
+		Environment.SetEnvironmentVariable("UNITY_MASTERSERVER_DIR", master);
+		Process acc = null; World.Peer host = null;
+		try {
+			string url = World.Accounts(Directory.CreateDirectory(Path.Combine(dir, "accounts")).FullName, out acc);
+			host = new World.Peer(Path.Combine(dir, "host"), url, "-dSV");
+			host.Find("Button", "START DEDICATED SERVER", 30);
+			host.Say("click Deathmatch"); host.Say("click Team Deathmatch"); host.Say("click START DEDICATED SERVER");   // Capture the Flag
+			g = World.LogIn(url, "flagger", "JOIN A GAME"); nm = g.NETManagement_Script;
+			World.RunUntil(() => Directory.Exists(master) && Directory.EnumerateFiles(master).Any(), 30);   // the server is listed
+			World.Click("JOIN A GAME");
+			World.RunUntil(() => HostInput.Drawn.Any(d => d.Text == "JOIN" && d.Kind == "Button"), 20);
+			World.Click("JOIN");
+			PlayerScript_main me = null;   // a team asked for before the server has his profile is dropped: ask again
+			Assert.True(World.Until(() => {
+				if (Shows("TEAM SELECT")) Click(HostInput.Drawn.First(d => d.Kind == "Button" && d.Text == ""));
+				me = g.SERVERManagement_Script.myPlayerScript;
+				return me != null && me.playerHealth > 0 && me.transform.position.y < 1000;
+			}, 30));
+			var enemyFlag = Objective(1 - me.playerTeam); Vector3 flagHome = enemyFlag.transform.position;
+			// Teleports him by a clear spot, and lets his moves reach the server.
+			void Go(Vector3 at) { foreach (var p in new[] { new Vector3(0, 1, -26), at + Vector3.up }) { me.transform.position = p; me.rigidbody.velocity = Vector3.zero; World.Until(() => false, 0.6f); } }
+			for (int i = 1; i <= 2; i++) {
+				Go(flagHome); Use();
+				Assert.True(World.Until(() => me.playerHasObjective, 5));
+				Go(Objective(me.playerTeam).transform.position);
+				Assert.True(World.Until(() => Teams[me.playerTeam] == i, 5));
+				Assert.True(World.Until(() => !enemyFlag.object_ISTaken && Vector3.Distance(flagHome, enemyFlag.transform.position) < 1, 5));
+			}
+		} finally {
+			Network.Disconnect();
+			host?.Dispose(); if (acc != null) { acc.Kill(); acc.WaitForExit(); }
+			Directory.Delete(dir, true);
+		}
 	}
 
 	PlayerData Me => nm.localPlayerDataEntry;

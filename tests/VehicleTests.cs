@@ -59,6 +59,9 @@ public class VehicleTests
 		Vector3 off = me.transform.position;   // and he walks again
 		HostInput.Hold(KeyCode.S, 0.5f); World.Run(0.6f);
 		Assert.True(Vector3.Distance(off, me.transform.position) > 1);
+		me.transform.position = bike.transform.position + new Vector3(-25, 0, 0); World.Run(0.3f);
+		Press(PlayerConfiguration.KeyUSE);   // far from it, the use key boards it no more
+		Assert.Equal(0, me.playerInVehicle_seat);
 		} finally { Network.Disconnect(); }
 	}
 
@@ -151,7 +154,8 @@ public class VehicleTests
 		World.Run(0.2f);
 		Press(PlayerConfiguration.KeyUSE);
 		Assert.True(bike.hasDriver);
-		Ask("show veh_Bike Script_veh_bike vehicleDriver", "Guest7", 5);   // the joiner sees him mounted
+		Ask("show veh_Bike Script_veh_bike vehicleDriver", "Guest7", 5);   // the joiner sees him mounted, on its seat
+		Assert.True(Pos(Ask("show veh_Bike Script_veh_bike vehicleDriver.transform.localPosition", "localPosition = ", 5)).magnitude < 1);
 		Vector3 start = Pos(Ask("show veh_Bike Transform position", "position = ", 5));
 		HostInput.Hold(KeyCode.W, 1.5f); World.Until(() => false, 3);
 		Assert.True(Vector3.Distance(start, bike.transform.position) > 3);

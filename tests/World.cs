@@ -21,6 +21,7 @@ static class World
 		// The game's statics as a new process has them: the cursor at zero, the default keys (the start reads saved ones).
 		PlayerConfiguration.GAME_CursorPositionX = PlayerConfiguration.GAME_CursorPositionY = 0;
 		PlayerConfiguration.loadDefaultKeys(); PlayerConfiguration.setKeyCodes();
+		MasterServer.dedicatedServer = false;   // as a player's process, not a dedicated server's
 		if(!registered) { Scenes.Register(); registered = true; }
 	}
 
@@ -83,14 +84,14 @@ static class World
 		return false;
 	}
 
-	// A second player process in its own folder, its account URLs at the service and the host list in this process's
-	// UNITY_MASTERSERVER_DIR, driven by the start's commands as a user at its terminal; its output lines gathered.
+	// A second player process in its own folder (with the game's arguments), its account URLs at the service and the host
+	// list in this process's UNITY_MASTERSERVER_DIR, driven by the start's commands as a user at its terminal; its output lines gathered.
 	public sealed class Peer : IDisposable
 	{
 		readonly Process p;
 		public readonly ConcurrentQueue<string> Out = new ConcurrentQueue<string>(), All = new ConcurrentQueue<string>();
-		public Peer(string dir, string url) {
-			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\"") { WorkingDirectory = Directory.CreateDirectory(dir).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
+		public Peer(string dir, string url, string args = "") {
+			var si = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "player.dll")}\" {args}") { WorkingDirectory = Directory.CreateDirectory(dir).FullName, RedirectStandardInput = true, RedirectStandardOutput = true };
 			si.Environment["ACCOUNT_SERVER"] = url;
 			p = Process.Start(si); p.OutputDataReceived += (_, e) => { if (e.Data != null) { Out.Enqueue(e.Data); All.Enqueue(e.Data); } }; p.BeginOutputReadLine();
 		}

@@ -356,6 +356,7 @@ public class GameObjectiveScript : GameObjectPickup
 		Vector3 movementForce = Vector3.zero;
 		if (ownerScript!=null) { movementForce = ownerScript.plRigidbody.velocity; }
 		ownerScript = null;
+		object_ISTaken = false;
 		ResetTime = 0;
 		
 		if (rigidbody!=null){

@@ -63,6 +63,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	public void doMatchLimitAnnoucement(PlayerData entry){ //FOR SERVER ONLY
 	bool playAnnoucement = false;
+		if(myPlayerScript == null)return; //A DEDICATED SERVER HAS NO PLAYER OF ITS OWN TO HEAR THEM
 		if(hostedGameMode.killsLimited && entry.playerID.isMine){
 			//LOCAL_POINT LIMIT AWAY VOICE-OVERS
 			if(entry.playerPoints == GAMEManagement_Script.MATCH_pointsLimit - 5){
@@ -99,6 +100,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	public void doTeamMatchLimitAnnoucement(int Team){ //FOR SERVER ONLY
 	bool playAnnoucement = false;
+		if(myPlayerScript == null)return; //A DEDICATED SERVER HAS NO PLAYER OF ITS OWN TO HEAR THEM
 	
 	int TeamScore = SCOREManagement_Script.GAME_teamsScore[Team];
 		if(hostedGameMode.killsLimited && myPlayerScript.playerTeam == Team){			
@@ -642,6 +644,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		playerView.transform.rigidbody.interpolation = RigidbodyInterpolation.None;
 		NetworkRigidbody disableInterpolate = playerView.gameObject.GetComponent<NetworkRigidbody>();
 		disableInterpolate.enabled = false;
+		playerScript.interpolation_isEnabled = false; //THE VEHICLE CARRIES IT: NO POSITIONAL UPDATES UNTIL IT GETS OFF
 		
 		playerScript.anm_bikeJack.time = 0.0f;
 		playerScript.AnimEnt.animation.Play(playerScript.anm_bikeJack.name);
@@ -689,6 +692,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		playerView.transform.rigidbody.interpolation = RigidbodyInterpolation.None;
 		NetworkRigidbody disableInterpolate = playerView.gameObject.GetComponent<NetworkRigidbody>();
 		disableInterpolate.enabled = false;
+		playerScript.interpolation_isEnabled = false; //THE VEHICLE CARRIES IT: NO POSITIONAL UPDATES UNTIL IT GETS OFF
 		
 		Debug.Log(playerScript.PlayersName);
 		
@@ -715,6 +719,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		}
 		trg.collider.enabled = false;
 		trg.collider.isTrigger = false;
+		playerScript.interactableObjects.Remove(trg.collider);
 		vehicleScript.veh_PassengersScripts[seatID] = playerScript;
 	}
 	

@@ -115,8 +115,8 @@ namespace UnityEngine
 			bool was = peer != NetworkPeerType.Connecting;
 			var bye = Encode(new Msg { kind = K.Bye });
 			if (isServer) { foreach (var c in clients) c.Send(bye); MasterServer.UnregisterHost(); } else server?.Send(bye);
+			if (was) Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected, true);   // still the server (or client) while it runs
 			End();
-			if (was) Post("OnDisconnectedFromServer", NetworkDisconnection.Disconnected, true);
 		}
 
 		public static void CloseConnection(NetworkPlayer target, bool sendDisconnectionNotification) {
