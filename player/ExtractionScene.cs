@@ -16,7 +16,7 @@ public static partial class Scenes
 		var cam = new GameObject("Main Camera", typeof(Camera), typeof(AudioListener), typeof(ExtCameraManager));
 		cam.tag = "MainCamera"; cam.transform.position = new Vector3(0, 40, -60);
 		MapSetup();
-		var ground = Block("d_Terrain", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
+		Block("d_Terrain", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400));
 		for (int i = 0; i < 4; i++) {   // walls round the field
 			float a = i * 90f;
 			Block("c_wall", Quaternion.Euler(0, a, 0) * new Vector3(0, 5, 200), new Vector3(400, 10, 1)).transform.eulerAngles = new Vector3(0, a, 0);

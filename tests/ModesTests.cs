@@ -35,9 +35,10 @@ public class ModesTests : IDisposable
 		return me;
 	}
 	static GameObjectiveScript Objective(int id) => UnityEngine.Object.FindObjectsOfType(typeof(GameObjectiveScript)).Cast<GameObjectiveScript>().Single(o => o.gameObjectID == id);
-	// Moves the player to a clear spot, then onto the place (as walking there would: out of one trigger, then into the next).
-	static void Put(PlayerScript_main me, Vector3 at) {
-		foreach (var p in new[] { new Vector3(0, 1, -26), at + Vector3.up }) { me.transform.position = p; me.rigidbody.velocity = Vector3.zero; World.Run(0.2f); }
+	// Moves the player to a clear spot, then onto the place (as walking there would: out of one trigger, then into the next);
+	// `settle` runs the frames after each move (0.2 s of game time, or real time when his moves must reach another process).
+	static void Put(PlayerScript_main me, Vector3 at, Action settle = null) {
+		foreach (var p in new[] { new Vector3(0, 1, -26), at + Vector3.up }) { me.transform.position = p; me.rigidbody.velocity = Vector3.zero; (settle ?? (() => World.Run(0.2f)))(); }
 	}
 
 	static void Use() { HostInput.PressKey(PlayerConfiguration.KeyUSE); World.Run(0.3f); }
@@ -87,8 +88,7 @@ public class ModesTests : IDisposable
 				return me != null && me.playerHealth > 0 && me.transform.position.y < 1000;
 			}, 30));
 			var enemyFlag = Objective(1 - me.playerTeam); Vector3 flagHome = enemyFlag.transform.position;
-			// Teleports him by a clear spot, and lets his moves reach the server.
-			void Go(Vector3 at) { foreach (var p in new[] { new Vector3(0, 1, -26), at + Vector3.up }) { me.transform.position = p; me.rigidbody.velocity = Vector3.zero; World.Until(() => false, 0.6f); } }
+			void Go(Vector3 at) => Put(me, at, () => World.Until(() => false, 0.6f));   // his moves reach the server
 			for (int i = 1; i <= 2; i++) {
 				Go(flagHome); Use();
 				Assert.True(World.Until(() => me.playerHasObjective, 5));
