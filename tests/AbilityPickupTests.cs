@@ -71,11 +71,12 @@ public class AbilityPickupTests
 			bob.livesTillDrop = 1;   // his 4th death: an item drops too
 			Hurt(bob, 200); World.Run(0.5f);
 			var health = GameObject.Find("pckup_Health(Clone)");
-			Assert.NotNull(GameObject.Find("pckup_Weapon_Magnum pistol"));
+			var magnum = GameObject.Find("pckup_Weapon_Magnum pistol");
 			me.weaponSysScript.weapArray[0].carriedAmmo = 0; Hurt(me, 30); World.Run(0.1f);
 			var data = g.NETManagement_Script.GetPlayerData(me.networkView.viewID);
 			Put(me, health.transform.position + Vector3.up); World.Run(0.5f);
 			Assert.Equal(85, me.playerHealth, 1);   // +15
+			Put(me, magnum.transform.position + Vector3.up); World.Run(0.5f);
 			Assert.True(me.weaponSysScript.weapArray[0].carriedAmmo > 0);   // his magnum's ammo
 			Assert.Single(data.itemsGainedEntries);
 			Assert.True(health == null);

@@ -107,6 +107,8 @@ public class VehicleTests
 		Assert.Null(tank.veh_PassengersScripts[0]);
 		World.Run(0.5f);
 		Assert.Equal(0, other.playerInVehicle_seat);
+		World.Run(2);
+		foreach (var p in new[] { me, other }) Assert.InRange(p.transform.position.y, 0.9f, 3.1f);   // on the floor or on the tank, not through it
 		} finally { Network.Disconnect(); }
 	}
 

@@ -89,8 +89,9 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		// True when box a touches box b (within a small skin); push moves a out of b along the shallowest axis, normal points from b to a.
-		internal static bool Push(Bounds a, Bounds b, out Vector3 push, out Vector3 normal) {
+		// True when box a touches box b (within a small skin); push moves a out of b along the shallowest axis (or the way of
+		// least cost, when a cost is given), normal points from b to a.
+		internal static bool Push(Bounds a, Bounds b, out Vector3 push, out Vector3 normal, Func<Vector3, float> cost = null) {
 			push = normal = Vector3.zero;
 			float best = float.MaxValue, sign = 1; int axis = 0;
 			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
@@ -100,6 +101,14 @@ namespace UnityEngine
 				if (Mathf.Min(up, down) < best) { best = Mathf.Min(up, down); axis = i; sign = up < down ? 1 : -1; }
 			}
 			normal[axis] = sign; push[axis] = sign * Mathf.Max(best, 0);
+			if (cost == null) return true;
+			best = cost(push);
+			for (int i = 0; i < 6; i++) {
+				Vector3 way = Vector3.zero; sign = i % 2 == 0 ? 1 : -1;
+				way[i / 2] = sign * Mathf.Max(sign > 0 ? bmax[i / 2] - amin[i / 2] : amax[i / 2] - bmin[i / 2], 0);
+				float c = cost(way);
+				if (c < best) { best = c; push = way; normal = Vector3.zero; normal[i / 2] = sign; }
+			}
 			return true;
 		}
 
@@ -190,6 +199,15 @@ namespace UnityEngine
 			var own = mine.FindAll(c => !c.isTrigger && bodyOf[c] == r);
 			Func<Collider, bool> solid = c => !c.isTrigger && bodyOf.ContainsKey(c) && (bodyOf[c] == null || bodyOf[c].detectCollisions)
 				&& !mine.Contains(c) && !own.Exists(o => Ignored(o, c));
+			// Out of a loose body the way that moves it least, counting what the fixed colliders it then meets push back, and
+			// never into one so deep that it would come out beyond (the floor under him).
+			void Away(Bounds at, Collider c, out Vector3 push, out Vector3 n) => Push(at, Box(c), out push, out n, p => {
+				float sum = p.magnitude;
+				foreach (Collider s in live)
+					if (s != c && (bodyOf[s] == null || bodyOf[s].isKinematic) && Push(new Bounds(at.center + p, at.size), Box(s), out Vector3 back, out _) && solid(s))
+						sum += Vector3.Dot(back, p) > Skin * p.magnitude ? float.PositiveInfinity : back.magnitude;
+				return sum;
+			});
 			if (w != Vector3.zero) r.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * r.rotation;
 			Vector3 from = r.position, to = from + v * dt;
 			if (r.detectCollisions && own.Count > 0 && Cast(from, v, 0, (to - from).magnitude, AllLayers, solid, out RaycastHit h)) to = from + v.normalized * h.distance;
@@ -200,12 +218,15 @@ namespace UnityEngine
 					Bounds bo = o.bounds;   // taken again only when a push moved it
 					foreach (Collider c in live)
 						if (Push(bo, Box(c), out Vector3 push, out Vector3 n) && solid(c)) {
-							r.position += bodyOf[c] != null && !bodyOf[c].isKinematic ? push * 0.5f : push; bo = o.bounds;
+							Rigidbody ob = bodyOf[c]; bool loose = ob != null && !ob.isKinematic;
+							// Against a loose body each moves by the other's share of their masses.
+							if (loose) { Away(bo, c, out push, out n); push *= ob.mass / (r.mass + ob.mass); }
+							r.position += push; bo = o.bounds;
 							float into = Vector3.Dot(v, n);
 							if (into >= 0) continue;
 							// A loose body takes its share of the blow: both go on together along the normal, by their masses.
-							Rigidbody ob = bodyOf[c]; float on = ob != null && !ob.isKinematic ? Vector3.Dot(ob.velocity, n) : 0, common = 0;
-							if (ob != null && !ob.isKinematic && on > into) { common = (r.mass * into + ob.mass * on) / (r.mass + ob.mass); ob.velocity += n * (common - on); }
+							float on = loose ? Vector3.Dot(ob.velocity, n) : 0, common = 0;
+							if (loose && on > into) { common = (r.mass * into + ob.mass * on) / (r.mass + ob.mass); ob.velocity += n * (common - on); }
 							v -= n * (into - common);
 						}
 				}
