@@ -90,7 +90,7 @@ namespace UnityEngine
 		}
 
 		// True when box a touches box b (within a small skin); push moves a out of b along the shallowest axis (or the way of
-		// least cost, when a cost is given), normal points from b to a.
+		// least cost, when a cost, never below the way's length, is given), normal points from b to a.
 		internal static bool Push(Bounds a, Bounds b, out Vector3 push, out Vector3 normal, Func<Vector3, float> cost = null) {
 			push = normal = Vector3.zero;
 			float best = float.MaxValue, sign = 1; int axis = 0;
@@ -103,6 +103,7 @@ namespace UnityEngine
 			normal[axis] = sign; push[axis] = sign * Mathf.Max(best, 0);
 			if (cost == null) return true;
 			best = cost(push);
+			if (best <= push.magnitude) return true;   // a way costs at least its length, and no way is shorter
 			for (int i = 0; i < 6; i++) {
 				Vector3 way = Vector3.zero; sign = i % 2 == 0 ? 1 : -1;
 				way[i / 2] = sign * Mathf.Max(sign > 0 ? bmax[i / 2] - amin[i / 2] : amax[i / 2] - bmin[i / 2], 0);
