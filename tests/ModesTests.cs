@@ -77,7 +77,7 @@ public class ModesTests : IDisposable
 			host.Find("Button", "START DEDICATED SERVER", 30);
 			host.Say("click Deathmatch"); host.Say("click Team Deathmatch"); host.Say("click START DEDICATED SERVER");   // Capture the Flag
 			g = World.LogIn(url, "flagger", "JOIN A GAME"); nm = g.NETManagement_Script;
-			World.RunUntil(() => Directory.Exists(master) && Directory.EnumerateFiles(master).Any(), 30);   // the server is listed
+			World.RunUntil(() => Directory.Exists(master) && Directory.EnumerateFiles(master, "*.host").Any(), 30);   // the server is listed
 			World.Click("JOIN A GAME");
 			World.RunUntil(() => HostInput.Drawn.Any(d => d.Text == "JOIN" && d.Kind == "Button"), 20);
 			World.Click("JOIN");
