@@ -22,8 +22,8 @@ public class BC_DummyScript : MonoBehaviour
     void Start()
     {
         // Patrol ends lie half a unit to each side in local space.
-        myLeftPos = transform.TransformPoint(-(transform.right * 0.5f));
-        myRightPos = transform.TransformPoint(transform.right * 0.5f);
+        myLeftPos = transform.TransformPoint(-(Vector3.right * 0.5f));
+        myRightPos = transform.TransformPoint(Vector3.right * 0.5f);
         targetSide = myLeftPos;
 
         initialRot = transform.eulerAngles;
