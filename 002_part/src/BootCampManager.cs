@@ -174,10 +174,11 @@ public class BootCampManager : MonoBehaviour {
             }
             else
             {
-                if (Type < BC_shootingRangeMedals[1])
+                int accType = Type - 3;
+                if (accType < BC_shootingRangeMedals[1])
                 {
-                    BC_Bonus = BC_Bonus + ((BC_shootingRangeMedals[1] - Type) * 20);
-                    BC_shootingRangeMedals[1] = Type;
+                    BC_Bonus = BC_Bonus + ((BC_shootingRangeMedals[1] - accType) * 20);
+                    BC_shootingRangeMedals[1] = accType;
                 }
             }
         }
