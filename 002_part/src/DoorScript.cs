@@ -34,14 +34,14 @@ public class DoorScript : MonoBehaviour {
 		
 		door1ClosePos = door1.position;//remember this position
 		// Open positions are fixed at Start from each leaf's starting pose.
-		door1OpenPos = door1.TransformPoint((-door1.forward) * 1.05f);
+		door1OpenPos = door1.TransformPoint((-Vector3.forward) * 1.05f);
 		
 		
 		door2 = transform.Find("i_door2");//get the trasnform pos
 		door2TargetPos = door2.position;
 		
 		door2ClosePos = door2.position;//remember this position
-		door2OpenPos = door2.TransformPoint((door2.forward) * 1.05f);
+		door2OpenPos = door2.TransformPoint((Vector3.forward) * 1.05f);
 	}
 
 	public void Open()
