@@ -48,6 +48,11 @@ public class SurvivalTests
 			Assert.True(bot == null);
 			Assert.Equal(left - 1, ext.ext_crrntWave_remainingAI);
 			Assert.NotEmpty(Object.FindObjectsOfType(typeof(WeaponPickupScript)));   // its rifle dropped
+			for (int i = 0; i < 20 && Bots().Any(b => !b.collider.enabled); i++) World.Run(0.25f);   // its replacement is up
+			foreach (var b in Bots()) while (b.playerHealth > 0) b.ai_client_request_Hit(me.networkView.viewID, -1);   // every bot alive, with more of the wave to come
+			World.Run(0.5f);
+			Assert.Equal((1, 0), (ext.ext_CurrentWave, ext.ext_intermission_time));   // the wave goes on: no intermission yet
+			Assert.Contains(Bots(), b => b.playerHealth > 0);
 		} finally { Network.Disconnect(); }
 	}
 

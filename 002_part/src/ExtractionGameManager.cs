@@ -200,9 +200,8 @@ public class ExtractionGameManager : MonoBehaviour {
         ext_crrntWave_remainingAI--;
         thisNetView.RPC("CLIENT_UpdateWaveInfo", RPCMode.Others, ext_CurrentWave, ext_crrntWave_remainingAI, ext_crrntWave_totalAI);
 
-        // The next wave begins whenever the alive count reaches zero, whether or not the pool is
-        // empty.
-        if(ai_currentCount <= 0)
+        // The next wave begins once the alive count reaches zero and the pool is empty.
+        if(ai_currentCount <= 0 && aiTypes_Pool.Count == 0)
         {
             StartCoroutine("incrementWave");
         }
