@@ -130,7 +130,7 @@ public class GameObjectPickup : MonoBehaviour
         
         myTrans = transform;
 
-        if (Camera.mainCamera.transform != null)
+        if (Camera.mainCamera != null)
         {
             myGUICam = Camera.mainCamera;
             camTrans = myGUICam.transform;
