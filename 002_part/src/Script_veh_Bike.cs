@@ -411,6 +411,8 @@ public class Script_veh_bike : Vehicle {
 					backWheelCollider.motorTorque = 0;
 					// With no throttle input full brake torque is applied.
 					backWheelCollider.brakeTorque = brakeMax;
+				} else {
+					backWheelCollider.brakeTorque = 0;
 				}
 				//turning the wheel axis of the wheel collider
 				frontWheelCollider.steerAngle = steerMax * steer;
