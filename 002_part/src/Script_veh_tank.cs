@@ -410,6 +410,7 @@ public class Script_veh_tank : Vehicle
 		  rend.enabled = true;
 		}
 		
+		audio.enabled = true;
 		rigidbody.detectCollisions = true;
 		rigidbody.useGravity = true;
 		rigidbody.isKinematic = false;
