@@ -13,7 +13,7 @@ public class SurfaceBlastBrightFade : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.localScale *= Time.deltaTime*scaleSpd;
+		transform.localScale += Vector3.one*Time.deltaTime*scaleSpd;
 		renderer.material.SetColor("_TintColor", myColor);
 		
 		// Alpha is applied before it is reduced. Removal comes one frame after alpha reaches 0,
