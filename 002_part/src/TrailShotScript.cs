@@ -49,8 +49,8 @@ public class TrailShotScript : MonoBehaviour
 
         if (currntlifetime >= shotLifeTime) Destroy(gameObject);
         currntlifetime += Time.deltaTime;
-        // The switch to layer 11 compares against absolute game time, not the shot's age.
-        if (Time.time > projectilesCollisionTime) gameObject.layer = 11;
+        // The switch to layer 11 compares against the shot's age.
+        if (currntlifetime > projectilesCollisionTime) gameObject.layer = 11;
     }
 
     void OnCollisionEnter(Collision collision)
