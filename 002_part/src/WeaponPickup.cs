@@ -246,12 +246,16 @@ public class WeaponPickupScript : WeaponPickup
         if (inClipAmmo + extraAmmo == 0 && isMapWeap == true || isDropWeap == true)
         {
 
-            // These values are what every respawn restores, so a map weapon authored with ammo
-            // keeps SpawnClipAmmo and SpawnExtraAmmo at zero.
+            // These values are what every respawn restores.
             SpawnClipAmmo = GAMEManagement_Script.WEAPONManagement_Script.weapArray[typeOfWeapon].weapClipSize;
             SpawnExtraAmmo = GAMEManagement_Script.WEAPONManagement_Script.weapArray[typeOfWeapon].weapMaxCarriedAmmo;
             inClipAmmo = SpawnClipAmmo;
             extraAmmo = SpawnExtraAmmo;
+        }
+        else
+        {
+            SpawnClipAmmo = inClipAmmo;
+            SpawnExtraAmmo = extraAmmo;
         }
         
         // The pose at Start becomes the respawn point and the reference for the reset distance
