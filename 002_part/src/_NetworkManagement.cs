@@ -277,6 +277,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 	void SERVER_clientRequestPlayerCard(NetworkViewID cardID, NetworkMessageInfo Info)
 	{
 		string tmpDataStr1 = ",";
+		int medalTotal = 0;
 
 		PlayerData playerDataRequest = GetPlayerData(cardID.owner);
 
@@ -284,6 +285,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 		{
 			for(int i = 0; i < entry.awardCount; i++)
 			{
+				medalTotal++;
 				tmpDataStr1 += entry.awardType;
 
 				if(entry.awardType <10){tmpDataStr1 += ".00,";}
@@ -293,7 +295,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 
 		SERVER_CalculateFavWeap(playerDataRequest);
 
-		networkView.RPC("CLIENT_ReceivePlayerCard", Info.sender, cardID, tmpDataStr1, playerDataRequest.medalsAwardedEntries.Count, playerDataRequest.playerPredator, playerDataRequest.playerPrey, playerDataRequest.favWeap);
+		networkView.RPC("CLIENT_ReceivePlayerCard", Info.sender, cardID, tmpDataStr1, medalTotal, playerDataRequest.playerPredator, playerDataRequest.playerPrey, playerDataRequest.favWeap);
 		networkView.RPC("CLIENT_getPlayerCardPermaStats", Info.sender, cardID, playerDataRequest.dat_EXPERIENCE, playerDataRequest.playerBonus, playerDataRequest.dat_totKILLS, playerDataRequest.dat_totDEATHS, playerDataRequest.dat_totGAMES, playerDataRequest.dat_totFIRED, playerDataRequest.dat_totHITS, playerDataRequest.dat_totCHALLENGES, playerDataRequest.dat_totWON);
 
 		PlayerData playerCaller = GetPlayerData(Info.sender);
@@ -841,7 +843,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 			string thewholestring = "Accomplishments Uploaded    Thank You Playing Global Game    Process Result:    "+hs_post.text+"     New Items Returned!";
 			Debug.Log(thewholestring);
 
-			networkView.RPC("client_setupPlayerData", requestOwner, localPlayerDataEntry.playerName, localPlayerDataEntry.playerHash, GetPlayerData(requestOwner).dat_EXPERIENCE, thewholestring);
+			networkView.RPC("client_setupPlayerData", requestOwner, GetPlayerData(requestOwner).playerName, GetPlayerData(requestOwner).playerHash, GetPlayerData(requestOwner).dat_EXPERIENCE, thewholestring);
 		}
 		else //claiming items to server data
 		{
@@ -1031,7 +1033,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 			foreach(GameObject go in allGameObjects){go.SendMessage("OnMyPlayerDataReceived", newEntry, SendMessageOptions.DontRequireReceiver);}
 		}
 
-		if(Network.isClient)
+		if(Network.isClient && gameActive)
 		{newPlayerScript.init_PlayerInitializationProcess();}
 
 		if(gameActive){newPlayerScript.ALL_PlayerDataReceived = true;}
