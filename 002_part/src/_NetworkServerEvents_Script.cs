@@ -587,7 +587,6 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 							doDamageToScoreAddition(attackerScript, victimScript.playerHealth, -(damageToDeal * victimScript.ShieldDamageREDUCTION)); //gets bonuses, deducted by team kill points!
 						}
 					}
-					doDamageToScoreAddition(attackerScript, victimScript.playerHealth, damageToDeal * victimScript.ShieldDamageREDUCTION);
 				}
 				if(victimScript.playerHealth <= 0){
 					if(considerFriendlyFire)processTeamKillPenalty(attackerScript);
@@ -616,7 +615,10 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	}
 	
 	public void client_requestVehicleHit(NetworkViewID proOwner, int equipmentID, NetworkViewID vehicleID){ //IF CRYBABY IS SERVER-CRYBABY ELSE AN UNAMED CLIENT-CRYBARY
-		if(Network.isServer)SERVER_vehicleHitVerificator(proOwner, equipmentID, vehicleID);
+		if(Network.isServer){
+			SERVER_vehicleHitVerificator(proOwner, equipmentID, vehicleID);
+			return;
+		}
 		
 		networkView.RPC("SERVER_vehicleHitVerificator", RPCMode.Server, proOwner, equipmentID, vehicleID);
 	}
