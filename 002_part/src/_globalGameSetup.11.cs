@@ -159,8 +159,8 @@ public partial class _globalGameSetup : MonoBehaviour {
 		// Logo width keeps the texture's aspect ratio at a height of 17% of the screen; e.g. a
 		// 256x128 texture gives a width of 0.34 screen heights.
 		float _startX = 0, prevLogoWidth = ScreenHeight * 0.17f * ((float)tex_CharLogoPrev.width / (float)tex_CharLogoPrev.height);
-		// The rect is built from _startX while it is still 0, so the alignment branches below do
-		// not move teamDisRect.
+		// The rect is built from _startX while it is still 0; its x is set once the alignment
+		// branches below have computed _startX.
 		Rect teamDisRect = new Rect(_startX, ScreenHeight * 0.83f, prevLogoWidth, ScreenHeight * 0.17f);
 		// Reputation is recomputed from experience on every draw. If dat_EXPERIENCE and
 		// REP_multiplier are both integers the division truncates before the square root; e.g. 850
@@ -174,6 +174,7 @@ public partial class _globalGameSetup : MonoBehaviour {
 		}else if(align == 2){//right
 			_startX = ScreenWidth - prevLogoWidth;
 		}
+		teamDisRect.x = _startX;
 		//PLAYER'S PROFILE INFORMATION
 		float _labelX = teamDisRect.x + prevLogoWidth / 2 - ScreenHeight * 0.04f;
 		float _valueX = teamDisRect.x + prevLogoWidth / 2 + ScreenHeight * 0.1f;
