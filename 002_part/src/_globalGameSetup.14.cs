@@ -521,10 +521,10 @@ public partial class _globalGameSetup : MonoBehaviour
         for(i=0; i<voteList_gameModes.Length; i++){
             voteList_gameModes[i].numVotes = 0;
             int RandZ = Random.Range(  0, voteList_GameModesPool.Count  );
-            // Slot 0 always offers the current mode. It is chosen by index into the pool, which
-            // matches the mode number only while no earlier mode was filtered out.
-            if(i==0){
-                RandZ = currentGameMode;
+            // Slot 0 offers the current mode whenever it is still in the pool, found by its
+            // position in the pool rather than by its mode number.
+            if(i==0 && voteList_GameModesPool.Contains(currentGameMode)){
+                RandZ = voteList_GameModesPool.IndexOf(currentGameMode);
             }
             voteList_gameModes[i].type = voteList_GameModesPool[RandZ];
             // Taking entries out of the pool keeps options in one vote from repeating.
