@@ -423,9 +423,10 @@ public partial class _globalGameSetup : MonoBehaviour
 	void saveServerList_Favorites(){
 		string[] Fav_UIDs = new string[ServerList_Favorites.Count];
 
-		// An empty list is never written, so removing the last favourite leaves the previously
-		// saved array in PlayerPrefs and it returns on the next load.
+		// An empty list clears the stored key, so removing the last favourite does not bring the
+		// previously saved array back on the next load.
 		if(ServerList_Favorites.Count == 0){
+			PlayerPrefs.DeleteKey("savedServerList_Favorites");
 			return;
 		}
 
