@@ -61,6 +61,8 @@ public class NetworkTests : IDisposable
 		// The server list row: name, map, mode, players and ping.
 		int row = peer.Find("Label", " ms");
 		foreach (var (n, text) in new[] { (4, "KTest"), (3, "Courtyard"), (2, "team DM"), (1, "1/10") }) Assert.Contains(peer.Out, l => l.StartsWith($"#{row - n} Label \"{text}\""));
+		peer.Say("type #" + peer.Find("TextField", "\"10\""));   // the most players box cleared: no upper bound, the row stays
+		peer.Find("Label", "KTest");
 		peer.Say("click JOIN");
 		peer.Say("type #" + peer.Find("PasswordField", "") + " wrong"); peer.Say("click Accept");
 		peer.Find("Label", "InvalidPassword");

@@ -353,7 +353,7 @@ public partial class _globalGameSetup : MonoBehaviour {
 				
 				// Player bounds are parsed from the text boxes each frame. The regex passes above
 				// leave those boxes holding digits only.
-				if(NETManagement_Script.serverListData[i].connectedPlayers < float.Parse(serverList_minPlayer) || NETManagement_Script.serverListData[i].connectedPlayers > float.Parse(serverList_maxPlayer)){
+				if((serverList_minPlayer.Length > 0 && NETManagement_Script.serverListData[i].connectedPlayers < float.Parse(serverList_minPlayer)) || (serverList_maxPlayer.Length > 0 && NETManagement_Script.serverListData[i].connectedPlayers > float.Parse(serverList_maxPlayer))){
 					continue;
 				}
 				
@@ -416,7 +416,7 @@ public partial class _globalGameSetup : MonoBehaviour {
 				if(NETManagement_Script.serverListPings[i].isDone == true){
 					// The ping range is checked only once a ping has finished. Rows still waiting
 					// show "..." and skip the ping filter, so they can drop out of the list later.
-					if(NETManagement_Script.serverListPings[i].time < float.Parse(serverList_minPing) || NETManagement_Script.serverListPings[i].time > float.Parse(serverList_maxPing)){
+					if((serverList_minPing.Length > 0 && NETManagement_Script.serverListPings[i].time < float.Parse(serverList_minPing)) || (serverList_maxPing.Length > 0 && NETManagement_Script.serverListPings[i].time > float.Parse(serverList_maxPing))){
 						continue;
 					}
 					pingRate = string.Empty + NETManagement_Script.serverListPings[i].time + " ms";
