@@ -5,6 +5,8 @@ using UnityEngine;
 public partial class _globalGameSetup
 	: MonoBehaviour {
 
+    private float stats_ExpCountCarry;
+
     /// <summary>
     /// Draws the end-of-match stats screen for the player whose ID matches selectedPlayerCardID. It
     /// is IMGUI code, so it runs on every OnGUI event, and all the timers, slides and page changes
@@ -253,7 +255,10 @@ public partial class _globalGameSetup
                 // The +0.1 target together with the int cast lets the displayed value settle
                 // exactly on dat_EXPERIENCE. Without the 0.1, MoveTowards could stop just below
                 // the target and truncate one short. The count rises at 200 experience per second.
-                tmp_EXPERIENCE = (int)Mathf.MoveTowards(tmp_EXPERIENCE, DATAManagementScript.dat_EXPERIENCE + .1f, Time.deltaTime * 200);
+                stats_ExpCountCarry += Time.deltaTime * 200;
+                int expStep = (int)stats_ExpCountCarry;
+                stats_ExpCountCarry -= expStep;
+                tmp_EXPERIENCE = (int)Mathf.MoveTowards(tmp_EXPERIENCE, DATAManagementScript.dat_EXPERIENCE + .1f, expStep);
             }
             // Auto-advance to the items page only happens once the count-up has finished, a step
             // fires, and autopage_switch is exactly 2.
