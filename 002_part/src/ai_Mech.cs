@@ -467,6 +467,7 @@ public class ai_Mech : characterScript
 			if (tObj.renderer != null && tObj.tag != "SP_enemy" && tObj.name != "ai_rightWeapHolder(Clone)" && tObj.tag != "VFX")
 				tObj.gameObject.renderer.enabled = true;
 				
+		collider.enabled = true;
 		plRigidbody.isKinematic = false;
 		interpolation_isEnabled = true;
 		
