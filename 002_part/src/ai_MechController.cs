@@ -122,7 +122,7 @@ public class ai_MechController : MonoBehaviour {
 		{
 			MCmpTo -= 2;
 		}
-		if (Vector3.Distance(plTrans.position, attacker.transform.position) < Vector3.Distance(plTrans.position, currentTarget.transform.position))	//Если атакуюший ближе значит взять его в качестве цели
+		if (currentTarget == null || Vector3.Distance(plTrans.position, attacker.transform.position) < Vector3.Distance(plTrans.position, currentTarget.transform.position))	//Если атакуюший ближе значит взять его в качестве цели
 		{
 			MCmpTo -= 2;
 		}
