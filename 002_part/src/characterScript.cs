@@ -383,7 +383,7 @@ public class characterScript : MonoBehaviour {
 			if (pl_crrnt_RendererList[i].gameObject.name == "BaseModel") {
 				if (gameObject.networkView.isMine || isBot) {
 					tmpMats = new Material[4];
-					tmpMats[0] = CharCAMOmat;
+					tmpMats[0] = new Material(CharCAMOmat);
 
 					if (FactionArmorType >= 4) {
 						tmpMats[1] = pl_crrnt_RendererList[i].materials[1];
@@ -396,7 +396,7 @@ public class characterScript : MonoBehaviour {
 						tmpMats[0].color = pl_crrnt_RendererList[i].materials[0].color;
 						tmpMats[1].color = pl_crrnt_RendererList[i].materials[2].color;
 					}
-					tmpMats[3] = CharOUTLINEmat;
+					tmpMats[3] = new Material(CharOUTLINEmat);
 					tmpMats[3].SetColor("_OutlineColor", pl_AvatarRenderer.materials[0].color);
 					
 					pl_crrnt_RendererList[i].renderer.materials = tmpMats;
@@ -405,7 +405,7 @@ public class characterScript : MonoBehaviour {
 					crrnt_CamoMats.Add(tmpMats[2]);
 				} else {						
 					tmpMats = new Material[3];
-					tmpMats[0] = CharCAMOmat;
+					tmpMats[0] = new Material(CharCAMOmat);
 
 					if (FactionArmorType >= 4) {
 						tmpMats[1] = pl_crrnt_RendererList[i].materials[1];
@@ -470,7 +470,7 @@ public class characterScript : MonoBehaviour {
 			if (pl_crrnt_RendererList.Count == 1) { //'UTIL GULL CHARACTER'
 				tmpMats[2] = CharARMORmat;
 				pl_crrnt_RendererList[i].renderer.materials = tmpMats;
-				crrnt_ArmorMats.Add(tmpMats[3]);
+				crrnt_ArmorMats.Add(tmpMats[2]);
 			} else if (pl_crrnt_RendererList.Count == 2) {
 				tmpMats[3] = CharARMORmat;
 				tmpMats[0].color = pl_crrnt_RendererList[i].materials[1].color;
