@@ -22,7 +22,7 @@ public class createSwarm : MonoBehaviour {
 		for (int i = 0; i < Count; i++)
 		{
 			// Spawns within Radius of this object and is parented here.
-			GameObject tmpObj=Instantiate(Prefab, myTrans.localPosition + Random.insideUnitSphere * Radius, Prefab.transform.rotation) as GameObject;
+			GameObject tmpObj=Instantiate(Prefab, myTrans.position + Random.insideUnitSphere * Radius, Prefab.transform.rotation) as GameObject;
 			tmpObj.transform.parent=myTrans;
 
 			Spawned[i]=tmpObj;
