@@ -512,7 +512,7 @@ public class dat_playerData : MonoBehaviour
             }
             else if (ILEntry.itemType == 3)
             {
-                unlockedAccessories[ILEntry.itemVariant]++;
+                unlockedAccessories[ILEntry.itemVariant] += ILEntry.itemCount;
             }
         }
 
@@ -833,7 +833,8 @@ public class dat_playerData : MonoBehaviour
 
         unlockedChallenges = PlayerPrefsX.GetBoolArray("unlockedChallenges");
 
-        for (dataIndex = 0; dataIndex < 30; dataIndex++)
+        totalUnlockedChallengeMedals = 5;
+        for (dataIndex = 4; dataIndex < 30; dataIndex++)
         {
             if (unlockedChallenges[dataIndex])
             {
