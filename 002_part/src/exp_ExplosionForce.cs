@@ -129,9 +129,9 @@ public class exp_ExplosionForce : MonoBehaviour
 
                 if (fireObject)
                 {
-                    //Return if an object instance is already running. To prevent instance overload.
+                    //Skip this object if an instance is already running. To prevent instance overload.
                     if (hit.transform.Find(fireObject.name + "(Clone)"))
-                        return;
+                        continue;
 
                     _tempFireObject =
                     Instantiate(fireObject, transform.position, transform.rotation) as GameObject;
