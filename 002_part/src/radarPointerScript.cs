@@ -102,6 +102,7 @@ public class radarPointerScript : MonoBehaviour
 					
 						alpha = Mathf.Lerp(alpha, 1f, Time.deltaTime * 2);
 				}
+				setColor(color);
 				
 			}
 		}
