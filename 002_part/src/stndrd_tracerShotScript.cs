@@ -57,6 +57,7 @@ public class stndrd_tracerShotScript : MonoBehaviour
 		if (hasTrail == true)
 		{	
 			myTrail = Instantiate(myTrail, this.transform.position, Quaternion.identity) as GameObject;
+			Destroy(myTrail, shotLifeTime);
 			Destroy(gameObject, shotLifeTime);
 		}
 		
