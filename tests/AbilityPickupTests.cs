@@ -121,7 +121,7 @@ public class AbilityPickupTests
 			Assert.Equal(guns + 2, GameObject.FindObjectsOfType(typeof(WeaponPickupScript)).Length);
 			me.weaponSysScript.weapArray[me.currentWeapon].carriedAmmo = 0;
 			Buy(me, 1, home + new Vector3(-8, 0, 0)); World.Run(7);   // Ammo, 50
-			Assert.Equal(me.WEAPONSManagerScript.weapArray[me.currentWeapon].weapClipSize, me.weaponSysScript.weapArray[me.currentWeapon].carriedAmmo);
+			Assert.True(me.weaponSysScript.weapArray[me.currentWeapon].carriedAmmo > me.WEAPONSManagerScript.weapArray[me.currentWeapon].weapClipSize);   // a clip a second on top of what he carries
 			Buy(me, 3, home + new Vector3(0, 0, 8));   // Sentry, 275
 			g.EXTScript.ext_intermission_time = 1;
 			Assert.Equal(500, me.SCRIPTplayerData.playerPoints);

@@ -130,8 +130,8 @@ public class supObj_SpawnObject : supportObject
 							continue;
 						
 						//refill the player's ammo
-						pScript.weaponSysScript.weapArray[pScript.currentWeapon].carriedAmmo = Mathf.Clamp(WEAPONSManagerScript.weapArray[pScript.currentWeapon].weapClipSize, 0, WEAPONSManagerScript.weapArray[pScript.currentWeapon].weapMaxCarriedAmmo);
-						pScript.weaponSysScript.weapArray[pScript.secondaryWeapon].carriedAmmo = Mathf.Clamp(WEAPONSManagerScript.weapArray[pScript.secondaryWeapon].weapClipSize, 0, WEAPONSManagerScript.weapArray[pScript.secondaryWeapon].weapMaxCarriedAmmo);
+						pScript.weaponSysScript.weapArray[pScript.currentWeapon].carriedAmmo = Mathf.Clamp(pScript.weaponSysScript.weapArray[pScript.currentWeapon].carriedAmmo + WEAPONSManagerScript.weapArray[pScript.currentWeapon].weapClipSize, 0, WEAPONSManagerScript.weapArray[pScript.currentWeapon].weapMaxCarriedAmmo);
+						pScript.weaponSysScript.weapArray[pScript.secondaryWeapon].carriedAmmo = Mathf.Clamp(pScript.weaponSysScript.weapArray[pScript.secondaryWeapon].carriedAmmo + WEAPONSManagerScript.weapArray[pScript.secondaryWeapon].weapClipSize, 0, WEAPONSManagerScript.weapArray[pScript.secondaryWeapon].weapMaxCarriedAmmo);
 					}
 				
 					//reduce health over time
@@ -148,6 +148,8 @@ public class supObj_SpawnObject : supportObject
 	{
 		myGuiText = string.Empty;
 		StartCoroutine(dropObject_shellBreak());
+		if(!Network.isServer)
+			yield break;
 
 		List<int> tmp_weapArray = new List<int>();
 		
@@ -175,10 +177,10 @@ public class supObj_SpawnObject : supportObject
 		// Handles landing only until initialized is set.
 		if(!initialized)
 		{
-			rigidbodySpeed = 0;
-			
 			//get the gameObject which the supportObject prefab is colliding with
 			GameObject colObj = Col.gameObject;
+			if(Network.isServer && rigidbodySpeed > 2f){ handleCollisionDamage(colObj); }
+			rigidbodySpeed = 0;
 			
 			//Check what this supportObject object is standing on
 			//if it is a building or something that's deployable:
@@ -186,7 +188,6 @@ public class supObj_SpawnObject : supportObject
 			{
 				StartCoroutine ("supportObjectOpen");
 			}
-			if(Network.isServer && rigidbodySpeed > 2f){ handleCollisionDamage(colObj); }
 		}
 	}
 	
