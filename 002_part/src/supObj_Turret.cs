@@ -127,6 +127,7 @@ public class supObj_Turret : supportObject
 			// a live target in range is kept.
 			if(currentTarget == null || ScriptExtensions.V3_to_V2_Dist(currentTarget.position, myTrans.position) > turretRange)
 			{
+				currentTarget = null;
 				Collider[] foundTargets = Physics.OverlapSphere(myTrans.position, turretRange, potentialTargets);
 				
 				// Large start value so the first enemy found always becomes nearest.
@@ -183,7 +184,7 @@ public class supObj_Turret : supportObject
 	[RPC]
 	private void clientGetTargetting(Quaternion rot)
 	{
-		turret_targetRot = rot;
+		actualRotation = rot;
 	}
 	
 	private IEnumerator GlobalTargettingSynch()
