@@ -44,7 +44,7 @@ public class vfx_animateSpriteScript : MonoBehaviour {
                 renderer.material.SetTextureOffset("_MainTex", new Vector2(1.0f/TilesX*j, 1.0f/TilesY*i));
 				renderer.material.SetTextureOffset("_BumpMap", new Vector2(1.0f/TilesX*j, 1.0f/TilesY*i));
 				// Alpha falls linearly per tile. With 4x4 tiles, it runs from 15/16 to 0.
-				tmpColor = new Color(myColor.r, myColor.g, myColor.b , (float)(TilesX*TilesY-cntr)/(TilesX*TilesY)); 
+				tmpColor = doFade ? new Color(myColor.r, myColor.g, myColor.b , (float)(TilesX*TilesY-cntr)/(TilesX*TilesY)) : myColor; 
 				
 				renderer.material.color=tmpColor;
 				
