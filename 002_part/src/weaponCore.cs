@@ -1937,18 +1937,18 @@ public class weaponCore : MonoBehaviour
 					tmp_TargetPlayers.Add(element);
 					// Players are matched by spectatorAvatar. When the current one is not in the
 					// list, index 0 is used.
-					if (spectatedPlayer.spectatorAvatar == element.spectatorAvatar) 
+					if (spectatedPlayer != null && spectatedPlayer.spectatorAvatar == element.spectatorAvatar) 
 					{
-						// playerIndexer counts every player in playerList, not only teammates. In
-						// team games this index can point to the wrong entry in tmp_TargetPlayers.
-						currentPlayerIndex = playerIndexer;
+						// The index is taken within tmp_TargetPlayers, so it points to the matching
+						// teammate entry.
+						currentPlayerIndex = tmp_TargetPlayers.Count - 1;
 					}
 				} 
 			} 
 			else 
 			{
 				tmp_TargetPlayers.Add(element);
-				if (spectatedPlayer.spectatorAvatar == element.spectatorAvatar) 
+				if (spectatedPlayer != null && spectatedPlayer.spectatorAvatar == element.spectatorAvatar) 
 				{
 					currentPlayerIndex = playerIndexer;
 				}
