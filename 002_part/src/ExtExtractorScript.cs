@@ -48,7 +48,7 @@ public class ExtExtractorScript : MonoBehaviour {
         tmpGUIStyle = GAMEManagerScript.GUIstyle_Empty;
 
         //attempt to pull main cam from window
-        if (Camera.mainCamera.transform != null)
+        if (Camera.mainCamera != null)
         {
             myGUICam = Camera.mainCamera;
             camTrans = myGUICam.transform;
