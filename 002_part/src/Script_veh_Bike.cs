@@ -460,6 +460,7 @@ public class Script_veh_bike : Vehicle {
             mesh.enabled = true;
         }
 		
+		audio.enabled = true;
 		rigidbody.detectCollisions = true;
 		rigidbody.useGravity = true;
 		rigidbody.isKinematic = false;
