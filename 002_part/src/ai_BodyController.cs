@@ -120,13 +120,13 @@ public class ai_BodyController : MonoBehaviour {
 	public void ai_takeDamage(GameObject attacker){
 		// The odds of switching to the attacker are 1 in chance. They start at 1 in 10 and improve
 		// to 1 in 8 or 1 in 6 when the current target has gone unseen for a while or the attacker
-		// is closer. This reads currentTarget's position, so currentTarget must be set.
+		// is closer, or when there is no current target.
 		int chance=10;
 		if(ai_NeedNewTarget>50){
 			
 			chance-=2;
 		}
-		if(Vector3.Distance(plTrans.position,attacker.transform.position)<Vector3.Distance(plTrans.position,currentTarget.transform.position)){
+		if(currentTarget==null || Vector3.Distance(plTrans.position,attacker.transform.position)<Vector3.Distance(plTrans.position,currentTarget.transform.position)){
 			chance-=2;
 		}
 		
