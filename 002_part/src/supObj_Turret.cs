@@ -100,10 +100,12 @@ public class supObj_Turret : supportObject
 	{
 		if(!initialized)
 		{
-			rigidbodySpeed = 0;
-			
 			//get the gameObject which the supportObject prefab is colliding with
 			GameObject colObj = Col.gameObject;
+			
+			//"report" it to the server and deduct this supportObject's HP
+			if(Network.isServer && rigidbodySpeed > 2f){ handleCollisionDamage(colObj); }
+			rigidbodySpeed = 0;
 			
 			//Check what this supportObject object is standing on
 			//if it is a building or something that's deployable:
@@ -111,9 +113,6 @@ public class supObj_Turret : supportObject
 			{
 				StartCoroutine ("supportObjectOpen");
 			}
-			
-			//"report" it to the server and deduct this supportObject's HP
-			if(Network.isServer && rigidbodySpeed > 2f){ handleCollisionDamage(colObj); }
 		}
 	}
 	
