@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the suit abilities, the pickups and the support objects in a hosted match.
+// The suit abilities, the pickups and the support objects in a hosted match.
 public class AbilityPickupTests
 {
 	static _globalGameSetup g;

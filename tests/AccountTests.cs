@@ -1,4 +1,4 @@
-// Account jobs (issue 5) through the menus against the account service stand-in, run as a child process.
+// Account jobs through the menus against the account service stand-in, run as a child process.
 using System;
 using System.Diagnostics;
 using System.IO;

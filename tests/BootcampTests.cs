@@ -1,4 +1,4 @@
-// The training camp (issue 11): TRAINING after a log-in, then the stages driven by the game's own triggers and keys.
+// The training camp: TRAINING after a log-in, then the stages driven by the game's own triggers and keys.
 using System;
 using System.Diagnostics;
 using System.IO;

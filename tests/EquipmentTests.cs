@@ -4,7 +4,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: equipment, suit abilities, pickups, support objects and healing in a hosted match.
+// Equipment, suit abilities, pickups, support objects and healing in a hosted match.
 public class EquipmentTests
 {
 	static _globalGameSetup g;

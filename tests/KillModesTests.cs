@@ -1,4 +1,4 @@
-// Issue 10: the kill modes (Deathmatch, Team Deathmatch), limited lives and the time limit, with the kill feed, a medal and
+// The kill modes (Deathmatch, Team Deathmatch), limited lives and the time limit, with the kill feed, a medal and
 // the near-win announcements on the way: a host (a paid account; the test sets the tag, free accounts only get the game's
 // alert) picks the mode in the host menu and launches; the others join in-process and die through the server's hit check.
 using System;

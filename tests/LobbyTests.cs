@@ -1,4 +1,4 @@
-// Issue 10: the end of a hosted match (END GAME in the in-game menu): slow motion, the stats screen, the lobby's votes
+// The end of a hosted match (END GAME in the in-game menu): slow motion, the stats screen, the lobby's votes
 // and countdown, and the next match started from the votes. The host takes the paid tag (the test sets it; guests may not vote).
 using System;
 using System.Diagnostics;

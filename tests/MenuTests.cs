@@ -1,4 +1,4 @@
-// Issue 4: the start reaches the Registration form; F9 (the ScreenShot component) writes the next free screenshot name.
+// The start reaches the Registration form; F9 (the ScreenShot component) writes the next free screenshot name.
 using System;
 using System.Buffers.Binary;
 using System.IO;

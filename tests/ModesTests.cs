@@ -1,4 +1,4 @@
-// Issue 10: the game modes, each through the game's own code on the player's maps: a host (a paid account; the test sets
+// The game modes, each through the game's own code on the player's maps: a host (a paid account; the test sets
 // the tag, as free accounts only get the game's alert) picks the mode in the host menu, launches and plays it.
 using System;
 using System.Diagnostics;
@@ -63,7 +63,7 @@ public class ModesTests : IDisposable
 		Assert.Equal("Match Won", g.lastMatchStatus);
 	}
 
-	// Issue 18: this process joins a child player process serving Capture the Flag as a dedicated server (-dSV), captures
+	// This process joins a child player process serving Capture the Flag as a dedicated server (-dSV), captures
 	// the enemy flag, and its copy of the flag goes home with the server's, where he grabs it again. About 20 s.
 	[Fact]
 	public void AJoinedPlayerCapturesTheFlagAndGrabsItAgainAtItsBase() {

@@ -1,4 +1,4 @@
-// Issue 7: hosting and joining through the menus. This process hosts; the second peer is a child player process that
+// Hosting and joining through the menus. This process hosts; the second peer is a child player process that
 // logs in at a child account service and is driven by the start's own commands, as a user at its terminal would.
 using System;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-// Issue 6: PREFERENCES through the menus' own OnGUI: controls, graphics, audio, RESET DATA, and a restart reading back what was saved.
+// PREFERENCES through the menus' own OnGUI: controls, graphics, audio, RESET DATA, and a restart reading back what was saved.
 using System;
 using System.IO;
 using System.Linq;

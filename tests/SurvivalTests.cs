@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Co-op survival (issue 12) on EXT_Fields: what START SURVIVAL calls, with a guest login as PLAY AS GUEST does, and through the menus after a free login.
+// Co-op survival on EXT_Fields: what START SURVIVAL calls, with a guest login as PLAY AS GUEST does, and through the menus after a free login.
 public class SurvivalTests
 {
 	static _globalGameSetup g;

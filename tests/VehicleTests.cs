@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 13: the bike and tank of a hosted map, driven through the game's own player and server scripts.
+// The bike and tank of a hosted map, driven through the game's own player and server scripts.
 public class VehicleTests
 {
 	static PlayerScript_main me;
