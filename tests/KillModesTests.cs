@@ -132,7 +132,7 @@ public class KillModesTests : IDisposable
 	}
 
 	// Limited lives: with one life each, the dead don't respawn; the match runs while two live and ends at the last survivor,
-	// who wins. (No host menu sets lives and each match start clears them, _globalGameSetup.14.cs:284, so the test sets the
+	// who wins. (No host menu sets lives and each match start clears them, _globalGameSetup.MatchFlowAndVoting.cs:284, so the test sets the
 	// server's option, which joining players take their lives from, _NetworkManagement.cs:651.)
 	[Fact]
 	public void LimitedLivesEndTheMatchAtTheLastSurvivor() {
