@@ -7,7 +7,7 @@ public static class ScriptExtensions
 	public static string customPassfield (Rect newRect, string pass, int fontSize, GUIStyle newStyle){
 		int refferenceStyleFontSize = newStyle.fontSize;
 		newStyle.fontSize = fontSize;
-		pass = (GUI.PasswordField(newRect, pass, '*', newStyle) as string);
+		pass = GUI.PasswordField(newRect, pass, '*', newStyle);
 		newStyle.fontSize = refferenceStyleFontSize;
 		
 		return pass;

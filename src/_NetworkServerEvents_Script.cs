@@ -176,7 +176,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 				entry.playerLives = lives;
 				entry.playerDeaths = deaths;
 				NetworkView playerView = NetworkView.Find(playerID);
-				PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+				PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 				playerScript.myNumOfLives = entry.playerLives;				
 				break;
 			}
@@ -409,10 +409,10 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 		if(AttackerView == null)return;
 		
 		NetworkView playerView = NetworkView.Find(victimViewID);
-		PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 		float damageToDeal = 10f;
 		if(AttackerView.tag != "SP_enemy"){
-		PlayerScript_main attackerScript = (PlayerScript_main)AttackerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main attackerScript = AttackerView.gameObject.GetComponent<PlayerScript_main>();
 			if(equipmentID == -1){ //BOOT, LIMIT TO UNARMED
 				damageToDeal = WEAPONManagement_Script.weapArray[attackerScript.currentWeapon].weapDamage * playerScript.ShieldDamageREDUCTION;
 				if(equipmentID == 5 && ScriptExtensions.getDistance(attackerScript.plTrans.position, playerScript.plTrans.position) <= 7f)damageToDeal *= 2.5f; //EXPLOSIVE BOOT DAMAGE MOD
@@ -462,7 +462,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 						} //DETERMINES KILL ONLY IF THE SCRIPT REACHED TARGET DAMAGE REQUIRMENT! || BUT YOU CAN'T BE KILLED BEING HIT IN GUN MODE!
 				} //IS THE VICTIM ALIVE OR DEAD?
 		}else{
-		ai_ExtBoT attackerScript_enemy = (ai_ExtBoT)AttackerView.GetComponent<ai_ExtBoT>(); //MULTIPLAYER_ASSASSINATION_MISSION
+		ai_ExtBoT attackerScript_enemy = AttackerView.GetComponent<ai_ExtBoT>(); //MULTIPLAYER_ASSASSINATION_MISSION
 			if(equipmentID == -1){ //BOOT, LIMIT TO UNARMED
 				damageToDeal = WEAPONManagement_Script.weapArray[attackerScript_enemy.WEAPONScript.currentWeapon].weapDamage; //UNSUPPORTED: ShieldItem_equiped FOR BOOTING IS BOOLEAN
 				if(equipmentID == 5 && ScriptExtensions.getDistance(attackerScript_enemy.plTrans.position, playerScript.plTrans.position) <= 5f)damageToDeal *= 2f; //EXPLOSIVE BOOT DAMAGE MOD
@@ -500,14 +500,14 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	[RPC] void SERVER_globalBoltHitVerificator(NetworkViewID attackerViewID, NetworkViewID boltID, NetworkViewID victimViewID){ //this is server side calculation only OfCOURSEonyumugotnojusticeearthling!!!
 		NetworkView AttackerView = NetworkView.Find(attackerViewID);
 		NetworkView playerView = NetworkView.Find(victimViewID);
-		PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 		bool alertHealthScript = false;
 		bool alertScoreSystem = false;
 		bool considerFriendlyFire = false;
 		
 		if(AttackerView.tag != "SP_enemy"){			
 			if(playerScript.playerHealth > 0){ //make chance of Death OR Stun effect! {human after only}
-			PlayerScript_main attackerScript = (PlayerScript_main)NETManagement_Script.GetPlayerData(attackerViewID).playerScript;
+			PlayerScript_main attackerScript = NETManagement_Script.GetPlayerData(attackerViewID).playerScript;
 				if(hostedGameMode.teamGame){
 					if(attackerScript.playerTeam == playerScript.playerTeam){
 						if(GAMEManagement_Script.MATCH_FriendlyFire == "on"){alertHealthScript = true; considerFriendlyFire = true;}
@@ -540,7 +540,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 				networkView.RPC("CLIENT_globalBolterRagdollAttach", RPCMode.Others, victimViewID, boltID);
 			}
 		}else{
-		ai_ExtBoT attackerScript_enemy = (ai_ExtBoT)AttackerView.GetComponent<ai_ExtBoT>(); //MULTIPLAYER_ASSASSINATION_MISSION
+		ai_ExtBoT attackerScript_enemy = AttackerView.GetComponent<ai_ExtBoT>(); //MULTIPLAYER_ASSASSINATION_MISSION
 			playerScript.playerHealth -= WEAPONManagement_Script.weapArray[attackerScript_enemy.WEAPONScript.currentWeapon].weapDamage;
 			playerScript.deathBolt_ID = boltID;
 			networkView.RPC("CLIENT_globalBolterRagdollAttach", RPCMode.Others, victimViewID, boltID);
@@ -560,13 +560,13 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	[RPC] public void SERVER_dealInstantDamage_player(NetworkViewID attackerViewID, NetworkViewID victimViewID, int equipmentID, float damageToDeal){ //this is server side calculation only!
 		NetworkView AttackerView = NetworkView.Find(attackerViewID);
 		NetworkView playerView = NetworkView.Find(victimViewID);
-		PlayerScript_main victimScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main victimScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 		
 		if(AttackerView.tag != "SP_enemy" && AttackerView.tag != "Vehicle"){ //HUMAN SNIPING ELECTROMAGS,CLAYMOS AND RIGGED EXPLOSIVES!
 		bool alertHealthScript = false;
 		bool alertScoreSystem = false;
 		bool considerFriendlyFire = false;
-		PlayerScript_main attackerScript = (PlayerScript_main)AttackerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main attackerScript = AttackerView.gameObject.GetComponent<PlayerScript_main>();
 			if(victimScript.playerHealth > 0){ //validate datas, make sure it all fits together smoothly!
 				if(hostedGameMode.teamGame){
 					if(attackerScript.playerTeam == victimScript.playerTeam){
@@ -603,7 +603,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void SERVER_vehicleHitVerificator(NetworkViewID attackerViewID, int equipmentID, NetworkViewID vehicleID){
 		NetworkView AttackerView = NetworkView.Find(attackerViewID);
-		PlayerScript_main playerScript = (PlayerScript_main)AttackerView.gameObject.GetComponent<PlayerScript_main>();
+		PlayerScript_main playerScript = AttackerView.gameObject.GetComponent<PlayerScript_main>();
 		NetworkView vehicleView = NetworkView.Find(vehicleID);
 		Vehicle vehicleScript = vehicleView.gameObject.GetComponent<Vehicle>();
 		
@@ -626,7 +626,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	//VEHICLE_ENTRANCE_EXIT_SEQUENCE
 	[RPC] void client_HijackVehicleGlobal(NetworkViewID clientID, NetworkViewID vehicleID){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(vehicleID);
 	Vehicle vehicleScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 	
@@ -655,7 +655,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void SERVER_globalVehicleHijackVerificator(NetworkViewID clientID, NetworkViewID vehicleID){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(vehicleID);
 		playerScript.VehicleAmBoardingScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 	
@@ -673,7 +673,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void client_BoardVehicleGlobal(NetworkViewID clientID, NetworkViewID vehicleID, int seatID){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(vehicleID);
 	Vehicle vehicleScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 	
@@ -727,7 +727,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void SERVER_globalVehicleEntranceVerificator(NetworkViewID clientID, NetworkViewID vehicleID, int seatID){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(vehicleID);
 	Vehicle vehicleScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 	
@@ -752,7 +752,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void client_ExitVehicleGlobal(NetworkViewID clientID, int playExitAnim){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(playerView.transform.parent.networkView.viewID);
 	Vehicle vehicleScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 	
@@ -777,7 +777,7 @@ public class _NetworkServerEvents_Script : MonoBehaviour {
 	
 	[RPC] void SERVER_VehicleExitVerificator(NetworkViewID clientID, int playExitAnim){
 	NetworkView playerView = NetworkView.Find(clientID);
-	PlayerScript_main playerScript = (PlayerScript_main)playerView.gameObject.GetComponent<PlayerScript_main>();
+	PlayerScript_main playerScript = playerView.gameObject.GetComponent<PlayerScript_main>();
 	NetworkView vehicleView = NetworkView.Find(playerView.transform.parent.networkView.viewID);
 	Vehicle vehicleScript = vehicleView.gameObject.GetComponent(typeof(Vehicle)) as Vehicle;
 		Network.RemoveRPCsInGroup(vehicleView.gameObject.networkView.group);

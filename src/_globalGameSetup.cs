@@ -718,7 +718,7 @@ void Awake()
    // This reads the component on the prefab asset, not on a spawned instance.
    // initializeWeaponVariables therefore runs on the prefab itself, and weaponSystemPrefab must be
    // assigned in the inspector.
-   weaponSysScript=((GameObject)weaponSystemPrefab).GetComponent<weaponCore>() as weaponCore;
+   weaponSysScript=weaponSystemPrefab.GetComponent<weaponCore>();
    weaponSysScript.initializeWeaponVariables();
 
    SPAWNManagement_Script = gameObject.GetComponent<_Network_playerSpawn>();
