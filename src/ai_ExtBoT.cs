@@ -1120,7 +1120,7 @@ public class ai_ExtBoT : characterScript {
 			tmpDealDamage = WEAPONSManagerScript.weapArray[currAttacker.currentWeapon].weapDamage*ShieldDamageREDUCTION;
 			
 			//Check For Close Ranged
-			if(currAttacker.currentWeapon == 5) {
+			if(currAttacker.currentWeapon == (int)WeaponType.Shotgun) {
 				if(ScriptExtensions.getDistance(currAttacker.plTrans.position,plTrans.position) <= 5) {
 					tmpDealDamage *= 2.0f;
 				}

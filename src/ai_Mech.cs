@@ -635,7 +635,7 @@ public class ai_Mech : characterScript
 		if (equipmentID == -1)
 		{
 			tmpDamageToDeal = WEAPONSManagerScript.weapArray[tmp_attckr_PlScript.currentWeapon].weapDamage * ShieldDamageREDUCTION;
-			if (tmp_attckr_PlScript.currentWeapon == 5 && ScriptExtensions.getDistance (tmp_attckr_PlScript.plTrans.position, plTrans.position) <= 5) //shotgun check
+			if (tmp_attckr_PlScript.currentWeapon == (int)WeaponType.Shotgun && ScriptExtensions.getDistance (tmp_attckr_PlScript.plTrans.position, plTrans.position) <= 5) //shotgun check
 				tmpDamageToDeal *= 2;
 		}
 		else if (equipmentID == GAMEManagement_Script.SERVERManagement_Script.meleeID)
