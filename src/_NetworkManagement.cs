@@ -843,7 +843,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 			string thewholestring = "Accomplishments Uploaded    Thank You Playing Global Game    Process Result:    "+hs_post.text+"     New Items Returned!";
 			Debug.Log(thewholestring);
 
-			networkView.RPC("client_setupPlayerData", requestOwner, GetPlayerData(requestOwner).playerName, GetPlayerData(requestOwner).playerHash, GetPlayerData(requestOwner).dat_EXPERIENCE, thewholestring);
+			networkView.RPC("client_setupPlayerData", requestOwner, login, hash, GetPlayerData(requestOwner).dat_EXPERIENCE, thewholestring);
 		}
 		else //claiming items to server data
 		{
