@@ -899,9 +899,9 @@ public partial class _NetworkManagement : MonoBehaviour {
 	}
 
 	[RPC]
-	public void SERVER_setPlayerAccomplishments(NetworkPlayer requestOwner, bool selling)
+	public void SERVER_setPlayerAccomplishments(NetworkPlayer requestOwner, bool selling, NetworkMessageInfo info)
 	{
-		if(GetPlayerData(requestOwner).itemsProcessed){return;}
+		if(info.sender != requestOwner || GetPlayerData(requestOwner).itemsProcessed){return;}
 
 		PlayerData SVRECORD  = GetPlayerData(requestOwner);
 		StartCoroutine(upload_playerAccomplisments(SVRECORD.playerName, SVRECORD.playerHash, SVRECORD.playerLoginHash, SVRECORD.dat_EXPERIENCE, SVRECORD.playerBonus, SVRECORD.dat_totKILLS, SVRECORD.dat_totDEATHS, SVRECORD.dat_totFIRED, SVRECORD.dat_totHITS, SVRECORD.dat_totCHALLENGES, SVRECORD.dat_totWON, selling, SVRECORD.itemsGainedEntries, requestOwner));
@@ -914,7 +914,7 @@ public partial class _NetworkManagement : MonoBehaviour {
 		GAMEManagement_Script.doMenuLoading("Processing request");
 		if(Network.isServer)
 		{
-			SERVER_setPlayerAccomplishments(requestOwner, selling);
+			SERVER_setPlayerAccomplishments(requestOwner, selling, tmpNetInfo);
 		}
 		else{networkView.RPC("SERVER_setPlayerAccomplishments", RPCMode.Server, requestOwner, selling);}
 	}
