@@ -4210,7 +4210,8 @@ public class PlayerScript_main : characterScript
 	void client_RequestWeaponPickup(NetworkViewID pickupID, NetworkMessageInfo info)
 	{
 		NetworkView pickupNetView = NetworkView.Find(pickupID);
-		if (pickupNetView == null)
+		if (pickupNetView == null || info.sender != networkView.owner
+				|| !interactableObjects.Contains(pickupNetView.transform.Find("triggerArea").collider))
 			{
 			return;
 			}
